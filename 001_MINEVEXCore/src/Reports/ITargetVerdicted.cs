@@ -1,0 +1,7 @@
+namespace MINEVEX.Core.Reports
+{
+    public interface ITargetVerdicted
+    {
+        TargetVerdict TargetVerdict { get; }
+    }
+}

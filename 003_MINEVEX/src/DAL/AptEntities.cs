@@ -1,0 +1,67 @@
+using System;
+using System.Data.Entity;
+using System.Data.SqlServerCe;
+using System.IO;
+
+using MINEVEX.DAL.Entities;
+using MINEVEX.DAL.Migrations;
+
+namespace MINEVEX.DAL
+{
+	/// <summary>
+	/// Database context for the local SQL Server Compact file. Each instance opens its own
+	/// connection from the shared connection string.
+	/// </summary>
+	public class AptEntities : DbContext
+	{
+		#region Static fields
+
+		private static readonly string _connectionString;
+
+		#endregion
+
+		#region Properties
+
+		public virtual DbSet<AptScanResult> AptScanResults { get; set; }
+
+		public virtual DbSet<AptScanOperationResult> AptScanOperaionResults { get; set; }
+
+		public virtual DbSet<Module> Modules { get; set; }
+
+		public virtual DbSet<ValkyrieScanInfo> ValkyrieScans { get; set; }
+
+		public virtual DbSet<ValkyrieFileInfo> ValkyrieFiles { get; set; }
+
+		public virtual DbSet<Email> Emails { get; set; }
+
+		#endregion
+
+		/// <summary>
+		/// Runs once per process, before the first context is created. The file location is fixed
+		/// at that moment.
+		/// </summary>
+		static AptEntities()
+		{
+			// The relative paths resolve against the current working directory. So the "data"
+			// folder is looked for there, and the database file moves if the process starts
+			// elsewhere.
+			_connectionString = new SqlCeConnectionStringBuilder
+			{
+				Password = "<database-password>",
+				DataSource = Directory.Exists("data") ? "data\\AptDatabase.sdf" : "AptDatabase.sdf",
+				PersistSecurityInfo = true
+			}.ToString();
+			// These settings are appended to the built string as raw text, so they must stay in
+			// valid connection string syntax.
+			_connectionString += ";Max Database Size=4091;Default Lock Timeout=5000;Max Buffer Size=6400";
+
+			// Each first use of the model brings the database file up to the latest migration
+			// before any query runs.
+			Database.SetInitializer(new MigrateDatabaseToLatestVersion<AptEntities, Configuration>());
+		}
+
+		public AptEntities() : base(_connectionString)
+		{
+		}
+	}
+}

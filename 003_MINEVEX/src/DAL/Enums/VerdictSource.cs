@@ -1,0 +1,11 @@
+namespace MINEVEX.DAL.Enums
+{
+    /// <summary>
+    /// Who produced a module's verdict; persisted as int.
+    /// </summary>
+    public enum VerdictSource
+    {
+        RemoteAgent = 0,
+        Apt = 1
+    }
+}

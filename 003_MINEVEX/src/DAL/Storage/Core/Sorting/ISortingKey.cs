@@ -1,0 +1,14 @@
+using System.Linq;
+
+namespace MINEVEX.DAL.Storage.Core.Sorting
+{
+    /// <summary>
+    /// Used for sorting query (first using OrderBy... and .ThenBy for all other cases)
+    /// </summary>
+    /// <typeparam name="TSource"></typeparam>
+    internal interface ISortingKey<TSource>
+    {
+        IOrderedQueryable<TSource> OrderBy(IQueryable<TSource> source);
+        IOrderedQueryable<TSource> ThenBy(IOrderedQueryable<TSource> source);
+    }
+}

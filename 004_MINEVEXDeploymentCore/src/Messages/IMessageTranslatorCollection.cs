@@ -1,0 +1,7 @@
+namespace MINEVEX.DeploymentCore.Messages
+{
+    public interface IMessageTranslatorCollection
+    {
+        IMessageTranslator this[string messageSourceName] { get;}
+    }
+}

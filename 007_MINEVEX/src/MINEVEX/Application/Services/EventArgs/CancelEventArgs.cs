@@ -1,0 +1,20 @@
+using MINEVEX.Core;
+using System;
+using UFH.Application.Models;
+using UFH.Application.Services.Exceptions;
+
+namespace MINEVEX.Application.Services.EventArgs
+{
+    /// <summary>
+    /// Has no Cancel flag; it tells subscribers only whether a proxy error caused it.
+    /// </summary>
+    public class CancelEventArgs : System.EventArgs
+    {
+        public CancelEventArgs(bool isProxyError)
+        {
+            IsProxyError = isProxyError;
+        }
+
+        public bool IsProxyError { get; set; }
+    }
+}

@@ -1,0 +1,120 @@
+using MINEVEX.Application.Extensions;
+using System.Windows;
+using Telerik.Windows.Controls;
+using Telerik.Windows.Controls.GridView;
+using MINEVEX.Application.Models;
+using System.Windows.Input;
+using Telerik.Windows.Data;
+using System.Windows.Controls;
+using MINEVEX.Model;
+using MINEVEX.Application.Models.Valkyrie;
+
+namespace MINEVEX.Application
+{
+    /// <summary>
+    /// Interaction logic for ValkyrieResultUserControlByComputers.xaml
+    /// </summary>
+    public partial class ValkyrieResultUserControlByComputers : UserControl
+    {
+        public ValkyrieResultUserControlByComputers()
+        {
+            InitializeComponent();
+            // The menu is built on Loaded because ViewModel comes from DataContext, which is not
+            // available in the constructor. The guard keeps a reload from attaching a second menu.
+            Loaded += (s, e) =>
+             {
+                 if (RadContextMenu.GetContextMenu(treeList2) != null)
+                     return;
+
+                 RadContextMenu menu = new RadContextMenu();
+                 menu.IconColumnWidth = 0;
+                 menu.Width = 160;
+                 menu.Opened += menu_Opened;
+                 RadMenuItem detailsitem = new RadMenuItem();
+                 detailsitem.CreateHeaderDataTemplate("Details");
+
+                 detailsitem.Command = ViewModel.SelectValkyrieCommand;
+                 detailsitem.Click += item_Click;
+                 menu.Items.Add(detailsitem);
+                 RadContextMenu.SetContextMenu(treeList2, menu);
+             };
+        }
+
+
+        /// <summary>
+        /// A right-click selects the clicked cell so that the Details command acts on that row. A
+        /// row that is not a ValkyrieFile clears the selection.
+        /// </summary>
+        private void menu_Opened(object sender, RoutedEventArgs e)
+        {
+            RadContextMenu menu = (RadContextMenu)sender;
+            GridViewCell cell = menu.GetClickedElement<GridViewCell>();
+            if (cell != null)
+            {
+                cell.IsSelected = true;
+                cell.IsCurrent = true;
+                treeList2.SelectedItem = cell.DataContext is ValkyrieFile ? cell.DataContext : null;
+            }
+        }
+
+        /// <summary>
+        /// The window opens only when the grid selection is a ValkyrieFile that the view model
+        /// already holds as SelectedValkyrieItem. Otherwise the details would show some other item.
+        /// </summary>
+        private void item_Click(object sender, RoutedEventArgs e)
+        {
+            if (treeList2.SelectedItem != null)
+            {
+                var selectedValkyrieItem = treeList2.SelectedItem as ValkyrieFile;
+                if (selectedValkyrieItem != null && ViewModel.SelectedValkyrieItem == selectedValkyrieItem)
+                {
+                    ValkyrieDetailsWindow valkyrieDetailsWindow = new ValkyrieDetailsWindow();
+                    valkyrieDetailsWindow.Owner = System.Windows.Application.Current.MainWindow;
+                    valkyrieDetailsWindow.ShowDialog();
+                }
+            }
+        }
+
+        public MainViewViewModel ViewModel
+        {
+            get { return DataContext as MainViewViewModel; }
+        }
+      
+        private void OnTreeDoubleClick(object sender, MouseButtonEventArgs e)
+        {
+            if (e.OriginalSource != null)
+            {
+                FrameworkElement originalelement = e.OriginalSource as FrameworkElement;
+
+                if (originalelement == null)
+                {
+                    return;
+                }
+
+                var selectedValkyrieItem = originalelement.DataContext as ValkyrieFile;
+                // The same equality check as the menu; the double-clicked element's DataContext
+                // must already be the selected item.
+                if (selectedValkyrieItem != null && ViewModel.SelectedValkyrieItem == selectedValkyrieItem)
+                {
+                    ViewModel.SelectedValkyrieItem = selectedValkyrieItem;
+
+                    ValkyrieDetailsWindow valkyrieDetailsWindow = new ValkyrieDetailsWindow();
+                    valkyrieDetailsWindow.Owner = System.Windows.Application.Current.MainWindow;
+                    valkyrieDetailsWindow.ShowDialog();
+
+                }
+            }
+        }
+
+        /// <summary>
+        /// Sorting is refused while any scan runs.
+        /// </summary>
+        private void treeList_Sorting(object sender, Telerik.Windows.Controls.GridViewSortingEventArgs e)
+        {
+            if (ViewModel.IsAnyScanInProgress)
+            {
+                e.Cancel = true;
+            }            
+        }
+    }
+}
