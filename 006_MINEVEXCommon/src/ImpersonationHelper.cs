@@ -42,6 +42,9 @@ public class ImpersonationHelper : IDisposable
     [DllImport("advapi32.dll", CharSet = CharSet.Auto, SetLastError = true)]
     private static extern bool RevertToSelf();
 
+    [DllImport("advapi32.dll", SetLastError = true)]
+    private static extern bool ImpersonateLoggedOnUser(IntPtr hToken);
+
     [DllImport("kernel32.dll", CharSet = CharSet.Auto)]
     private static extern bool CloseHandle(IntPtr handle);
 
@@ -118,7 +121,12 @@ public class ImpersonationHelper : IDisposable
                     // the process identity.
                     if (!tempWindowsIdentity.IsGuest)
                     {
-                        this.impersonationContext = tempWindowsIdentity.Impersonate();
+                        if (!ImpersonateLoggedOnUser(tokenDuplicate))
+                        {
+                            throw new Win32Exception(Marshal.GetLastWin32Error());
+                        }
+
+                        this.impersonated = true;
                         LogHelper.Trace(TraceEventType.Information, TraceCategory.Descent, "Impersonated successfully as '{0}'", userName);
                     }
                     else
@@ -142,8 +150,8 @@ public class ImpersonationHelper : IDisposable
         }
         finally
         {
-            // Both handles are closed on every path. WindowsIdentity holds its own copy of the
-            // token, so impersonation survives closing them.
+            // Both handles are closed on every path. The thread holds its own copy of the token,
+            // so impersonation survives closing them.
             if (token != IntPtr.Zero)
             {
                 CloseHandle(token);
@@ -158,11 +166,11 @@ public class ImpersonationHelper : IDisposable
 
     private void UndoImpersonation()
     {
-        // impersonationContext is cleared after Undo, so a second call does nothing.
-        if (this.impersonationContext != null)
+        // The flag is cleared after the revert, so a second call does nothing.
+        if (this.impersonated)
         {
-            this.impersonationContext.Undo();
-            this.impersonationContext = null;
+            RevertToSelf();
+            this.impersonated = false;
         }
     }
 
@@ -171,7 +179,7 @@ public class ImpersonationHelper : IDisposable
 
     protected Boolean disposed;
 
-    private WindowsImpersonationContext impersonationContext;
+    private Boolean impersonated;
 
     #endregion
     #region Destructors

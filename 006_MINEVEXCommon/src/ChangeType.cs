@@ -1,0 +1,9 @@
+namespace MINEVEX.Common
+{
+public enum ChangeType
+{
+    Changed,
+
+    ItemPropertiesChanged
+}
+}

@@ -1,0 +1,9 @@
+namespace MINEVEX.Common
+{
+public interface IChangesTrackingItem
+{
+    ChangeType ChangeType { get; }
+
+    IBusinessObject ChangedItem { get; }
+}
+}

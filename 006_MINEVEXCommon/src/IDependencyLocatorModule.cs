@@ -1,0 +1,7 @@
+namespace MINEVEX.Common
+{
+public interface IDependencyLocatorModule
+{
+    void RegisterDependencies(ICompositionHelper resolver);
+}
+}

@@ -1,0 +1,7 @@
+namespace MINEVEX.Common.MachineKey
+{
+public interface IMachineKeyProvider
+{
+    string GlobalMachineKey { get; }
+}
+}
