@@ -24,17 +24,31 @@ namespace Valkyrie.WebApiProvider
 		public static Uri RegisterWithCamLicense { get; private set; }
 		public static Uri RegisterWithCamCredentials { get; private set; }
 		public static Uri CheckAnalysisResult { get; private set; }
+		public static Uri SubmitFilePaths { get; private set; }
+		public static Uri SubmitEmail { get; private set; }
 		#endregion URL Definitions
+
+		/// <summary>
+		/// The base address the URIs were last resolved against.
+		/// </summary>
+		public static Uri BaseUri { get; private set; }
 
 		/// <summary>
 		/// Static constructor initialises strings for api end points.
 		/// </summary>
 		static ValkyrieApiUrls()
 		{
-			// Every endpoint is resolved once, here. A missing or malformed base address throws a
+			// Every endpoint is resolved here first. A missing or malformed base address throws a
 			// TypeInitializationException, and every later use of this class fails the same way.
-			var baseUri = GetBaseUri();
+			SetBaseUri(GetBaseUri());
+		}
 
+		/// <summary>
+		/// Resolves every endpoint against baseUri, which needs its trailing '/'.
+		/// </summary>
+		public static void SetBaseUri(Uri baseUri)
+		{
+			BaseUri = baseUri;
 			BasicInfo = new Uri(baseUri, "fvs_basic_info");
 			FullInfo = new Uri(baseUri, "fvs_full_info");
 			SubmitToManualAnalysis = new Uri(baseUri, "fvs_submit_manual");
@@ -48,6 +62,8 @@ namespace Valkyrie.WebApiProvider
 			RegisterWithCamLicense = new Uri(baseUri, "fvs_register_with_cam_license");
 			RegisterWithCamCredentials = new Uri(baseUri, "fvs_register_with_cam_credentials");
 			CheckAnalysisResult = new Uri(baseUri, "fvs_check_analysis_result");
+			SubmitFilePaths = new Uri(baseUri, "fvs_submit_file_paths");
+			SubmitEmail = new Uri(baseUri, "apt_submit_email");
 		}
 
 		public static Uri GetBaseUri()
