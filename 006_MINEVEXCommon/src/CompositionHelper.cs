@@ -172,9 +172,9 @@ public class CompositionHelper : ICompositionHelper
         where TIService : class
         where TService : class, TIService
     {
-        // The Lazy is a singleton, so the first resolved TIService is kept for the life of the
-        // container, whatever lifestyle TIService has.
-        this._container.RegisterSingleton<Lazy<TIService>>(() => new Lazy<TIService>(this.Resolve<TIService>));
+        // The Lazy is a singleton, so the TService it creates at the first read is kept for the
+        // life of the container.
+        this._container.RegisterSingleton<Lazy<TIService>>(() => new Lazy<TIService>(this.Resolve<TService>));
     }
 
     // Goes for some sort of component discovery.

@@ -68,12 +68,12 @@ namespace MINEVEX.Tests
             helper.Register<IPlain, NoPolicy>();
             helper.RegisterLazy<IPlain, NoPolicy>();
             helper.RegisterSingletonLazy<IOther, Shared>();
-            helper.RegisterSingleton<IOther, Shared>();
 
             var perDependency = helper.Resolve<Lazy<IPlain>>();
             Assert.False(perDependency.IsValueCreated);
             Assert.IsType<NoPolicy>(perDependency.Value);
             Assert.NotSame(perDependency, helper.Resolve<Lazy<IPlain>>());
+            Assert.IsType<Shared>(helper.Resolve<Lazy<IOther>>().Value);
             Assert.Same(helper.Resolve<Lazy<IOther>>().Value, helper.Resolve<Lazy<IOther>>().Value);
         }
 

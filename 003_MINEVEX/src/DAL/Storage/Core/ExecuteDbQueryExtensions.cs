@@ -167,9 +167,16 @@ namespace MINEVEX.DAL.Storage.Core
 		/// </param>
 		/// <returns>Первый элемент результирующей выборки из БД или значение по умолчанию в случае отсутствия в результате запроса каких-либо записей.</returns>
 		public static TSource ExecuteDbQueryFirstOrDefault<TSource>(this IQueryable<TSource> query, Sorting<TSource> sorting = null,
-			bool cacheEntitiesInContext = true) where TSource : class
+			bool cacheEntitiesInContext = true, bool includeRelations = false) where TSource : class
 		{
 			if (query == null) throw new ArgumentNullException("query");
+
+			// With includeRelations the entity's navigation properties (other entities, or
+			// collections of them) are loaded with it.
+			if (includeRelations)
+				foreach (var property in typeof(TSource).GetProperties().Where(p => typeof(IEntity).IsAssignableFrom(p.PropertyType)
+					|| p.PropertyType.IsGenericType && typeof(IEntity).IsAssignableFrom(p.PropertyType.GetGenericArguments()[0])))
+					query = query.Include(property.Name);
 
 			// The Sorting argument becomes a SortingAndPaging through its implicit conversion.
 			// Even a null sorting is wrapped into a non-null object with no keys and no paging.
