@@ -14,6 +14,7 @@ namespace MINEVEX.Tests
             CompositionHelper.Instance.RegisterModules(new[]
             {
                 typeof(MINEVEX.Common.DependencyLocator),
+                typeof(MINEVEX.DeploymentCore.DependencyLocator),
                 typeof(MINEVEX.DAL.DependencyLocator.DependencyLocator),
             });
             CompositionHelper.Instance.Verify();

@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using System.Threading.Tasks;
 using MINEVEX.Common;
 using MINEVEX.DeploymentCore.Facade.Descent.DataContracts.DeploymentTargets;
 
@@ -25,7 +26,10 @@ namespace MINEVEX.DeploymentCore.Descent
         public IAsyncResult BeginSearch(string path, Action<IComputer[]> foundComputersAction, AsyncCallback callback = null)
         {
             Action act = () => FindComputers(path, foundComputersAction);
-            return act.BeginInvoke(callback, act);
+            // The search runs as a task, which is the IAsyncResult; its AsyncState is the action.
+            var task = Task.Factory.StartNew(state => act(), act);
+            task.ContinueWith(t => callback?.Invoke(t));
+            return task;
         }
 
         private void FindComputers(string path, Action<IComputer[]> foundComputersAction)
@@ -65,8 +69,7 @@ namespace MINEVEX.DeploymentCore.Descent
         /// </summary>
         public void EndSearch(IAsyncResult result)
         {
-            Action act = (Action)result.AsyncState;
-            act.EndInvoke(result);
+            ((Task)result).GetAwaiter().GetResult();
         }
     }
 }

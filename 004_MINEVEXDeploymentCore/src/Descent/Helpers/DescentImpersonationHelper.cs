@@ -4,7 +4,6 @@ using System.Diagnostics;
 using System.Threading;
 using MINEVEX.Common;
 using MINEVEX.DeploymentCore.Directory;
-using MINEVEX.Common.ImpersonationHelper;
 using MINEVEX.DeploymentCore.Descent.Exceptions.Transport;
 
 namespace MINEVEX.DeploymentCore.Descent.Helpers

@@ -1,0 +1,10 @@
+namespace MINEVEX.DeploymentCore
+{
+    public enum AdEntryType
+    {
+        Computer,
+        OrganizationUnit,
+        Container,
+        Domain
+    }
+}

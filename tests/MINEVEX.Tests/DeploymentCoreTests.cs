@@ -1,0 +1,96 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading;
+using MINEVEX.Common;
+using MINEVEX.DeploymentCore;
+using MINEVEX.DeploymentCore.Descent;
+using MINEVEX.DeploymentCore.Directory;
+using MINEVEX.DeploymentCore.Directory.Discoverers;
+using MINEVEX.DeploymentCore.Facade.Descent.Commands;
+using MINEVEX.DeploymentCore.Facade.Descent.DataContracts.SearchCriteria.EndpointAddress;
+using MINEVEX.DeploymentCore.Messages;
+using MINEVEX.DeploymentCore.Properties;
+using Xunit;
+
+namespace MINEVEX.Tests
+{
+    public class DeploymentCoreTests
+    {
+        private sealed class Browser : INetworkBrowser
+        {
+            public NetworkComputersResult GetNetworkComputers(ServerType serverType, string domain) =>
+                new NetworkComputersResult { Result = NetServerEnumResults.NERR_Success, Computers = domain == "WORKGROUP" ? new[] { "localhost" } : new string[0] };
+        }
+
+        private static string[] Addresses(BaseEndpointAddress address) =>
+            Composition.Instance.Resolve<IIPSatretegySelectionProvider>().GetStrategy(address).GetIPs().Select(ip => ip.ToString()).ToArray();
+
+        [Fact]
+        public void AddressesExpandAndTheDiscovererFindsThisComputer()
+        {
+            Assert.Equal(new[] { "10.0.0.254", "10.0.0.255", "10.0.1.0" }, Addresses(new IPRangeAddress { StartAddress = "10.0.0.254", EndAddress = "10.0.1.0" }));
+            Assert.Equal(new[] { "192.168.5.1", "192.168.5.2" }, Addresses(new SubnetAddress { IPAddress = "192.168.5.3", SubnetMask = "255.255.255.252" }));
+            Assert.Equal(new[] { "192.168.5.3" }, Addresses(new SubnetAddress { IPAddress = "192.168.5.3", SubnetMask = "255.255.255.255" }));
+            Assert.Empty(Addresses(new IPRangeAddress { StartAddress = "10.0.0.2", EndAddress = "10.0.0.1" }));
+
+            var addresses = new EndpointAddressCollection { new SingleIPAddress { IPAddress = "127.0.0.1" } };
+            var found = Composition.Instance.Resolve<ITargetsManager>().GetIpAddressDiscoverer(addresses).DiscoverAwaitable().Result;
+
+            Assert.Null(found.Error);
+            var target = Assert.Single(found.Targets);
+            Assert.Equal("127.0.0.1", target.IPAddress);
+            Assert.True(target.IsOnline);
+            Assert.True(target.IsLocalComputer);
+            Assert.Equal("localhost", target.Name);
+        }
+
+        [Fact]
+        public void AWorkgroupsComputersAreFoundThroughTheObserver()
+        {
+            var browser = new Browser();
+            var discoverer = new TargetsManager(new WorkgroupObserver(browser), browser, null).GetWorkgroupDiscoverer("WORKGROUP");
+
+            var target = Assert.Single(discoverer.Discover());
+            Assert.Equal("localhost", target.Name);
+            Assert.Equal("127.0.0.1", target.IPAddress);
+            Assert.True(target.IsOnline);
+            Assert.Empty(new TargetsManager(new WorkgroupObserver(browser), browser, null).GetWorkgroupDiscoverer("OTHER").Discover());
+        }
+
+        [Fact]
+        public void TheWatcherTimesOutOnlyTargetsWithoutProgress()
+        {
+            var timedOut = new List<Guid>();
+            var silent = Guid.NewGuid();
+            var busy = Guid.NewGuid();
+            var excluded = Guid.NewGuid();
+            using (var watcher = new DescentWatcher(TimeSpan.FromMilliseconds(300), id => { lock (timedOut) timedOut.Add(id); }, new Scheduler()))
+            {
+                watcher.AddIdentity(silent);
+                watcher.AddIdentity(busy);
+                watcher.AddIdentity(excluded);
+                watcher.ExcludeIdentity(excluded);
+                watcher.Start();
+                for (var i = 0; i < 10; i++)
+                {
+                    Thread.Sleep(100);
+                    watcher.NotifyProgress(busy);
+                }
+            }
+
+            Assert.Equal(new[] { silent }, timedOut);
+        }
+
+        [Fact]
+        public void ResourceAndFormattedTextsAreMadeWhenShown()
+        {
+            Assert.Equal("Cannot log on to the target computer.", ServerSideMessagesResources.LoginProblemMessage.ToString());
+            Assert.Equal("Error code: 5.", new FormattedText(ServerSideMessagesResources.ErrorCodeMessageFormat, 5).ToString());
+            Assert.Equal("a b", new FormattedText(new ResourceText("null", "{0} {1}"), new FormattedText(new ResourceText("null", "a")), "b").ToString());
+            Assert.Equal(ResourceText.Empty, new ResourceText("null", string.Empty));
+            Assert.NotEqual(ServerSideMessagesResources.LoginProblemMessage, new ResourceText(ServerSideMessagesResources.SourceName, "LoginProblemMessage"));
+            Assert.Equal(string.Empty, FormattedText.Empty.ToString());
+        }
+    }
+}
