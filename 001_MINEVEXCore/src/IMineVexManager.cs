@@ -8,6 +8,7 @@ using MINEVEX.DeploymentCore;
 using MINEVEX.DeploymentCore.Directory;
 using MINEVEX.Core.Reports;
 using MINEVEX.Core.Valkyrie;
+using MINEVEX.Valkyrie;
 
 
 namespace MINEVEX.Core

@@ -12,9 +12,9 @@ public static class LogHelper
         Trace(severity, TraceCategory.General, Guid.Empty, null, format, args);
     }
 
-    public static void Trace(TraceEventType severity, TraceCategory traceCategory, String format, params object[] args)
+    public static void Trace(TraceEventType eventType, TraceCategory category, String message, params object[] args)
     {
-        Trace(severity, traceCategory, Guid.Empty, null, format, args);
+        Trace(eventType, category, Guid.Empty, null, message, args);
     }
 
     /// <summary>

@@ -13,12 +13,14 @@ using MINEVEX.Core.Properties;
 using MINEVEX.Core.Reports;
 using MINEVEX.Core.Storage;
 using MINEVEX.Core.Valkyrie;
-using FileInfo = MINEVEX.Core.Valkyrie.FileInfo;
 using MINEVEX.DAL.Enums;
 using MINEVEX.DeploymentCore;
 using MINEVEX.DeploymentCore.Descent;
 using MINEVEX.DeploymentCore.Directory;
-using MINEVEX.DeploymentCore.WMI;
+using CloudVerdict = MINEVEX.Core.Descent.Apt.CloudVerdict;
+using MINEVEX.Valkyrie;
+using CamRegistration = MINEVEX.Core.Valkyrie.CamRegistration;
+using ValkyrieVerdict = MINEVEX.Core.Valkyrie.ValkyrieVerdict;
 using Valkyrie.WebApiProvider.Enums;
 
 namespace MINEVEX.Core.Apt

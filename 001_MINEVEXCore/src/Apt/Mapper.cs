@@ -4,6 +4,7 @@ using MINEVEX.Core.Descent.Apt;
 using MINEVEX.DAL.Entities;
 using MINEVEX.DAL.Enums;
 using MINEVEX.Core.Storage;
+using Module = MINEVEX.DAL.Entities.Module;
 
 namespace MINEVEX.Core.Apt
 {

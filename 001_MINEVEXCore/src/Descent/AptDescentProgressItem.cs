@@ -1,6 +1,6 @@
 using System;
 using System.Xml.Serialization;
-using MINEVEX.Core.Descent.Fls;
+using MINEVEX.Core.Descent.Apt;
 using MINEVEX.DeploymentCore;
 using MINEVEX.DeploymentCore.Descent;
 using MINEVEX.DeploymentCore.Messages;

@@ -17,7 +17,7 @@ namespace MINEVEX.Core.FLS
         /// </summary>
         public Exception Exception { get; private set; }
 
-        public FlsRequestEventArgs(T[] results, Exception exception)
+        public FlsRequestEventArgs(T[] results, Exception exception = null)
         {
             Results = results;
             Exception = exception;

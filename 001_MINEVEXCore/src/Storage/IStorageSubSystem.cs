@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using MINEVEX.Core.Descent;
 using MINEVEX.Core.Descent.Apt;
 using MINEVEX.DAL.Enums;
+using CloudVerdict = MINEVEX.Core.Descent.Apt.CloudVerdict;
 
 namespace MINEVEX.Core.Storage
 {

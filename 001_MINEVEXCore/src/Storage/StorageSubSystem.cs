@@ -10,6 +10,8 @@ using MINEVEX.DAL.Entities;
 using MINEVEX.DAL.Enums;
 using MINEVEX.DAL.Storage;
 using CloudVerdict = MINEVEX.Core.Descent.Apt.CloudVerdict;
+using AptScanResult = MINEVEX.DAL.Entities.AptScanResult;
+using ValkyrieFileInfo = MINEVEX.DAL.Entities.ValkyrieFileInfo;
 
 namespace MINEVEX.Core.Storage
 {
@@ -214,7 +216,7 @@ namespace MINEVEX.Core.Storage
           ValkyrieScanInfoId = scanId,
           Sha1 = valkyrieResult.Sha1,
           IsWhiteListed = valkyrieResult.IsWhiteListed,
-          Verdict = valkyrieResult.Verdict,
+          Verdict = (MINEVEX.DAL.Entities.ValkyrieVerdict)valkyrieResult.Verdict,
           MalwareProbability = valkyrieResult.MalwareProbability,
           OperationStatus = valkyrieResult.OperationStatus,
           SkipReason = valkyrieResult.SkipReason,
@@ -243,7 +245,7 @@ namespace MINEVEX.Core.Storage
           ValkyrieScanInfoId = scanId,
           Sha1 = valkyrieResult.Sha1,
           IsWhiteListed = valkyrieResult.IsWhiteListed,
-          Verdict = valkyrieResult.Verdict,
+          Verdict = (MINEVEX.DAL.Entities.ValkyrieVerdict)valkyrieResult.Verdict,
           MalwareProbability = valkyrieResult.MalwareProbability,
           OperationStatus = valkyrieResult.OperationStatus,
           SkipReason = valkyrieResult.SkipReason,

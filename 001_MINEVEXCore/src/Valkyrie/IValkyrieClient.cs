@@ -4,6 +4,8 @@ using System.Net;
 using System.Threading.Tasks;
 using Valkyrie.WebApiProvider.Contracts;
 
+using MINEVEX.Valkyrie;
+
 namespace MINEVEX.Core.Valkyrie
 {
     /// <summary>

@@ -16,6 +16,8 @@ using Valkyrie.WebApiProvider.Contracts;
 using Valkyrie.WebApiProvider.Enums;
 using ApiValkyrieVerdict = Valkyrie.WebApiProvider.Enums.ValkyrieVerdict;
 
+using MINEVEX.Valkyrie;
+
 namespace MINEVEX.Core.Valkyrie
 {
     /// <summary>

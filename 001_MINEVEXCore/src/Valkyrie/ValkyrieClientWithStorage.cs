@@ -6,6 +6,8 @@ using System.Threading.Tasks;
 using MINEVEX.Core.Storage;
 using Valkyrie.WebApiProvider.Contracts;
 
+using MINEVEX.Valkyrie;
+
 namespace MINEVEX.Core.Valkyrie
 {
     /// <summary>

@@ -1,4 +1,4 @@
-namespace MINEVEX.Common.MachineKey
+namespace MINEVEX.Common
 {
 public interface IMachineKeyProvider
 {

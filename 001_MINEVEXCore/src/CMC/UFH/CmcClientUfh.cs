@@ -2,9 +2,7 @@
 
 using System.Collections.Generic;
 using MINEVEX.Common;
-using MINEVEX.DAL.Common;
 
-using MINEVEX.DAL.CMCModels;
 
 #endregion
 

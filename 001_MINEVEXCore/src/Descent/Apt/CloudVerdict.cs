@@ -27,6 +27,11 @@ namespace MINEVEX.Core.Descent.Apt
         FailedToAnalyze,
 
         [XmlEnum("servererror")]
-        NoVerdict
+        NoVerdict,
+
+        /// <summary>
+        /// The lookup of the file failed here.
+        /// </summary>
+        NotAnalyzed
     };
 }

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using MINEVEX.Core.Reports;
-using MINEVEX.DeploymentCore.Expection;
 
 namespace MINEVEX.Core.Descent.Apt
 {

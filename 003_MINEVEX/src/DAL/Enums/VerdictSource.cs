@@ -6,6 +6,9 @@ namespace MINEVEX.DAL.Enums
     public enum VerdictSource
     {
         RemoteAgent = 0,
-        Apt = 1
+        Apt = 1,
+        Cloud = 2,
+        RemoteScanner = RemoteAgent,
+        LocalScanner = Apt
     }
 }

@@ -1,0 +1,7 @@
+namespace MINEVEX.Core.CMC.Request
+{
+    public interface IApplicationClosedRequest : IRequest
+    {
+        string SId { get; set; }
+    }
+}
