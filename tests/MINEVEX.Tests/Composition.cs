@@ -16,12 +16,25 @@ namespace MINEVEX.Tests
                 typeof(MINEVEX.Common.DependencyLocator),
                 typeof(MINEVEX.DeploymentCore.DependencyLocator),
                 typeof(MINEVEX.DAL.DependencyLocator.DependencyLocator),
+                typeof(MINEVEX.Core.DependencyLocator.DependencyLocator),
             });
+            // The machine key comes from the disk and the registry of Windows; elsewhere the
+            // tests give one.
+            if (!OperatingSystem.IsWindows())
+            {
+                CompositionHelper.Instance.AllowOverridingRegistrations(true);
+                CompositionHelper.Instance.RegisterSingleton<IMachineKeyProvider>(() => new MachineKey());
+            }
             CompositionHelper.Instance.Verify();
             return CompositionHelper.Instance;
         });
 
         public static ICompositionHelper Instance => Composed.Value;
+
+        private sealed class MachineKey : IMachineKeyProvider
+        {
+            public string GlobalMachineKey => "0123456789ABCDEF0123456789ABCDEF01234567";
+        }
 
         /// <summary>
         /// A helper with a container of its own, for rules that must not touch the program's one.

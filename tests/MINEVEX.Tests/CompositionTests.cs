@@ -17,6 +17,7 @@ namespace MINEVEX.Tests
 
             Assert.Same(helper.Resolve<IChangeTrackingSubSystem>(), helper.Resolve<IChangeTrackingSubSystem>());
             Assert.NotSame(helper.Resolve<IScheduler>(), helper.Resolve<IScheduler>());
+            Assert.Same(helper.Resolve<MINEVEX.Core.IMineVexManager>(), helper.Resolve<MINEVEX.Core.IMineVexManager>());
         }
     }
 }

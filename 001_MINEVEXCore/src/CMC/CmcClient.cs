@@ -134,7 +134,7 @@ namespace MINEVEX.Core.CMC
                 EventParamValue = "eh_ad_adf",
                 EventId = "ei_rp_ad",
                 EventGroupId = "eg_da",
-                AdditionalParameters = new System.Collections.Generic.List<MINEVEX.Core.CMC.UFH.IParameter>(),
+                AdditionalParameters = new System.Collections.Generic.List<MINEVEX.Core.CMC.IParameter>(),
             };
             SendData(request, eventParams);
         }
@@ -146,7 +146,7 @@ namespace MINEVEX.Core.CMC
                 EventParamValue = "eh_em_ee",
                 EventId = "ei_rp_em",
                 EventGroupId = "eg_da",
-                AdditionalParameters = new System.Collections.Generic.List<MINEVEX.Core.CMC.UFH.IParameter>(),
+                AdditionalParameters = new System.Collections.Generic.List<MINEVEX.Core.CMC.IParameter>(),
             };
             SendData(request, eventParams);
         }
@@ -167,7 +167,7 @@ namespace MINEVEX.Core.CMC
                 EventParamValue = "eh_sc_ss",
                 EventId = "ei_rp_sc",
                 EventGroupId = "eg_da",
-                AdditionalParameters = new System.Collections.Generic.List<MINEVEX.Core.CMC.UFH.IParameter>(),
+                AdditionalParameters = new System.Collections.Generic.List<MINEVEX.Core.CMC.IParameter>(),
             };
         }
 
@@ -184,7 +184,7 @@ namespace MINEVEX.Core.CMC
                 EventParamValue = "eh_sc_su",
                 EventId = "ei_rp_sc",
                 EventGroupId = "eg_da",
-                AdditionalParameters = new System.Collections.Generic.List<MINEVEX.Core.CMC.UFH.IParameter>(),
+                AdditionalParameters = new System.Collections.Generic.List<MINEVEX.Core.CMC.IParameter>(),
             };
         }
 
@@ -201,7 +201,7 @@ namespace MINEVEX.Core.CMC
                 EventParamValue = "eh_sc_sf",
                 EventId = "ei_rp_sc",
                 EventGroupId = "eg_da",
-                AdditionalParameters = new System.Collections.Generic.List<MINEVEX.Core.CMC.UFH.IParameter>(),
+                AdditionalParameters = new System.Collections.Generic.List<MINEVEX.Core.CMC.IParameter>(),
             };
         }
 
@@ -219,7 +219,7 @@ namespace MINEVEX.Core.CMC
                 EventParamValue = "eh_rp_gen",
                 EventId = "ei_rp_info",
                 EventGroupId = "eg_da",
-                AdditionalParameters = new System.Collections.Generic.List<MINEVEX.Core.CMC.UFH.IParameter>(),
+                AdditionalParameters = new System.Collections.Generic.List<MINEVEX.Core.CMC.IParameter>(),
             };
         }
 
@@ -236,7 +236,7 @@ namespace MINEVEX.Core.CMC
                 EventParamValue = "eh_rp_svd",
                 EventId = "ei_rp_info",
                 EventGroupId = "eg_da",
-                AdditionalParameters = new System.Collections.Generic.List<MINEVEX.Core.CMC.UFH.IParameter>(),
+                AdditionalParameters = new System.Collections.Generic.List<MINEVEX.Core.CMC.IParameter>(),
             };
         }
 
@@ -253,7 +253,7 @@ namespace MINEVEX.Core.CMC
                 EventParamValue = "eh_pc",
                 EventId = "ei_da",
                 EventGroupId = "eg_da",
-                AdditionalParameters = new System.Collections.Generic.List<MINEVEX.Core.CMC.UFH.IParameter>(),
+                AdditionalParameters = new System.Collections.Generic.List<MINEVEX.Core.CMC.IParameter>(),
             };
         }
     }

@@ -4,7 +4,6 @@ using System.Linq;
 using MINEVEX.Core.Descent.Apt;
 using MINEVEX.Core.Reports;
 using MINEVEX.Core.Valkyrie;
-using MINEVEX.Core.Valkyrie.Infrastructure.Enums;
 
 namespace MINEVEX.Core.Reports
 {

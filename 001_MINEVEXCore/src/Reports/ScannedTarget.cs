@@ -49,7 +49,7 @@ namespace MINEVEX.Core.Reports
         public AptReport AptReport { get; set; }
 
         public string ResultErrorText { get; set; }
-        public ScanResultType ResultType { get; set; }
+        public MINEVEX.Core.ScanResultType ResultType { get; set; }
 
         public Guid TargetUid { get; set; }
 

@@ -36,7 +36,6 @@ namespace MINEVEX.DeploymentCore.Descent
 
     public interface IDescentResult
     {
-        Guid OperationUid { get; }
         DateTime? CompletedTime { get; }
         int TotalTargetsCount { get; }
         IDevicesSourceDescription DevicesSourceDescription { get; }

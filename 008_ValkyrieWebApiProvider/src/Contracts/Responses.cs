@@ -10,8 +10,19 @@ namespace Valkyrie.WebApiProvider.Contracts
 	public class ValkyrieResponse
 	{
 		public ErrorCodesEnum ReturnCode { get; set; }
-		public string Error { get; set; }
 		public string ResultMessage { get; set; }
+
+		/// <summary>
+		/// The answer's error text as an exception; null when it has none.
+		/// </summary>
+		[JsonIgnore]
+		public Exception Error { get; set; }
+
+		[JsonProperty("error")]
+		private string ErrorText
+		{
+			set { Error = string.IsNullOrEmpty(value) ? null : new InvalidOperationException(value); }
+		}
 	}
 
 	public class RegisterWithResponse

@@ -5,6 +5,7 @@ using MINEVEX.Common;
 using MINEVEX.DeploymentCore;
 using MINEVEX.DeploymentCore.Descent;
 using MINEVEX.DeploymentCore.Directory;
+using MINEVEX.DeploymentCore.Messages;
 
 namespace MINEVEX.Core.Descent.Apt
 {
