@@ -7,6 +7,8 @@ public static class StandIn
 {
     public const string DefaultUrl = "http://127.0.0.1:5080";
 
+    public const int DefaultFlsPort = 5081;
+
     /// <summary>
     /// The app, not yet started, listening on url (port 0 takes a free one; app.Urls then says
     /// which after StartAsync). The services' state is on the returned holder.

@@ -16,7 +16,9 @@ namespace MINEVEX.Tests
 
         public StandInFixture()
         {
-            _app = StandIn.Create("http://127.0.0.1:0", Path.Combine(AppContext.BaseDirectory, "hashes.txt"), out var valkyrie);
+            var hashListPath = Path.Combine(AppContext.BaseDirectory, "hashes.txt");
+            _app = StandIn.Create("http://127.0.0.1:0", hashListPath, out var valkyrie);
+            Fls = new FlsService(HashList.Load(hashListPath), 0, 0);
             _app.StartAsync().GetAwaiter().GetResult();
             Valkyrie = valkyrie;
             BaseUri = new Uri(_app.Urls.First() + "/");
@@ -26,9 +28,12 @@ namespace MINEVEX.Tests
 
         public ValkyrieService Valkyrie { get; }
 
+        public FlsService Fls { get; }
+
         public void Dispose()
         {
             _app.StopAsync().GetAwaiter().GetResult();
+            Fls.Dispose();
         }
     }
 

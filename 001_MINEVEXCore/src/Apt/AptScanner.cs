@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Security;
 using System.Threading;
+using System.Threading.Tasks;
 using MINEVEX.Core.Descent;
 using MINEVEX.Core.Descent.Apt;
 using MINEVEX.DeploymentCore;
@@ -105,7 +106,9 @@ namespace MINEVEX.Core.Apt
             var context = new Context {Action = action, State = state, CamLogin = camLogin, CamPassword = camPass, CamLicenseID = camLicenseID};
             // Subscribes before starting, so a completion that arrives quickly is not missed.
             _descentSubSystem.DescentCompleted += OnDescentCompleted;
-            action.BeginInvoke(BeginScanCallback, context);
+            // The scan starts on a task, which is the IAsyncResult the callback gets; its AsyncState
+            // is the context.
+            Task.Factory.StartNew(s => action(), context).ContinueWith(BeginScanCallback);
         }
 
         /// <summary>
@@ -131,9 +134,9 @@ namespace MINEVEX.Core.Apt
             var args = new ScanStartedEventArgs();
             try
             {
-                // EndInvoke rethrows any exception from StartScan, and the catch block turns it
-                // into args.Error.
-                context.Action.EndInvoke(ar);
+                // Waiting on the task rethrows any exception from StartScan, and the catch block
+                // turns it into args.Error.
+                ((Task)ar).GetAwaiter().GetResult();
                 args.OperationUid = _operationUid;
                 args.RescanAttempt = _options.IsRescan;
                 args.State = context.State;

@@ -46,9 +46,7 @@ namespace MINEVEX.Core.Descent.Apt
             // result type.
             CalculateOperationStatistics(context.ScanResults, out failedFilesCount, out notPerformedFilesCount, out succeededFilesCount, out totalFilesCount, out canceledFilesCount);
 
-            // The third counter is every target except the canceled ones, so offline and failed
-            // machines are still counted here.
-            context.SetCounters(succeededFilesCount, failedFilesCount, context.TotalTargetsCount - canceledFilesCount, canceledFilesCount);
+            context.SetCounters(succeededFilesCount, failedFilesCount, notPerformedFilesCount, canceledFilesCount);
             return new AptScanCompletedEventArgs { OperationUid = result.OperationUid, Context = context };
         }
 

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Concurrent;
+using System.Threading;
 using System.Threading.Tasks;
 using MINEVEX.Common;
 using MINEVEX.DeploymentCore.Descent.Exceptions.Transport;
@@ -37,7 +38,9 @@ namespace MINEVEX.DeploymentCore.Descent.Helpers.Transport
         protected void StartDeploymentThread(InstallAgentThreadParams tp)
         {
             _running[tp.AgentIdentity] = tp;
-            TaskFactory.StartNew(DeploymentThread, tp);
+            // Not bound to the factory's token: a target stopped before its turn still runs, to
+            // report that it was canceled.
+            TaskFactory.StartNew(DeploymentThread, tp, CancellationToken.None);
         }
 
         protected virtual void DeploymentThread(object obj)
@@ -47,6 +50,7 @@ namespace MINEVEX.DeploymentCore.Descent.Helpers.Transport
             try
             {
                 tp.DescentCallback.SetDescentThread();
+                ThrowIfCancelled(tp);
                 dh = CreateDescentHelper(tp);
                 dh.Connected += OnRemotelyConnected;
                 dh.HelperCopied += OnDescentHelperCopied;
