@@ -84,7 +84,7 @@ namespace MINEVEX.Tests
             Assert.Equal((6, 5, 1), (files.TotalFilesCount, files.SafeFilesCount, files.MalwareFilesCount));
         }
 
-        private sealed class TimeStamp : ITimeStampProvider
+        internal sealed class TimeStamp : ITimeStampProvider
         {
             public DateTime Now => DateTime.UtcNow;
         }

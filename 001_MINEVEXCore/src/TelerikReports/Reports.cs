@@ -5,14 +5,15 @@ using static MINEVEX.Core.TelerikReports.ReportParts;
 namespace MINEVEX.Core.TelerikReports
 {
     /// <summary>
-    /// The executive report of a scan: its totals, the most vulnerable computers, the computers
-    /// and the bad files with their verdicts (the data is an AptReportDataValkyrie).
+    /// The executive report of a scan: the most vulnerable computers, the computers and the bad
+    /// files with their verdicts, then the totals, which the lists' merge with the cloud verdicts
+    /// has brought up to date (the data is an AptReportDataValkyrie).
     /// </summary>
     public class ExecutiveValkyrieReport : Report
     {
         public ExecutiveValkyrieReport()
         {
-            Build(this, "Executive Report", Totals().Concat(new ReportItemBase[]
+            Build(this, "Executive Report", new ReportItemBase[]
             {
                 new TextBox { Value = "Most vulnerable computers" },
                 List("=Fields.Top10VulnerableDevices", Row("=Fields.Name", "=Fields.BadFileType", "=Fields.BadFilesCount")),
@@ -20,7 +21,7 @@ namespace MINEVEX.Core.TelerikReports
                 List("=Fields.SucceededTargets", Row("=Fields.HostName", "=Fields.IPAddress", "=Fields.TargetVerdictString")),
                 new TextBox { Value = "Files" },
                 List("=Fields.AllBadFilesSorted", Row("=Fields.Name", "=Fields.Sha1", "=Fields.FinalVerdict"))
-            }).ToArray());
+            }.Concat(Totals()).ToArray());
         }
     }
 

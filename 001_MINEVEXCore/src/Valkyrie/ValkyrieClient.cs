@@ -381,7 +381,9 @@ namespace MINEVEX.Core.Valkyrie
                 if (result.Verdict.ToBusiness() == ValkyrieVerdict.Undetected)
                     AddLookupContext(fileInfo.ValkyrieFileInfo, result.Verdict.ToBusiness(), cancellationToken);
 
-                _pendingItemsResolved.TryAdd(result.SHA1, ValkyrieAnalysisResult.Create(result));
+                // The final verdict replaces a pending one for the hash that has not been reported
+                // yet; nothing polls this analysis again.
+                _pendingItemsResolved[result.SHA1] = ValkyrieAnalysisResult.Create(result);
                 return;
             }
 
