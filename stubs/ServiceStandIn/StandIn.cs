@@ -15,10 +15,10 @@ public static class StandIn
     /// </summary>
     public static WebApplication Create(string url, string hashListPath)
     {
-        return Create(url, hashListPath, out _);
+        return Create(url, hashListPath, out _, out _);
     }
 
-    public static WebApplication Create(string url, string hashListPath, out ValkyrieService valkyrie)
+    public static WebApplication Create(string url, string hashListPath, out ValkyrieService valkyrie, out CmcService cmc)
     {
         var builder = WebApplication.CreateSlimBuilder();
         builder.WebHost.UseUrls(url);
@@ -27,6 +27,8 @@ public static class StandIn
         var hashes = HashList.Load(hashListPath);
         valkyrie = new ValkyrieService(hashes);
         valkyrie.Map(app);
+        cmc = new CmcService();
+        cmc.Map(app);
         return app;
     }
 }

@@ -17,7 +17,8 @@ namespace MINEVEX.Tests
         public StandInFixture()
         {
             var hashListPath = Path.Combine(AppContext.BaseDirectory, "hashes.txt");
-            _app = StandIn.Create("http://127.0.0.1:0", hashListPath, out var valkyrie);
+            _app = StandIn.Create("http://127.0.0.1:0", hashListPath, out var valkyrie, out var cmc);
+            Cmc = cmc;
             Fls = new FlsService(HashList.Load(hashListPath), 0, 0);
             _app.StartAsync().GetAwaiter().GetResult();
             Valkyrie = valkyrie;
@@ -29,6 +30,8 @@ namespace MINEVEX.Tests
         public ValkyrieService Valkyrie { get; }
 
         public FlsService Fls { get; }
+
+        public CmcService Cmc { get; }
 
         public void Dispose()
         {

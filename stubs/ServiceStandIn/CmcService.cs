@@ -1,0 +1,25 @@
+// Stand-in for the usage events endpoint: it keeps every event document it is posted (JSON) and
+// lists them back (GET). A post to /cmc/fail answers 500, as a failing service would.
+using System.Collections.Concurrent;
+using System.Text.Json;
+using Microsoft.AspNetCore.Builder;
+using Microsoft.AspNetCore.Http;
+
+public class CmcService
+{
+    public ConcurrentQueue<JsonElement> Received { get; } = new ConcurrentQueue<JsonElement>();
+
+    public void Map(WebApplication app)
+    {
+        app.MapPost("/cmc", async context =>
+        {
+            Received.Enqueue(await JsonSerializer.DeserializeAsync<JsonElement>(context.Request.Body));
+        });
+        app.MapGet("/cmc", context => context.Response.WriteAsJsonAsync(Received.ToArray()));
+        app.MapPost("/cmc/fail", context =>
+        {
+            context.Response.StatusCode = StatusCodes.Status500InternalServerError;
+            return context.Response.WriteAsync("the events service failed");
+        });
+    }
+}
