@@ -22,7 +22,7 @@ namespace MINEVEX.COT.Login
         /// Request URLs are built by appending the endpoint constants to this base, so it carries
         /// no trailing slash.
         /// </summary>
-        private const string MAIN_URL = @"https://one.comodo.com/app/sso";
+        private static string MAIN_URL => Settings.Default.loginBaseUrl;
         private const string LOGIN_ENDPOINT = @"/api/auth";
         private const string CHECK_ENDPOINT = @"/check-auth";
 

@@ -26,5 +26,18 @@ namespace MINEVEX.COT.Login
         GUEST_AUTHENTICATION,
 
         CONNECTION_ERROR,
+
+        // The names the program shows the results by, one for each server code.
+        NoError = SUCCESS_AUTHENTICATION,
+        AccountNotFound = ERR_AUTHENTICATION,
+        MTPRequired = OTP_REQUIRED,
+        MTPFailed = OTP_CONF_REQUIRED,
+        CAMCredentialsException = ERR_MISSING_PARAM,
+        AlreadyLoggedIn = ALREADY_LOGGED_IN,
+        UserNotFound = ERR_USER_NOT_FOUND,
+        NoErrorLicense = LINCENSE_AVALIABLE,
+        GotWrongLicense = LINCENSE_NOT_AVALIABLE,
+        GuestAccount = GUEST_AUTHENTICATION,
+        InnerError = CONNECTION_ERROR,
     }
 }

@@ -1,5 +1,5 @@
 // Stand-in for the servers Unknown File Hunter talks to (the cloud analysis web API, the file
-// lookup service, the usage events endpoint), bound to loopback.
+// lookup service, the usage events endpoint, the sign-in service), bound to loopback.
 // Start: dotnet run --project stubs/ServiceStandIn [-- http://127.0.0.1:5080 [flsPort]]
 using System;
 using System.IO;

@@ -1,4 +1,5 @@
 // Stand-in: builds the one web app that answers for every service the program talks to.
+using System.IO;
 using Microsoft.AspNetCore.Builder;
 using Microsoft.AspNetCore.Hosting;
 using Microsoft.Extensions.Logging;
@@ -29,6 +30,7 @@ public static class StandIn
         valkyrie.Map(app);
         cmc = new CmcService();
         cmc.Map(app);
+        new LoginService(Path.Combine(Path.GetDirectoryName(hashListPath), "accounts.txt")).Map(app);
         return app;
     }
 }

@@ -25,6 +25,13 @@ namespace MINEVEX.Core.Properties
         public string valkyrieBaseUrl => (string)this[nameof(valkyrieBaseUrl)];
 
         /// <summary>
+        /// The sign-in service, with no trailing slash.
+        /// </summary>
+        [ApplicationScopedSetting]
+        [DefaultSettingValue("http://127.0.0.1:5080/sso")]
+        public string loginBaseUrl => (string)this[nameof(loginBaseUrl)];
+
+        /// <summary>
         /// Where the usage events are posted.
         /// </summary>
         [ApplicationScopedSetting]
