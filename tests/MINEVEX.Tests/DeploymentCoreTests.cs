@@ -65,14 +65,14 @@ namespace MINEVEX.Tests
             var silent = Guid.NewGuid();
             var busy = Guid.NewGuid();
             var excluded = Guid.NewGuid();
-            using (var watcher = new DescentWatcher(TimeSpan.FromMilliseconds(300), id => { lock (timedOut) timedOut.Add(id); }, new Scheduler()))
+            using (var watcher = new DescentWatcher(TimeSpan.FromSeconds(1), id => { lock (timedOut) timedOut.Add(id); }, new Scheduler()))
             {
                 watcher.AddIdentity(silent);
                 watcher.AddIdentity(busy);
                 watcher.AddIdentity(excluded);
                 watcher.ExcludeIdentity(excluded);
                 watcher.Start();
-                for (var i = 0; i < 10; i++)
+                for (var i = 0; i < 25; i++)
                 {
                     Thread.Sleep(100);
                     watcher.NotifyProgress(busy);

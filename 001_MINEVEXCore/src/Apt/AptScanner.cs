@@ -76,6 +76,8 @@ namespace MINEVEX.Core.Apt
         {
             var aptArgs = e as AptScanCompletedEventArgs;
             if (aptArgs == null || e.OperationUid != _operationUid) return;
+            // As for a computer's result, listeners see the start before the end.
+            _manualResetEvent.Wait();
             // Unsubscribes from everything on the first matching completion, so ScanCompleted is
             // raised at most once per scanner.
             _descentSubSystem.DescentCompleted -= OnDescentCompleted;
@@ -117,10 +119,9 @@ namespace MINEVEX.Core.Apt
         /// </summary>
         private void StartScan()
         {
-            Guid guidUid;
             var scanner = _aptDescentScannerFactory.GetScanner(_targets, _options.Login, _options.Password, _devicesSourceDescription, _options);
-            _descentSubSystem.StartScan(scanner, out guidUid);
-            _operationUid = guidUid;
+            // The operation id is known before the scan can end, even when it ends at once.
+            _descentSubSystem.StartScan(scanner, out _operationUid);
        }
 
         /// <summary>
