@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
-using MINEVEX.Application.Models.ModelBase;
+using UFH.Application.Models.ModelBase;
 
 namespace MINEVEX.Application.Extensions
 {

@@ -5,7 +5,7 @@ using System.Windows.Input;
 using System.Windows.Media;
 using Telerik.Windows.Controls;
 
-namespace MINEVEX.Application.Extensions
+namespace UFH.Application.Extensions
 {
     public static class UserControlExtensions
     {

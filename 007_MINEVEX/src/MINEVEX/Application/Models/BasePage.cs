@@ -1,7 +1,7 @@
 using System.Windows;
 using System.Windows.Controls;
 
-namespace MINEVEX.Application.Models
+namespace UFH.Application.Models
 {
     /// <summary>
     /// Represents the base implementation for pages.

@@ -1,5 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
+using UFH.Application.Models;
 
 namespace MINEVEX.Application.Models
 {

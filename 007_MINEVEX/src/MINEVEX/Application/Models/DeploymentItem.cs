@@ -1,6 +1,6 @@
 using System;
 
-namespace MINEVEX.Application.Models
+namespace UFH.Application.Models
 {
     /// <summary>
     /// Implements a deployment item.

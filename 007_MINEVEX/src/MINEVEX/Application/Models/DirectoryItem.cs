@@ -1,9 +1,9 @@
 using System;
 using System.Collections.ObjectModel;
 
-using MINEVEX.Application.Models.ModelBase;
+using UFH.Application.Models.ModelBase;
 
-namespace MINEVEX.Application.Models
+namespace UFH.Application.Models
 {
     /// <summary>
     /// Represents an implementation for the directory item.

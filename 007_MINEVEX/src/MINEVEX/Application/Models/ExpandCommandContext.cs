@@ -1,6 +1,6 @@
 using System;
 
-namespace MINEVEX.Application.Models
+namespace UFH.Application.Models
 {
     /// <summary>
     /// Represents a command expand context.

@@ -1,4 +1,6 @@
 using System;
+using MINEVEX.DAL.Entities;
+using UFH.Application.Models;
 using System.ComponentModel.DataAnnotations;
 
 namespace MINEVEX.Application.Models

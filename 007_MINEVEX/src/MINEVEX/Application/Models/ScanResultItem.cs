@@ -1,4 +1,5 @@
 using System;
+using MINEVEX.DAL.Entities;
 
 namespace MINEVEX.Application.Models
 {

@@ -2,7 +2,7 @@ using System;
 
 using Telerik.Windows.Controls;
 
-namespace MINEVEX.Application.Models
+namespace UFH.Application.Models
 {
     /// <summary>
     /// Represents a wizard view model.

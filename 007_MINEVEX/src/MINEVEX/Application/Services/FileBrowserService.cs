@@ -3,9 +3,9 @@ using System.IO;
 using System.Linq;
 using System.Threading.Tasks;
 using System.Windows;
-using MINEVEX.Application.Models;
+using UFH.Application.Models;
 
-namespace MINEVEX.Application.Services
+namespace UFH.Application.Services
 {
     public class GetFoldersEventArgs : DomainEventArgs
     {

@@ -1,9 +1,9 @@
 using MINEVEX.Application.Models;
-using MINEVEX.Common.CompositionHelper;
+using static MINEVEX.Common.CompositionHelper;
 
-namespace MINEVEX.Application.ViewModels
+namespace UFH.Application.Models
 {
-  [CreationPolicy(CreationPolicy.NonShared)]
+  [CreationPolicy(CreationPolicy.Transient)]
   public class ValkyrieRegistrationModel : ViewModel
   {
     private string _licenseId;

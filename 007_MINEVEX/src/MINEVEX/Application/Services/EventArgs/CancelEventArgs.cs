@@ -1,7 +1,6 @@
 using MINEVEX.Core;
 using System;
 using UFH.Application.Models;
-using UFH.Application.Services.Exceptions;
 
 namespace MINEVEX.Application.Services.EventArgs
 {
