@@ -11,6 +11,16 @@ using Telerik.Windows.Documents.Fixed;
 
 namespace Telerik.Windows.Documents.Fixed
 {
+    public class DocumentChangedEventArgs : EventArgs
+    {
+        public DocumentChangedEventArgs(PdfDocumentSource newDocument)
+        {
+            NewDocument = newDocument;
+        }
+
+        public PdfDocumentSource NewDocument { get; }
+    }
+
     public class PdfDocumentSource
     {
         public PdfDocumentSource(Stream stream)
@@ -37,7 +47,7 @@ namespace Telerik.Windows.Controls
     {
         private PdfDocumentSource _documentSource;
 
-        public event EventHandler DocumentChanged;
+        public event EventHandler<DocumentChangedEventArgs> DocumentChanged;
 
         public double ScaleFactor { get; set; } = 1;
 
@@ -48,7 +58,7 @@ namespace Telerik.Windows.Controls
             {
                 _documentSource = value;
                 ItemsSource = value?.TextLines;
-                DocumentChanged?.Invoke(this, EventArgs.Empty);
+                DocumentChanged?.Invoke(this, new DocumentChangedEventArgs(value));
             }
         }
     }

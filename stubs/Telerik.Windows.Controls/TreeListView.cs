@@ -113,3 +113,16 @@ namespace Telerik.Windows.Controls.GridView
         public IEnumerable ItemsSource { get; set; }
     }
 }
+
+namespace Telerik.Windows.Controls.TreeListView
+{
+    using Telerik.Windows.Controls.GridView;
+
+    /// <summary>
+    /// A row of a tree list.
+    /// </summary>
+    public class TreeListViewRow : GridViewRow
+    {
+        public bool IsExpanded { get; set; }
+    }
+}

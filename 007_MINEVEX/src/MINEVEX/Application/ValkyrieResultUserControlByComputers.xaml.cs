@@ -4,9 +4,7 @@ using Telerik.Windows.Controls;
 using Telerik.Windows.Controls.GridView;
 using MINEVEX.Application.Models;
 using System.Windows.Input;
-using Telerik.Windows.Data;
 using System.Windows.Controls;
-using MINEVEX.Model;
 using MINEVEX.Application.Models.Valkyrie;
 
 namespace MINEVEX.Application

@@ -7,7 +7,6 @@ using MINEVEX.Core.DependencyLocator;
 using MINEVEX.DAL.DependencyLocator;
 using MINEVEX.DeploymentCore;
 using MINEVEX.COT.Login;
-using MINEVEX.DAL.Agent;
 using System.Diagnostics;
 using System.IO;
 using UFH.Application.Attributes;

@@ -5,7 +5,6 @@ using System.Windows;
 using System.Windows.Input;
 using System.Windows.Navigation;
 using UFH.Application.Models;
-using MINEVEX.COT.Login.Models;
 using MINEVEX.Core.Valkyrie;
 using MINEVEX.Common;
 

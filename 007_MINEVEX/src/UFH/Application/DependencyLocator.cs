@@ -1,17 +1,15 @@
 using MINEVEX.Common;
-using MINEVEX.COT.Login.Models;
 using MINEVEX.Core;
 using MINEVEX.Core.CamLicense;
 using MINEVEX.Core.CMC;
 using MINEVEX.Core.Reports;
 using MINEVEX.DAL;
-using MINEVEX.Deployment.Core;
 using UFH.Application.Models;
 using UFH.Application.Providers;
 using UFH.Application.Services;
 
 
-namespace UFH.Application
+namespace UFH.Application.DependencyLocator
 {
     public class DependencyLocator : IDependencyLocatorModule
     {

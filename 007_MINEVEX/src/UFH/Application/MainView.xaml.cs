@@ -18,7 +18,6 @@ using UFH.Application.Extensions;
 using System.ComponentModel;
 using Valkyrie.WebApiProvider;
 using MINEVEX.Core.Valkyrie;
-using MINEVEX.DAL.Valkyrie;
 
 namespace UFH.Application
 {
