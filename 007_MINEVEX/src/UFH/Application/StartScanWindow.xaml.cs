@@ -1,0 +1,29 @@
+using System.Windows;
+
+namespace UFH.Application
+{
+    /// <summary>
+    /// Asks for the kind of scan; OK (either button) closes it with IsQuickScan set.
+    /// </summary>
+    public partial class StartScanWindow : Window
+    {
+        public StartScanWindow()
+        {
+            InitializeComponent();
+        }
+
+        public bool IsQuickScan { get; private set; }
+
+        private void OnQuickClick(object sender, RoutedEventArgs e)
+        {
+            IsQuickScan = true;
+            DialogResult = true;
+        }
+
+        private void OnFullClick(object sender, RoutedEventArgs e)
+        {
+            IsQuickScan = false;
+            DialogResult = true;
+        }
+    }
+}

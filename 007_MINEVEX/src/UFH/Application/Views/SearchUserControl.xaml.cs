@@ -1,0 +1,48 @@
+using System.Linq;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Data;
+using MINEVEX.Application.Extensions;
+using UFH.Application.Messages;
+using UFH.Application.Messages.AppMessages;
+
+namespace UFH.Application.Views
+{
+    /// <summary>
+    /// A search box: its text filters the list last named by a FilterMessage, keeping the rows
+    /// where one of the text properties holds it.
+    /// </summary>
+    public partial class SearchUserControl : UserControl
+    {
+        private ItemsControl _target;
+
+        public SearchUserControl()
+        {
+            InitializeComponent();
+            Loaded += (s, e) => MessageManager.Instance.RegisterListener(this);
+            Unloaded += (s, e) => MessageManager.Instance.UnregisterListener(this);
+        }
+
+        [MessageReceiver]
+        public void AcceptMessage(FilterMessage message)
+        {
+            _target = message.Target as ItemsControl;
+            ApplyFilter();
+        }
+
+        private void OnTextChanged(object sender, TextChangedEventArgs e)
+        {
+            ApplyFilter();
+        }
+
+        private void ApplyFilter()
+        {
+            if (_target?.ItemsSource == null)
+                return;
+            var value = text.Text;
+            CollectionViewSource.GetDefaultView(_target.ItemsSource).Filter = item => string.IsNullOrEmpty(value) ||
+                item.GetType().GetProperties().Where(p => p.PropertyType == typeof(string) && p.GetIndexParameters().Length == 0)
+                    .Any(p => ((string)p.GetValue(item)).ContainsString(value));
+        }
+    }
+}
