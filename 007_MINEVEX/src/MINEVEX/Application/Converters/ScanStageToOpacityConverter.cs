@@ -3,6 +3,7 @@ using System.Windows;
 using System.Windows.Data;
 using System.Windows.Media;
 using MINEVEX.Application.Models;
+using UFH.Application.Models;
 
 namespace MINEVEX.Application.Converters
 {
