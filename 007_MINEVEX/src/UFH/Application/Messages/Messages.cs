@@ -46,14 +46,6 @@ namespace UFH.Application.Messages
             }
         }
 
-        public void UnregisterListener(object listener)
-        {
-            lock (_listeners)
-            {
-                _listeners.Remove(listener);
-            }
-        }
-
         public void Send(object message)
         {
             object[] listeners;

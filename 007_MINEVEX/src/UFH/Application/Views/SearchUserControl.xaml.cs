@@ -19,8 +19,9 @@ namespace UFH.Application.Views
         public SearchUserControl()
         {
             InitializeComponent();
-            Loaded += (s, e) => MessageManager.Instance.RegisterListener(this);
-            Unloaded += (s, e) => MessageManager.Instance.UnregisterListener(this);
+            // Registered at once, as MainView does: the lists send their FilterMessage from their
+            // own Loaded, which may come before this box's.
+            MessageManager.Instance.RegisterListener(this);
         }
 
         [MessageReceiver]
