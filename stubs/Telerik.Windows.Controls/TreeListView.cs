@@ -89,6 +89,8 @@ namespace Telerik.Windows.Controls.GridView
     public class GridViewCell : DataGridCell
     {
         public GridViewRow ParentRow => new GridViewRow { DataContext = DataContext, IsSelected = IsSelected };
+
+        public bool IsCurrent { get; set; }
     }
 
     public class RowEventArgs : EventArgs

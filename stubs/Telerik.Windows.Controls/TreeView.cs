@@ -81,6 +81,8 @@ namespace Telerik.Windows.Controls
 
         public int Level { get; private set; }
 
+        public RadTreeViewItem ParentItem => ItemsControlFromItemContainer(this) as RadTreeViewItem;
+
         public ToggleState CheckState
         {
             get => (ToggleState)GetValue(CheckStateProperty);

@@ -4,8 +4,10 @@ using System.Windows.Input;
 using Telerik.Windows.Controls;
 using Telerik.Windows.Controls.GridView;
 using MINEVEX.Application.Extensions;
+using UFH.Application.Extensions;
 using MINEVEX.Application.Models;
-using MINEVEX.Application.Models.Valkyrie;
+using ValkyrieFile = MINEVEX.Core.Valkyrie.ValkyrieFileInfo;
+using MainViewViewModel = UFH.Application.Models.MainViewModel;
 
 namespace MINEVEX.Application
 {

@@ -1,11 +1,13 @@
 using MINEVEX.Application.Extensions;
+using UFH.Application.Extensions;
 using System.Windows;
 using Telerik.Windows.Controls;
 using Telerik.Windows.Controls.GridView;
 using MINEVEX.Application.Models;
 using System.Windows.Input;
 using System.Windows.Controls;
-using MINEVEX.Application.Models.Valkyrie;
+using ValkyrieFile = MINEVEX.Core.Valkyrie.ValkyrieFileInfo;
+using MainViewViewModel = UFH.Application.Models.MainViewModel;
 
 namespace MINEVEX.Application
 {

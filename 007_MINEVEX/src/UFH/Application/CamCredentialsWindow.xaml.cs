@@ -95,7 +95,7 @@ namespace UFH.Application
             // The URL comes from the GETValkyrieLink resource, which must be defined where this
             // window can find it.
             var url = this.TryFindResource("GETValkyrieLink");
-            Process.Start(new ProcessStartInfo(url.ToString()));
+            Process.Start(new ProcessStartInfo(url.ToString()) { UseShellExecute = true });
             e.Handled = true;
         }
 
@@ -119,7 +119,7 @@ namespace UFH.Application
         private void Hyperlink_OnRequestNavigate(object sender, RequestNavigateEventArgs e)
         {
             // Opens the link through the shell, which uses the default browser.
-            Process.Start(new ProcessStartInfo(e.Uri.AbsoluteUri));
+            Process.Start(new ProcessStartInfo(e.Uri.AbsoluteUri) { UseShellExecute = true });
             e.Handled = true;
         }
 

@@ -7,6 +7,7 @@ using MINEVEX.DAL;
 using UFH.Application.Models;
 using UFH.Application.Providers;
 using UFH.Application.Services;
+using ICultureInfoProvider = MINEVEX.Core.CMC.ICultureInfoProvider;
 
 
 namespace UFH.Application.DependencyLocator

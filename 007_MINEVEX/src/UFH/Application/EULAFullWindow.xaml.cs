@@ -30,6 +30,7 @@ namespace UFH.Application
 
         private void YesClick(object sender, RoutedEventArgs e)
         {
+            ((Models.MainViewModel)DataContext).AcceptEula();
             DialogResult = true;
         }
         private void NoClick(object sender, RoutedEventArgs e)

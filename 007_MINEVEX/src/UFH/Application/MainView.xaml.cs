@@ -440,12 +440,10 @@ namespace UFH.Application
 			var w = new SettingsWindow { Owner = System.Windows.Application.Current.MainWindow, DataContext = DataContext };
 			if (w.ShowDialog() == true)
 			{
-				short tcpPort;
-				// After the dialog the ports are parsed as short, so values above 32767 fail to
-				// parse and become 0, which differs from the old value.
-				var a1 = short.TryParse(_viewModel.TcpPort, out tcpPort);
-				short udpPort;
-				var b1 = short.TryParse(_viewModel.UdpPort, out udpPort);
+				int tcpPort;
+				var a1 = int.TryParse(_viewModel.TcpPort, out tcpPort);
+				int udpPort;
+				var b1 = int.TryParse(_viewModel.UdpPort, out udpPort);
 				if (tcpPort != i1 || udpPort != i2)
 				{
 					_viewModel.OnPortChanged(udpPort, tcpPort);
@@ -475,19 +473,19 @@ namespace UFH.Application
 
 		private void Hyperlink_RequestNavigate(object sender, System.Windows.Navigation.RequestNavigateEventArgs e)
 		{
-			Process.Start(new ProcessStartInfo(e.Uri.AbsoluteUri));
+			Process.Start(new ProcessStartInfo(e.Uri.AbsoluteUri) { UseShellExecute = true });
 			e.Handled = true;
 		}
 
 		private void Button_Click(object sender, RoutedEventArgs e)
 		{
-			Process.Start(new ProcessStartInfo(_viewModel.ValkyrieDetailsLink));
+			Process.Start(new ProcessStartInfo(_viewModel.ValkyrieDetailsLink) { UseShellExecute = true });
 			e.Handled = true;
 		}
 
 		private void Button_Click2(object sender, RoutedEventArgs e)
 		{
-			Process.Start(new ProcessStartInfo(_viewModel.PreviousScansViewModel.ValkyrieDetailsLink));
+			Process.Start(new ProcessStartInfo(_viewModel.PreviousScansViewModel.ValkyrieDetailsLink) { UseShellExecute = true });
 			e.Handled = true;
 		}
 

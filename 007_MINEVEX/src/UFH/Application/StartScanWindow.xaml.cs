@@ -10,6 +10,7 @@ namespace UFH.Application
         public StartScanWindow()
         {
             InitializeComponent();
+            DataContext = System.Windows.Application.Current.MainWindow.DataContext;
         }
 
         public bool IsQuickScan { get; private set; }
@@ -17,12 +18,14 @@ namespace UFH.Application
         private void OnQuickClick(object sender, RoutedEventArgs e)
         {
             IsQuickScan = true;
+            ((Models.MainViewModel)DataContext).Password = password.Password;
             DialogResult = true;
         }
 
         private void OnFullClick(object sender, RoutedEventArgs e)
         {
             IsQuickScan = false;
+            ((Models.MainViewModel)DataContext).Password = password.Password;
             DialogResult = true;
         }
     }

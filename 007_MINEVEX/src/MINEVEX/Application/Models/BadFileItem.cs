@@ -17,9 +17,8 @@ namespace MINEVEX.Application.Models
         /// </value>
         public bool IsUnknown
         {
-            // Both the Unknown and Sample verdicts count as unknown. Since IsMalware needs
-            // Malware, a file is never both unknown and malware.
-            get { return Cloud == CloudVerdict.Unknown || Cloud == CloudVerdict.Sample; }
+            // Since IsMalware needs Malware, a file is never both unknown and malware.
+            get { return Cloud == CloudVerdict.Unknown; }
         }
 
         /// <summary>

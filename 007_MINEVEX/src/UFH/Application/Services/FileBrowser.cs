@@ -16,7 +16,10 @@ namespace UFH.Application.Services
         void GetAvailableDrives(object userState);
         void GetFolders(FolderItem folderItem, object userState);
     }
+}
 
+namespace UFH.Application.Models
+{
     /// <summary>
     /// A drive (by its name) or a folder (by its full path) in the folder tree.
     /// </summary>
