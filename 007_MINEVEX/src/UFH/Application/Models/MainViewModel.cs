@@ -66,6 +66,7 @@ namespace UFH.Application.Models
         private ReportKind _reportKind;
         private bool _stopRequested;
         private bool _isCloudScanStarted;
+        private (int Unknown, int Malicious) _finishedCounts;
 
         public MainViewModel(IMineVexManager manager, ITargetsDiscoveryService discoveryService, IAptService aptService, IStorageService storageService,
             IDataService dataService, IScanOperationsManager operationsManager, IScanCounterManager counterManager, IScanTimer scanTimer,
@@ -422,14 +423,14 @@ namespace UFH.Application.Models
             {
                 _scanTimer.Stop();
                 ShowCurrentResults();
-                var statistics = _statisticsService.GetStatistics();
+                _finishedCounts = _statisticsService.GetVerdictCounts();
                 _cmcClient.ScanFinished(new ScanFinishedRequest
                 {
                     ScanStatus = _stopRequested ? CmcScanStatus.Interrupted : e.SucceededCount == 0 && e.TotalCount > 0 ? CmcScanStatus.Failed : CmcScanStatus.Success,
                     CountOfSuccessScans = e.SucceededCount,
                     CountOfFailedScans = e.FailedCount,
-                    CountOfUnknownFiles = statistics?.UnknownFilesCount ?? 0,
-                    CountOfMaliciousFiles = statistics?.MalwareFilesCount ?? 0
+                    CountOfUnknownFiles = _finishedCounts.Unknown,
+                    CountOfMaliciousFiles = _finishedCounts.Malicious
                 });
                 if (!_stopRequested)
                 {
@@ -444,6 +445,10 @@ namespace UFH.Application.Models
             });
         }
 
+        /// <summary>
+        /// The cloud analysis has ended: the update event tells how many more files are unknown
+        /// and malicious than when the scan finished.
+        /// </summary>
         private void OnValkyrieAnalyzeCompleted(object sender, AnalyzeCompletedEventArgs e)
         {
             RunOnUi(() =>
@@ -451,7 +456,16 @@ namespace UFH.Application.Models
                 ShowCurrentResults();
                 _operationsManager.Refresh();
                 if (e.Error != null && !e.Cancelled)
+                {
                     OnError(e.Error);
+                    return;
+                }
+                var counts = _statisticsService.GetVerdictCounts();
+                _cmcClient.ScanUpdated(new ScanUpdatedRequest
+                {
+                    CountOfNewUnknownFilesAfterTheScanWasFinished = Math.Max(0, counts.Unknown - _finishedCounts.Unknown),
+                    CountOfNewMaliciousFilesAfterTheScanWasFinished = Math.Max(0, counts.Malicious - _finishedCounts.Malicious)
+                });
             });
         }
 

@@ -20,6 +20,7 @@ namespace UFH.Application.Models
         public string Path { get; set; }
         public string Sha1 { get; set; }
         public string Verdict { get; set; }
+        public MINEVEX.Core.FinalVerdict FinalVerdict { get; set; }
         public ScanStatus Status { get; set; }
         public Guid TargetUid { get; set; }
         public ObservableCollection<IThreatInfoItem> Items { get; } = new ObservableCollection<IThreatInfoItem>();

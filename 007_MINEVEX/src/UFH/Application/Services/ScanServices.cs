@@ -101,8 +101,8 @@ namespace UFH.Application.Services
                 };
                 foreach (var file in result.Files ?? new IModule[0])
                 {
-                    var cloud = valkyrie.TryGetValue(file.Sha1, out var verdict) ? verdict : ValkyrieVerdict.NotAnalyzed;
-                    computer.Items.Add(new ThreatInfoItem { Name = System.IO.Path.GetFileName(file.Path), Path = file.Path, Sha1 = file.Sha1, Verdict = _calculator.GetVerdictString(_calculator.GetFinalVerdict(file.Cloud, cloud)) });
+                    var finalVerdict = _calculator.GetFinalVerdict(file.Cloud, valkyrie.TryGetValue(file.Sha1, out var verdict) ? verdict : ValkyrieVerdict.NotAnalyzed);
+                    computer.Items.Add(new ThreatInfoItem { Name = System.IO.Path.GetFileName(file.Path), Path = file.Path, Sha1 = file.Sha1, FinalVerdict = finalVerdict, Verdict = _calculator.GetVerdictString(finalVerdict) });
                 }
                 return computer;
             }).ToArray();
@@ -321,25 +321,27 @@ namespace UFH.Application.Services
     }
 
     /// <summary>
-    /// The statistics of the files of the current scan.
+    /// How many distinct files of the current scan are unknown and how many malicious, by their
+    /// final verdict (lookup and cloud).
     /// </summary>
     public interface IStatisticsService
     {
-        IFilesStatistics GetStatistics();
+        (int Unknown, int Malicious) GetVerdictCounts();
     }
 
     public class StatisticsService : IStatisticsService
     {
-        private readonly IMineVexManager _manager;
+        private readonly IDataService _dataService;
 
-        public StatisticsService(IMineVexManager manager)
+        public StatisticsService(IDataService dataService)
         {
-            _manager = manager;
+            _dataService = dataService;
         }
 
-        public IFilesStatistics GetStatistics()
+        public (int Unknown, int Malicious) GetVerdictCounts()
         {
-            return _manager.AggregatedScanResults?.CalculateFilesStatistics();
+            var files = _dataService.GetFiles(_dataService.GetCurrentResults());
+            return (files.Count(f => f.FinalVerdict == FinalVerdict.Unknown), files.Count(f => f.FinalVerdict == FinalVerdict.Malware));
         }
     }
 
