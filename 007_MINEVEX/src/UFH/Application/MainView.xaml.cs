@@ -103,6 +103,10 @@ namespace UFH.Application
 
 		private void ShowRegisterToValkyrieWindow(bool isScanCompleted = false)
 		{
+			// Handlers are wired only when the dialog opens, so a signed-in user's completed scans do
+			// not add them again to the dialog that opens after a logout.
+			if (_viewModel.LogedIn || _viewModel.AsGuest)
+				return;
 			if (_camCredentialsdialog?.DataContext is ValkyrieRegistrationModel valkyrieRegistrationModel)
 			{
 				_camCredentialsdialog.Owner = System.Windows.Application.Current.MainWindow;

@@ -27,7 +27,7 @@ namespace UFH.Application
         /// </summary>
         public void CallOnLoaded()
         {
-            ((MainViewModel)DataContext).ViewLoadedCommand.Execute(null);
+            ((MainViewModel)DataContext).CallOnLoaded();
         }
 
         private void OnClosing(object sender, CancelEventArgs e)

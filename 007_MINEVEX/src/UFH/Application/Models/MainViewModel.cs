@@ -278,10 +278,10 @@ namespace UFH.Application.Models
          ***************************************/
 
         /// <summary>
-        /// Runs once the main window is shown: the launch event, the kept scans and e-mail
-        /// addresses, and the discovery of the network.
+        /// Runs once the main window is shown and the EULA accepted: the launch event, the kept
+        /// scans and e-mail addresses, and the discovery of the network.
         /// </summary>
-        protected override async void InvokeViewLoaded(object arg)
+        public async void CallOnLoaded()
         {
             _cmcClient.ApplicationLaunched(new ApplicationLaunchedRequest { ProductIdentifier = ((int)Applications.UFH).ToString(), ProductVersion = Assembly.GetEntryAssembly()?.GetName().Version?.ToString() });
             using (var db = _storage.Value.Context)
@@ -304,7 +304,7 @@ namespace UFH.Application.Models
             using (var key = RegistryKey.OpenBaseKey(RegistryHive.LocalMachine, Environment.Is64BitOperatingSystem ? RegistryView.Registry64 : RegistryView.Registry32))
             using (var regKey = key.CreateSubKey("SOFTWARE\\PELREVO\\UFH"))
                 regKey?.SetValue("EULAVersion", typeof(EULAVersionAttribute).Assembly.GetEULAVersionAttribute());
-            ViewLoadedCommand.Execute(null);
+            CallOnLoaded();
         }
 
         /// <summary>
