@@ -46,7 +46,7 @@ namespace MINEVEX.DeploymentCore.Descent.Helpers.Transport
         protected string RemoteAdminPath { get; set; }
         protected string RemoteWorkingDirectory { get; set; }
         protected string TempFolderName { get; set; }
-        protected ServiceHelper ServiceHelper { get; private set; }
+        protected ServiceHelper ServiceHelper { get; set; }
 
         protected abstract string ServiceName { get; }
         protected abstract string ServiceDisplayName { get; }

@@ -62,7 +62,7 @@ namespace MINEVEX.DeploymentCore.Descent.Helpers.Transport
         /// <summary>
         /// Creates the service (a demand-start one running binaryPath) and starts it with args.
         /// </summary>
-        public void InstallAndStart(string displayName, string binaryPath, string[] args)
+        public virtual void InstallAndStart(string displayName, string binaryPath, string[] args)
         {
             WithManager(manager =>
             {
@@ -94,7 +94,7 @@ namespace MINEVEX.DeploymentCore.Descent.Helpers.Transport
         /// <summary>
         /// Whether the service runs (or is starting); null when that cannot be asked.
         /// </summary>
-        public bool? IsServiceRunning()
+        public virtual bool? IsServiceRunning()
         {
             try
             {
