@@ -115,6 +115,38 @@ namespace MINEVEX.Tests
         }
 
         [Fact]
+        public void PreviousScansAreListedWithTheirCountsAndAScansRowsAreReadBack()
+        {
+            var operation = SaveOperation(("pc-prev", new[] { "m1", "u1", "n1" }));
+            using (var context = Storage.Context)
+            {
+                // The scan pipeline keeps the operation's id on each module, which joins it to the cloud records.
+                foreach (var module in context.ModulesRepository.GetAll(null).Where(m => m.AptScanResultId == operation.AptScanResults.Single().Id))
+                    module.OperationResultId = operation.Id;
+                var scan = new ValkyrieScanInfo { ApiKey = "key", ScanId = "prev", Started = DateTime.UtcNow, AptScanOperationResult = context.AptScanOperationResultRepository.GetByOperationUid(operation.OperationUid) };
+                context.ValkyrieScansRepository.Add(scan);
+                context.SaveChanges();
+                context.ValkyrieFilesRepository.AddMany(new[]
+                {
+                    new ValkyrieFileInfo { ValkyrieScanInfoId = scan.AptScanOperationResultId, Sha1 = "m1", Verdict = ValkyrieVerdict.Malware },
+                    new ValkyrieFileInfo { ValkyrieScanInfoId = scan.AptScanOperationResultId, Sha1 = "u1", Verdict = ValkyrieVerdict.Undetected },
+                });
+                context.SaveChanges();
+            }
+
+            using (var context = Storage.Context)
+            {
+                var listed = context.AptScanOperationResultRepository.Search(null).Single(o => o.OperationUid == operation.OperationUid);
+                Assert.Equal((1, 1, 3, "prev"), (listed.MaliciousCount, listed.UnknownsCount, listed.FilesScanned, listed.ValkyrieOperationInfo.ScanId));
+
+                var rows = context.AptScanResultRepository.GetByOperationUid(operation.OperationUid).Single();
+                Assert.Equal("pc-prev", rows.ScanResult.ComputerName);
+                Assert.Equal(new[] { ("m1", (ValkyrieVerdict?)ValkyrieVerdict.Malware), ("n1", null), ("u1", ValkyrieVerdict.Undetected) },
+                    rows.Modules.Select(m => (m.Sha1, m.ValkyrieDetails?.Verdict)).OrderBy(m => m.Sha1));
+            }
+        }
+
+        [Fact]
         public void SortingAndPagingGiveThePageAndTotalPages()
         {
             var operation = SaveOperation(("pc1", new[] { "p3", "p1", "p5", "p2", "p4" }));

@@ -79,13 +79,15 @@ namespace MINEVEX.Core.Storage.Repositories
 
             // Files are joined to cloud records on both Sha1 and operation result id, so the same
             // hash from another operation never matches. When several records match, only the
-            // first is kept; when none match, Valkyrie is null. ToArray runs the query before the
-            // counts, so they are computed in memory.
+            // first is kept; when none match, Valkyrie is null. The rows and the operation's cloud
+            // records are read first and joined in memory (the database has no APPLY join), so the
+            // counts are computed in memory too.
+            var valkyrieFiles = DbContext.ValkyrieFiles.Where(v => v.ValkyrieScanInfo.AptScanOperationResult.OperationUid == operationUid).ToArray();
             var result = 
-            eq.Select(c => new
+            eq.Include(c => c.Modules).ToArray().Select(c => new
             {
                 Modules = c.Modules.GroupJoin(
-                    DbContext.ValkyrieFiles,
+                    valkyrieFiles,
                     m => new { sha1 = m.Sha1, oId = m.OperationResultId },
                     v => new { sha1 = v.Sha1, oId = v.ValkyrieScanInfoId },
                     (m, vs) => new { Module = m, Valkyrie = vs.DefaultIfEmpty().FirstOrDefault() }),
