@@ -38,6 +38,18 @@ namespace MINEVEX.Tests
             return operation;
         }
 
+        private static void SaveCloudScan(AptScanOperationResult operation, string scanId, params (string sha1, ValkyrieVerdict verdict)[] files)
+        {
+            using (var context = Storage.Context)
+            {
+                var scan = new ValkyrieScanInfo { ApiKey = "key", ScanId = scanId, Started = DateTime.UtcNow, AptScanOperationResult = context.AptScanOperationResultRepository.GetByOperationUid(operation.OperationUid) };
+                context.ValkyrieScansRepository.Add(scan);
+                context.SaveChanges();
+                context.ValkyrieFilesRepository.AddMany(files.Select(f => new ValkyrieFileInfo { ValkyrieScanInfoId = scan.AptScanOperationResultId, Sha1 = f.sha1, Verdict = f.verdict }).ToArray());
+                context.SaveChanges();
+            }
+        }
+
         [Fact]
         public void AnOperationWithItsResultsAndModulesIsReadBack()
         {
@@ -85,18 +97,7 @@ namespace MINEVEX.Tests
         public void CloudScansAndFilesAreAddedAndUpdated()
         {
             var operation = SaveOperation(("pc1", new[] { "ee" }));
-            using (var context = Storage.Context)
-            {
-                var scan = new ValkyrieScanInfo { ApiKey = "key", ScanId = "scan", Started = DateTime.UtcNow, AptScanOperationResult = context.AptScanOperationResultRepository.GetByOperationUid(operation.OperationUid) };
-                context.ValkyrieScansRepository.Add(scan);
-                context.SaveChanges();
-                context.ValkyrieFilesRepository.AddMany(new[]
-                {
-                    new ValkyrieFileInfo { ValkyrieScanInfoId = scan.AptScanOperationResultId, Sha1 = "EE", Verdict = ValkyrieVerdict.Pending },
-                    new ValkyrieFileInfo { ValkyrieScanInfoId = scan.AptScanOperationResultId, Sha1 = "ff", Verdict = ValkyrieVerdict.PendingFls },
-                });
-                context.SaveChanges();
-            }
+            SaveCloudScan(operation, "scan", ("EE", ValkyrieVerdict.Pending), ("ff", ValkyrieVerdict.PendingFls));
 
             using (var context = Storage.Context)
             {
@@ -123,16 +124,9 @@ namespace MINEVEX.Tests
                 // The scan pipeline keeps the operation's id on each module, which joins it to the cloud records.
                 foreach (var module in context.ModulesRepository.GetAll(null).Where(m => m.AptScanResultId == operation.AptScanResults.Single().Id))
                     module.OperationResultId = operation.Id;
-                var scan = new ValkyrieScanInfo { ApiKey = "key", ScanId = "prev", Started = DateTime.UtcNow, AptScanOperationResult = context.AptScanOperationResultRepository.GetByOperationUid(operation.OperationUid) };
-                context.ValkyrieScansRepository.Add(scan);
-                context.SaveChanges();
-                context.ValkyrieFilesRepository.AddMany(new[]
-                {
-                    new ValkyrieFileInfo { ValkyrieScanInfoId = scan.AptScanOperationResultId, Sha1 = "m1", Verdict = ValkyrieVerdict.Malware },
-                    new ValkyrieFileInfo { ValkyrieScanInfoId = scan.AptScanOperationResultId, Sha1 = "u1", Verdict = ValkyrieVerdict.Undetected },
-                });
                 context.SaveChanges();
             }
+            SaveCloudScan(operation, "prev", ("m1", ValkyrieVerdict.Malware), ("u1", ValkyrieVerdict.Undetected));
 
             using (var context = Storage.Context)
             {
