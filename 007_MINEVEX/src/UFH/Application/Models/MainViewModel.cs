@@ -13,14 +13,13 @@ using MINEVEX.Core.CMC.Request;
 using MINEVEX.Core.Descent;
 using MINEVEX.Core.Reports;
 using MINEVEX.Core.Valkyrie;
-using MINEVEX.DAL.Storage;
 using MINEVEX.DeploymentCore;
 using MINEVEX.DeploymentCore.Directory;
 using MINEVEX.DeploymentCore.Facade.Descent.DataContracts.DeploymentTargets;
-using Microsoft.Win32;
 using Telerik.Windows.Controls;
 using UFH.Application.Attributes;
 using UFH.Application.Extensions;
+using UFH.Application.Helpers;
 using UFH.Application.Messages;
 using UFH.Application.Models.ModelBase;
 using UFH.Application.Properties;
@@ -37,8 +36,6 @@ namespace UFH.Application.Models
     /// </summary>
     public class MainViewModel : ViewModel, IMainViewModel
     {
-        public const string DevicesSourceDescriptionKey = "DevicesSourceDescription";
-
         private readonly IMineVexManager _manager;
         private readonly ITargetsDiscoveryService _discoveryService;
         private readonly IAptService _aptService;
@@ -49,7 +46,6 @@ namespace UFH.Application.Models
         private readonly IScanTimer _scanTimer;
         private readonly IStatisticsService _statisticsService;
         private readonly ICmcClient _cmcClient;
-        private readonly Lazy<IEntityStorage> _storage;
 
         private string _logInTxt = "Login";
         private bool _logedIn;
@@ -70,7 +66,7 @@ namespace UFH.Application.Models
 
         public MainViewModel(IMineVexManager manager, ITargetsDiscoveryService discoveryService, IAptService aptService, IStorageService storageService,
             IDataService dataService, IScanOperationsManager operationsManager, IScanCounterManager counterManager, IScanTimer scanTimer,
-            IStatisticsService statisticsService, IProxySettingsViewModel proxySettings, ICmcClient cmcClient, Lazy<IEntityStorage> storage,
+            IStatisticsService statisticsService, IProxySettingsViewModel proxySettings, ICmcClient cmcClient,
             StartScanDomainViewModel domainViewModel)
         {
             _manager = manager;
@@ -83,15 +79,14 @@ namespace UFH.Application.Models
             _scanTimer = scanTimer;
             _statisticsService = statisticsService;
             _cmcClient = cmcClient;
-            _storage = storage;
             ProxySettings = proxySettings;
             DomainViewModel = domainViewModel;
             PreviousScansViewModel = new PreviousScansViewModel(operationsManager.Operations);
 
             _scanTimer.Tick += (s, e) => RaisePropertyChanged(nameof(ElapsedTime));
             _manager.ValkyrieAnalyzeStarted += (s, e) => _isCloudScanStarted = true;
-            _manager.ValkyrieAnalyzeProgressChanged += (s, e) => RunOnUi(ShowCurrentResults);
-            _manager.FlsAnalyzeProgressChanged += (s, e) => RunOnUi(ShowCurrentResults);
+            _manager.ValkyrieAnalyzeProgressChanged += (s, e) => RunOnUi(() => ShowCurrentResults());
+            _manager.FlsAnalyzeProgressChanged += (s, e) => RunOnUi(() => ShowCurrentResults());
             _manager.ValkyrieAnalyzeCompleted += OnValkyrieAnalyzeCompleted;
 
             StartScanCommand = new DelegateCommand(_ => MessageManager.Instance.Send(new AppMessage<object> { Type = MessageTypes.StartScan, Action = isQuickScan => StartScan((bool)isQuickScan) }), _ => IsScanInProgress == false);
@@ -284,13 +279,10 @@ namespace UFH.Application.Models
         public async void CallOnLoaded()
         {
             _cmcClient.ApplicationLaunched(new ApplicationLaunchedRequest { ProductIdentifier = ((int)Applications.UFH).ToString(), ProductVersion = Assembly.GetEntryAssembly()?.GetName().Version?.ToString() });
-            using (var db = _storage.Value.Context)
-            {
-                var addresses = db.EmailRepository.EntityQuery.Select(e => e.Address).Distinct().ToArray();
-                Email = string.Join(", ", addresses);
-                _manager.InitEmail(addresses);
-            }
+            var addresses = _dataService.GetEmailAddresses();
+            Email = string.Join(", ", addresses);
             RaisePropertyChanged(nameof(Email));
+            _manager.InitEmail(addresses);
             _operationsManager.Refresh();
             await DiscoverNetworkAsync();
         }
@@ -301,8 +293,7 @@ namespace UFH.Application.Models
         /// </summary>
         public void AcceptEula()
         {
-            using (var key = RegistryKey.OpenBaseKey(RegistryHive.LocalMachine, Environment.Is64BitOperatingSystem ? RegistryView.Registry64 : RegistryView.Registry32))
-            using (var regKey = key.CreateSubKey("SOFTWARE\\PELREVO\\UFH"))
+            using (var regKey = RegistryHelper.OpenProgramKey())
                 regKey?.SetValue("EULAVersion", typeof(EULAVersionAttribute).Assembly.GetEULAVersionAttribute());
             CallOnLoaded();
         }
@@ -377,10 +368,9 @@ namespace UFH.Application.Models
                     throw new InvalidOperationException("Please select the computers to scan.");
 
                 var source = new DevicesSourceDescription { Type = TargetSource, Description = TargetSource == ETargetsDiscovererType.NetworkAddresses ? IpAddresses : TargetSource.ToString() };
-                _storageService.SetValue(DevicesSourceDescriptionKey, source);
                 var scanner = _aptService.CreateScanner(targets, source, isQuickScan, TcpPort, UdpPort, Login, Password);
                 scanner.ScanInProgress += (s, e) => RunOnUi(() => Percentage = e.Percentage);
-                scanner.ComputerScanCompleted += (s, e) => RunOnUi(ShowCurrentResults);
+                scanner.ComputerScanCompleted += (s, e) => RunOnUi(() => ShowCurrentResults());
                 scanner.ScanCompleted += OnScanCompleted;
 
                 _stopRequested = false;
@@ -422,8 +412,7 @@ namespace UFH.Application.Models
             RunOnUi(() =>
             {
                 _scanTimer.Stop();
-                ShowCurrentResults();
-                _finishedCounts = _statisticsService.GetVerdictCounts();
+                _finishedCounts = _statisticsService.GetVerdictCounts(ShowCurrentResults());
                 _cmcClient.ScanFinished(new ScanFinishedRequest
                 {
                     ScanStatus = _stopRequested ? CmcScanStatus.Interrupted : e.SucceededCount == 0 && e.TotalCount > 0 ? CmcScanStatus.Failed : CmcScanStatus.Success,
@@ -453,14 +442,14 @@ namespace UFH.Application.Models
         {
             RunOnUi(() =>
             {
-                ShowCurrentResults();
+                var computers = ShowCurrentResults();
                 _operationsManager.Refresh();
                 if (e.Error != null && !e.Cancelled)
                 {
                     OnError(e.Error);
                     return;
                 }
-                var counts = _statisticsService.GetVerdictCounts();
+                var counts = _statisticsService.GetVerdictCounts(computers);
                 _cmcClient.ScanUpdated(new ScanUpdatedRequest
                 {
                     CountOfNewUnknownFilesAfterTheScanWasFinished = Math.Max(0, counts.Unknown - _finishedCounts.Unknown),
@@ -469,11 +458,16 @@ namespace UFH.Application.Models
             });
         }
 
-        private void ShowCurrentResults()
+        /// <summary>
+        /// The rows of the scan of this session; the lists show them unless they show a previous
+        /// scan.
+        /// </summary>
+        private ThreatInfoItem[] ShowCurrentResults()
         {
-            if (!CurrentScanAvailable)
-                return;
-            ShowResults(_dataService.GetCurrentResults());
+            var computers = _dataService.GetCurrentResults();
+            if (CurrentScanAvailable)
+                ShowResults(computers);
+            return computers;
         }
 
         private void ShowResults(ThreatInfoItem[] computers)
@@ -584,12 +578,6 @@ namespace UFH.Application.Models
             ErrorOccurred?.Invoke(this, new DomainEventArgs { Exception = e });
         }
 
-        private void Set<T>(ref T field, T value, string propertyName)
-        {
-            field = value;
-            RaisePropertyChanged(propertyName);
-        }
-
         /// <summary>
         /// Queued, so a worker of the core never waits on the UI thread.
         /// </summary>
@@ -616,11 +604,7 @@ namespace UFH.Application.Models
         public string ValkyrieDetailsLink
         {
             get => _valkyrieDetailsLink;
-            set
-            {
-                _valkyrieDetailsLink = value;
-                RaisePropertyChanged(nameof(ValkyrieDetailsLink));
-            }
+            set => Set(ref _valkyrieDetailsLink, value, nameof(ValkyrieDetailsLink));
         }
     }
 }

@@ -41,11 +41,13 @@ namespace UFH.Application.Models
         public bool IsBusy
         {
             get => _isBusy;
-            set
-            {
-                _isBusy = value;
-                RaisePropertyChanged(nameof(IsBusy));
-            }
+            set => Set(ref _isBusy, value, nameof(IsBusy));
+        }
+
+        protected void Set<T>(ref T field, T value, string propertyName)
+        {
+            field = value;
+            RaisePropertyChanged(propertyName);
         }
 
         protected virtual void InvokeViewLoaded(object arg)

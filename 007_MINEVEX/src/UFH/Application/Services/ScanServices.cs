@@ -68,6 +68,7 @@ namespace UFH.Application.Services
         ThreatInfoItem[] GetCurrentResults();
         ThreatInfoItem[] GetStoredResults(Guid operationUid);
         IScanOperation[] GetPreviousScans(string keyword);
+        string[] GetEmailAddresses();
         ThreatInfoItem[] GetFiles(IEnumerable<ThreatInfoItem> computers);
     }
 
@@ -135,6 +136,17 @@ namespace UFH.Application.Services
                 return db.AptScanOperationResultRepository.Search(keyword)
                     .Select(o => new ScanOperation(o, o.ValkyrieOperationInfo?.ScanId == null ? null : _manager.GetValkyrieDetailsLink(o.ValkyrieOperationInfo.ApiKey, o.ValkyrieOperationInfo.ScanId)))
                     .OrderByDescending(o => o.Started).ToArray<IScanOperation>();
+            }
+        }
+
+        /// <summary>
+        /// The addresses the results were last e-mailed to.
+        /// </summary>
+        public string[] GetEmailAddresses()
+        {
+            using (var db = _storage.Value.Context)
+            {
+                return db.EmailRepository.EntityQuery.Select(e => e.Address).Distinct().ToArray();
             }
         }
 
@@ -321,12 +333,12 @@ namespace UFH.Application.Services
     }
 
     /// <summary>
-    /// How many distinct files of the current scan are unknown and how many malicious, by their
-    /// final verdict (lookup and cloud).
+    /// How many distinct files of the current scan's rows are unknown and how many malicious, by
+    /// their final verdict (lookup and cloud).
     /// </summary>
     public interface IStatisticsService
     {
-        (int Unknown, int Malicious) GetVerdictCounts();
+        (int Unknown, int Malicious) GetVerdictCounts(IEnumerable<ThreatInfoItem> computers);
     }
 
     public class StatisticsService : IStatisticsService
@@ -338,9 +350,9 @@ namespace UFH.Application.Services
             _dataService = dataService;
         }
 
-        public (int Unknown, int Malicious) GetVerdictCounts()
+        public (int Unknown, int Malicious) GetVerdictCounts(IEnumerable<ThreatInfoItem> computers)
         {
-            var files = _dataService.GetFiles(_dataService.GetCurrentResults());
+            var files = _dataService.GetFiles(computers);
             return (files.Count(f => f.FinalVerdict == FinalVerdict.Unknown), files.Count(f => f.FinalVerdict == FinalVerdict.Malware));
         }
     }
