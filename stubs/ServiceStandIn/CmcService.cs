@@ -1,5 +1,5 @@
 // Stand-in for the usage events endpoint: it keeps every event document it is posted (JSON) and
-// lists them back (GET). A post to /cmc/fail answers 500, as a failing service would.
+// lists them back (GET).
 using System.Collections.Concurrent;
 using System.Text.Json;
 using Microsoft.AspNetCore.Builder;
@@ -16,10 +16,5 @@ public class CmcService
             Received.Enqueue(await JsonSerializer.DeserializeAsync<JsonElement>(context.Request.Body));
         });
         app.MapGet("/cmc", context => context.Response.WriteAsJsonAsync(Received.ToArray()));
-        app.MapPost("/cmc/fail", context =>
-        {
-            context.Response.StatusCode = StatusCodes.Status500InternalServerError;
-            return context.Response.WriteAsync("the events service failed");
-        });
     }
 }

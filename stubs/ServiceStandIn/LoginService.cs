@@ -11,6 +11,8 @@ using Microsoft.AspNetCore.Http;
 
 public class LoginService
 {
+    public const string Success = "SUCCESS_AUTHENTICATION";
+
     private readonly Dictionary<string, string> _accounts;
 
     public LoginService(string accountsPath)
@@ -25,23 +27,23 @@ public class LoginService
         {
             var body = await JsonSerializer.DeserializeAsync<Dictionary<string, string>>(context.Request.Body);
             var code = Check(body.GetValueOrDefault("email"), body.GetValueOrDefault("password"));
-            await context.Response.WriteAsJsonAsync(code == "SUCCESS_AUTHENTICATION"
+            await context.Response.WriteAsJsonAsync(code == Success
                 ? (object)new { code, data = new { token = Guid.NewGuid().ToString("N") } }
                 : new { code });
         });
         app.MapGet("/sso/check-auth", context =>
         {
-            var code = Check(context.Request.Headers["email"], context.Request.Headers["password"]) == "SUCCESS_AUTHENTICATION" ? "SUCCESS_AUTHENTICATED" : "ERR_NOT_AUTHENTICATED";
+            var code = Check(context.Request.Headers["email"], context.Request.Headers["password"]) == Success ? "SUCCESS_AUTHENTICATED" : "ERR_NOT_AUTHENTICATED";
             return context.Response.WriteAsJsonAsync(new { code });
         });
     }
 
-    private string Check(string email, string password)
+    public string Check(string email, string password)
     {
         if (string.IsNullOrEmpty(email) || string.IsNullOrEmpty(password))
             return "ERR_MISSING_PARAM";
         if (!_accounts.TryGetValue(email, out var known))
             return "ERR_USER_NOT_FOUND";
-        return known == password ? "SUCCESS_AUTHENTICATION" : "ERR_AUTHENTICATION";
+        return known == password ? Success : "ERR_AUTHENTICATION";
     }
 }

@@ -26,11 +26,12 @@ public static class StandIn
         builder.Logging.SetMinimumLevel(LogLevel.Warning);
         var app = builder.Build();
         var hashes = HashList.Load(hashListPath);
-        valkyrie = new ValkyrieService(hashes);
+        var login = new LoginService(Path.Combine(Path.GetDirectoryName(hashListPath), "accounts.txt"));
+        login.Map(app);
+        valkyrie = new ValkyrieService(hashes, login);
         valkyrie.Map(app);
         cmc = new CmcService();
         cmc.Map(app);
-        new LoginService(Path.Combine(Path.GetDirectoryName(hashListPath), "accounts.txt")).Map(app);
         return app;
     }
 }

@@ -1,6 +1,7 @@
 // Stand-in for the cloud analysis (Valkyrie) web API: form posts in, snake_case JSON out, with
 // return_code numbers as Valkyrie.WebApiProvider.Enums has them. Its answers come from the hash
-// list and from what it was sent; the licence registration always refuses.
+// list and from what it was sent; the account registration knows the sign-in stand-in's accounts,
+// and the licence registration always refuses.
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
@@ -28,14 +29,16 @@ public class ValkyrieService
     }
 
     private readonly HashList _hashes;
+    private readonly LoginService _accounts;
     private readonly ConcurrentDictionary<string, string> _keys = new ConcurrentDictionary<string, string>();
     private readonly ConcurrentDictionary<string, string> _tokens = new ConcurrentDictionary<string, string>();
     private readonly ConcurrentDictionary<string, string> _analyses = new ConcurrentDictionary<string, string>();
     private readonly ConcurrentDictionary<string, ValkyrieVerdict> _analysed = new ConcurrentDictionary<string, ValkyrieVerdict>(StringComparer.OrdinalIgnoreCase);
 
-    public ValkyrieService(HashList hashes)
+    public ValkyrieService(HashList hashes, LoginService accounts)
     {
         _hashes = hashes;
+        _accounts = accounts;
     }
 
     public ConcurrentDictionary<string, Scan> Scans { get; } = new ConcurrentDictionary<string, Scan>();
@@ -48,8 +51,8 @@ public class ValkyrieService
         });
         Post(app, "fvs_register_with_cam_credentials", form =>
         {
-            if (string.IsNullOrEmpty(form["user_name"]) || string.IsNullOrEmpty(form["password"]))
-                return new { return_code = Refused, api_key = "", result_description = "User name and password are required.", result_message = "FAILED" };
+            if (_accounts.Check(form["user_name"], form["password"]) != LoginService.Success)
+                return new { return_code = Refused, api_key = "", result_description = "The user name or password is not valid.", result_message = "FAILED" };
             var key = Guid.NewGuid().ToString("N");
             _keys[key] = form["user_name"];
             return new { return_code = 0, api_key = key, result_description = "", result_message = "SUCCESS" };
@@ -99,7 +102,7 @@ public class ValkyrieService
 
     /// <summary>
     /// The file must have the SHA-1 its token was given for; it then gets that hash's verdict from
-    /// the list, or Clean.
+    /// the list (upload-only entries included), or Undetected when the list does not know it.
     /// </summary>
     private async Task<object> SubmitAuto(IFormCollection form)
     {
@@ -111,7 +114,7 @@ public class ValkyrieService
             if (!string.Equals(actual, sha1, StringComparison.OrdinalIgnoreCase))
                 return Error(HashMismatch, "The file does not match its SHA-1");
         }
-        _analysed[sha1] = _hashes.TryGet(sha1, out var verdict) ? verdict : ValkyrieVerdict.Clean;
+        _analysed[sha1] = _hashes.TryGetUploaded(sha1, out var verdict) ? verdict : ValkyrieVerdict.Undetected;
         var id = Guid.NewGuid().ToString("N");
         _analyses[id] = sha1;
         return new { return_code = (int)ErrorCodesEnum.Success, analysis_id = id };

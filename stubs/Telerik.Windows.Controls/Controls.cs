@@ -209,8 +209,6 @@ namespace Telerik.Windows.Controls
         public bool CanExecute(object parameter) => _canExecute?.Invoke(parameter) ?? true;
 
         public void Execute(object parameter) => _execute(parameter);
-
-        public void InvalidateCanExecute() => CommandManager.InvalidateRequerySuggested();
     }
 
     public static class ChildrenOfTypeExtensions

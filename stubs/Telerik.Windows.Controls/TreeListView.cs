@@ -35,7 +35,6 @@ namespace Telerik.Windows.Controls
     {
         public RadTreeListView()
         {
-            AutoGenerateColumns = false;
             IsReadOnly = true;
         }
 
@@ -62,16 +61,6 @@ namespace Telerik.Windows.Controls
             Sorting?.Invoke(this, args);
             eventArgs.Handled = args.Cancel;
             base.OnSorting(eventArgs);
-        }
-
-        /// <summary>
-        /// The values a column's filter offers; handlers may replace them.
-        /// </summary>
-        public IEnumerable GetDistinctValues(DataGridColumn column)
-        {
-            var args = new GridViewDistinctValuesLoadingEventArgs(column, Items.Cast<object>().Distinct().ToArray());
-            DistinctValuesLoading?.Invoke(this, args);
-            return args.ItemsSource;
         }
     }
 }

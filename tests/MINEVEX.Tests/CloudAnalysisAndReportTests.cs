@@ -35,7 +35,7 @@ namespace MINEVEX.Tests
         public void UnknownFilesAreAnalysedInTheCloudAndReported()
         {
             var unknownFile = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".exe");
-            File.WriteAllText(unknownFile, "an unknown program " + Guid.NewGuid());
+            File.WriteAllText(unknownFile, "an unknown program");
             var unknownSha1 = Sha1Of(unknownFile);
             var computer = ScanPipelineTests.Computer("pc-cloud", true);
             var other = ScanPipelineTests.Computer("pc-other", true);
@@ -54,7 +54,7 @@ namespace MINEVEX.Tests
 
             var started = false;
             _manager.ValkyrieAnalyzeStarted += (s, e) => started = true;
-            _manager.StartValkyrieAnalysis(null, null, null, "user", "secret", null, "UFH");
+            _manager.StartValkyrieAnalysis(null, null, null, "user@example.org", "secret", null, "UFH");
             ScanPipelineTests.WaitFor(() => started);
             var scanId = _standIn.Valkyrie.Scans.Single(s => _manager.GetValkyrieDetailsLink().EndsWith("?scan_id=" + s.Key)).Key;
             Assert.StartsWith(_standIn.BaseUri + "signup_apikey/" + _standIn.Valkyrie.Scans[scanId].ApiKey, _manager.GetValkyrieDetailsLink());

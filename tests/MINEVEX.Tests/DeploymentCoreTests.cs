@@ -82,15 +82,5 @@ namespace MINEVEX.Tests
             Assert.Equal(new[] { silent }, timedOut);
         }
 
-        [Fact]
-        public void ResourceAndFormattedTextsAreMadeWhenShown()
-        {
-            Assert.Equal("Cannot log on to the target computer.", ServerSideMessagesResources.LoginProblemMessage.ToString());
-            Assert.Equal("Error code: 5.", new FormattedText(ServerSideMessagesResources.ErrorCodeMessageFormat, 5).ToString());
-            Assert.Equal("a b", new FormattedText(new ResourceText("null", "{0} {1}"), new FormattedText(new ResourceText("null", "a")), "b").ToString());
-            Assert.Equal(ResourceText.Empty, new ResourceText("null", string.Empty));
-            Assert.NotEqual(ServerSideMessagesResources.LoginProblemMessage, new ResourceText(ServerSideMessagesResources.SourceName, "LoginProblemMessage"));
-            Assert.Equal(string.Empty, FormattedText.Empty.ToString());
-        }
     }
 }

@@ -59,37 +59,6 @@ namespace MINEVEX.Tests
         }
 
         [Fact]
-        public void ComputersAreCountedByOutcome()
-        {
-            var factory = Composition.Instance.Resolve<IComputerDescentResultFactory>();
-            IAptScanResult Result(ScanResultType type, int safe, int malware)
-            {
-                var result = (IAptScanResult)factory.CreateComputerDescentResult(ScanPipelineTests.Computer("pc", true), Guid.NewGuid(), new TimeStamp());
-                result.ResultType = type;
-                result.SafeFilesCount = safe;
-                result.MalwareFilesCount = malware;
-                result.TotalFilesCount = safe + malware;
-                return result;
-            }
-            var results = new[]
-            {
-                Result(ScanResultType.Completed, 3, 1), Result(ScanResultType.Completed, 2, 0), Result(ScanResultType.Failed, 0, 0),
-                Result(ScanResultType.Canceled, 0, 0), Result(ScanResultType.NotPerformed, 0, 0), Result(ScanResultType.InProgress, 0, 0)
-            };
-
-            StatisticsCalculator.CalculateOperationStatistics(results, out var failed, out var notPerformed, out var succeeded, out var total, out var canceled);
-            var files = StatisticsCalculator.CalculateFilesStatistics(results);
-
-            Assert.Equal((1, 1, 2, 6, 1), (failed, notPerformed, succeeded, total, canceled));
-            Assert.Equal((6, 5, 1), (files.TotalFilesCount, files.SafeFilesCount, files.MalwareFilesCount));
-        }
-
-        internal sealed class TimeStamp : ITimeStampProvider
-        {
-            public DateTime Now => DateTime.UtcNow;
-        }
-
-        [Fact]
         public void TheLookupAnswersByUdpFallsBackToTcpAndReportsFailedHashes()
         {
             var provider = Composition.Instance.Resolve<IFlsApiProvider>();

@@ -46,7 +46,7 @@ namespace MINEVEX.Tests
             Assert.True(Guid.TryParse(values["aid"], out _));
             Assert.False(values.ContainsKey("sid"));
 
-            _composition.Resolve<ICmcWebApiProvider>().SetBaseUri(new Uri(_standIn.BaseUri, "cmc/fail"));
+            _composition.Resolve<ICmcWebApiProvider>().SetBaseUri(new Uri("http://127.0.0.1:1/"));
             var count = _standIn.Cmc.Received.Count;
             client.ApplicationClosed(new ApplicationClosedRequest { SId = "session" });
             Assert.Equal(count, _standIn.Cmc.Received.Count);

@@ -34,7 +34,7 @@ namespace MINEVEX.Tests
             IAptScanResult Result(string name, bool canceled, params (string sha1, string cloud)[] files)
             {
                 var computer = ScanPipelineTests.Computer(name, true);
-                var result = (IAptScanResult)factory.CreateComputerDescentResult(computer, Guid.NewGuid(), new DescentAndLookupTests.TimeStamp());
+                var result = (IAptScanResult)factory.CreateComputerDescentResult(computer, Guid.NewGuid(), new TimeStamp());
                 result.SetAptReportInstance(new AptReport { Modules = files.Select(f => new Module { Sha1 = f.sha1, Path = $@"C:\{name}\{f.sha1}.exe", Cloud = Enum.Parse<CloudVerdict>(f.cloud) }).ToArray() });
                 ((MINEVEX.DeploymentCore.Descent.IComputerDescentResultInternal)result).SetOperationDescentResult(
                     new MINEVEX.DeploymentCore.Descent.OperationDescentResult(!canceled, null, null, null, null, 0, canceled));
@@ -51,6 +51,11 @@ namespace MINEVEX.Tests
             Assert.Equal(new[] { "a", "d" }, files.Keys.OrderBy(k => k));
             Assert.Equal(new[] { @"\\127.0.0.1\C:\pc1\a.exe", @"\\127.0.0.1\C:\pc2\A.exe" }, files["a"].FilePathes);
             Assert.False(helper.ShouldSendToValkyrie(new MINEVEX.Core.FlsResult("x", CloudVerdict.NoVerdict)));
+        }
+
+        internal sealed class TimeStamp : MINEVEX.DeploymentCore.Descent.ITimeStampProvider
+        {
+            public DateTime Now => DateTime.UtcNow;
         }
     }
 }

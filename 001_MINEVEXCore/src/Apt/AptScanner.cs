@@ -99,8 +99,8 @@ namespace MINEVEX.Core.Apt
         }
 
         /// <summary>
-        /// Returns at once. The scanner is created and started on a thread-pool thread through the
-        /// delegate's BeginInvoke.
+        /// Returns at once. The scanner is created and started on a thread-pool thread through a
+        /// task.
         /// </summary>
         public void BeginScan(string camLogin, SecureString camPass, string camLicenseID, object state = null)
         {

@@ -103,8 +103,8 @@ namespace MINEVEX.Core.CMC
         }
 
         /// <summary>
-        /// Send failures after the body is written are logged and swallowed, so callers never learn
-        /// that an event was not delivered.
+        /// Send failures are logged and swallowed, so callers never learn that an event was not
+        /// delivered.
         /// </summary>
         private static void Post(string url, object obj)
         {
@@ -121,15 +121,13 @@ namespace MINEVEX.Core.CMC
             request.ContentLength = data.Length;
             request.ContentType = "application/json";
             request.Proxy = ProxySettings.Proxy;
-            // Connection errors raised here while opening the request stream are outside the try
-            // and propagate to the caller.
-            using (var stream = request.GetRequestStream())
-            {
-                stream.Write(data, 0, data.Length);
-            }
-
             try
             {
+                using (var stream = request.GetRequestStream())
+                {
+                    stream.Write(data, 0, data.Length);
+                }
+
                 // The response is only disposed; its length is read but never used.
                 using (var response = (HttpWebResponse)request.GetResponse())
                 {

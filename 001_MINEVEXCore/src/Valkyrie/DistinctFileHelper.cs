@@ -35,7 +35,7 @@ namespace MINEVEX.Core.Valkyrie
             return files;
         }
 
-        public virtual bool ShouldSendToValkyrie(IFlsResult module)
+        public bool ShouldSendToValkyrie(IFlsResult module)
         {
             return module.IsUnknown();
         }

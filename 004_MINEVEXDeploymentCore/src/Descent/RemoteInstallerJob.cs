@@ -1,4 +1,3 @@
-using System.Threading;
 using MINEVEX.Common;
 using MINEVEX.DeploymentCore.Descent.Helpers;
 using MINEVEX.DeploymentCore.Messages;
@@ -23,13 +22,6 @@ namespace MINEVEX.DeploymentCore.Descent
             _changeTrackingSubSystem = changeTrackingSubSystem;
             _scanner = scanner;
             _computer = computer;
-        }
-
-        public Thread DescentThread { get; private set; }
-
-        public void SetDescentThread()
-        {
-            DescentThread = Thread.CurrentThread;
         }
 
         public void OnDescentCallback(DescentStatus status, int win32Error, string errorMessage)

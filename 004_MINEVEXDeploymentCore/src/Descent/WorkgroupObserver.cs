@@ -20,13 +20,11 @@ namespace MINEVEX.DeploymentCore.Descent
         }
 
         /// <summary>
-        /// Runs the search asynchronously. The delegate itself is passed as state so EndSearch can
-        /// call EndInvoke on it.
+        /// Runs the search asynchronously on a task, whose AsyncState is the search's delegate.
         /// </summary>
         public IAsyncResult BeginSearch(string path, Action<IComputer[]> foundComputersAction, AsyncCallback callback = null)
         {
             Action act = () => FindComputers(path, foundComputersAction);
-            // The search runs as a task, which is the IAsyncResult; its AsyncState is the action.
             var task = Task.Factory.StartNew(state => act(), act);
             task.ContinueWith(t => callback?.Invoke(t));
             return task;

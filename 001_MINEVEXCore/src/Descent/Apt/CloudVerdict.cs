@@ -32,6 +32,9 @@ namespace MINEVEX.Core.Descent.Apt
         /// <summary>
         /// The lookup of the file failed here.
         /// </summary>
-        NotAnalyzed
+        NotAnalyzed,
+
+        [XmlEnum("sample")]
+        Sample
     };
 }

@@ -34,11 +34,10 @@ namespace MINEVEX.DeploymentCore.Descent.Helpers
     }
 
     /// <summary>
-    /// Told when the descent on a target starts on its thread and how it ended.
+    /// Told how the descent on a target ended.
     /// </summary>
     public interface IDescentCallback
     {
-        void SetDescentThread();
         void OnDescentCallback(DescentStatus status, int win32Error, string errorMessage);
     }
 

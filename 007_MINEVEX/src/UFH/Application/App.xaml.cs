@@ -72,7 +72,10 @@ namespace UFH.Application
 				ThreadHelper.Instance.RunOnThread(() =>
 				{
 					_eulaCurrentVersion = typeof(EULAVersionAttribute).Assembly.GetEULAVersionAttribute();
-					using(var regKey = RegistryHelper.OpenProgramKey())
+					// The view is picked to match the OS bitness so a 32-bit process reads the
+					// same key as a 64-bit one instead of the redirected copy.
+					using(var key = RegistryKey.OpenBaseKey(RegistryHive.LocalMachine, Environment.Is64BitOperatingSystem? RegistryView.Registry64 : RegistryView.Registry32))
+					using(var regKey = key.CreateSubKey("SOFTWARE\\PELREVO\\UFH"))
 					_eulaVersion = regKey != null ? regKey.GetValue("EULAVersion") as string : String.Empty;
 				});
 

@@ -49,7 +49,6 @@ namespace MINEVEX.DeploymentCore.Descent.Helpers.Transport
             DescentHelper dh = null;
             try
             {
-                tp.DescentCallback.SetDescentThread();
                 ThrowIfCancelled(tp);
                 dh = CreateDescentHelper(tp);
                 dh.Connected += OnRemotelyConnected;

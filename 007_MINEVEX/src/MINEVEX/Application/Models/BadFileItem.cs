@@ -17,8 +17,9 @@ namespace MINEVEX.Application.Models
         /// </value>
         public bool IsUnknown
         {
-            // Since IsMalware needs Malware, a file is never both unknown and malware.
-            get { return Cloud == CloudVerdict.Unknown; }
+            // Both the Unknown and Sample verdicts count as unknown. Since IsMalware needs
+            // Malware, a file is never both unknown and malware.
+            get { return Cloud == CloudVerdict.Unknown || Cloud == CloudVerdict.Sample; }
         }
 
         /// <summary>

@@ -16,6 +16,7 @@ using MINEVEX.Core.Valkyrie;
 using MINEVEX.DeploymentCore;
 using MINEVEX.DeploymentCore.Directory;
 using MINEVEX.DeploymentCore.Facade.Descent.DataContracts.DeploymentTargets;
+using Microsoft.Win32;
 using Telerik.Windows.Controls;
 using UFH.Application.Attributes;
 using UFH.Application.Extensions;
@@ -293,7 +294,8 @@ namespace UFH.Application.Models
         /// </summary>
         public void AcceptEula()
         {
-            using (var regKey = RegistryHelper.OpenProgramKey())
+            using (var key = RegistryKey.OpenBaseKey(RegistryHive.LocalMachine, Environment.Is64BitOperatingSystem ? RegistryView.Registry64 : RegistryView.Registry32))
+            using (var regKey = key.CreateSubKey("SOFTWARE\\PELREVO\\UFH"))
                 regKey?.SetValue("EULAVersion", typeof(EULAVersionAttribute).Assembly.GetEULAVersionAttribute());
             CallOnLoaded();
         }
@@ -361,11 +363,10 @@ namespace UFH.Application.Models
 
         private async void StartScan(bool isQuickScan)
         {
+            IsScanInProgress = true;
             try
             {
                 var targets = await GetTargetsAsync();
-                if (targets.Length == 0)
-                    throw new InvalidOperationException("Please select the computers to scan.");
 
                 var source = new DevicesSourceDescription { Type = TargetSource, Description = TargetSource == ETargetsDiscovererType.NetworkAddresses ? IpAddresses : TargetSource.ToString() };
                 var scanner = _aptService.CreateScanner(targets, source, isQuickScan, TcpPort, UdpPort, Login, Password);
@@ -378,7 +379,6 @@ namespace UFH.Application.Models
                 ShowResult = false;
                 SelectedItems.Clear();
                 CurrentScanAvailable = true;
-                IsScanInProgress = true;
                 Percentage = 0;
                 _scanTimer.Start();
                 _aptService.BeginScan(scanner);
@@ -393,6 +393,7 @@ namespace UFH.Application.Models
             }
             catch (Exception e)
             {
+                IsScanInProgress = false;
                 OnError(e);
             }
         }
