@@ -62,12 +62,13 @@ namespace MINEVEX.COT.Login
         private static void SetSecurityCamCredentials(string login, string password, string licenseID = null)
         {
             var instance = Instance;
-            // Login and password together take precedence. The license ID is stored only when
-            // either of them is blank.
+            // Login and password together take precedence and clear a license ID stored before.
+            // The license ID is stored only when either of them is blank.
             if (!(string.IsNullOrWhiteSpace(login) || string.IsNullOrWhiteSpace(password)))
             {
                 instance.Login = login;
                 instance.Password = password.ConvertToSecureString();
+                instance.LicenseID = null;
                 instance.CanApplay = true;
             }
             else

@@ -72,7 +72,7 @@ namespace MINEVEX.Tests
                 // stage;processed;size;total;enumerated size;unknown;empty;failed;empty found;safe;malware;skipped;no verdict;fault
                 WriteStatus(helper, $"{(int)EnAptStage.EnApt_Complete};10;100;12;1000;3;1;2;1;4;1;2;5;");
                 Assert.True(run.Wait(TimeSpan.FromSeconds(10)));
-                Assert.Equal((10, 4, 5, 2), (completed.TotalFilesScanned, completed.UnknownFilesFound, completed.NoVerdictFilesCount, completed.SkippedFilesCount));
+                Assert.Equal((10, 4, 5, 2, 4, 1), (completed.TotalFilesScanned, completed.UnknownFilesFound, completed.NoVerdictFilesCount, completed.SkippedFilesCount, completed.SafeFilesFound, completed.MalwaresFound));
                 Assert.Equal("<report />", resultsFile);
             }
             finally

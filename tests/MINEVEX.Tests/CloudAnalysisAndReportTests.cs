@@ -68,6 +68,8 @@ namespace MINEVEX.Tests
             using (var db = storage.Context)
             {
                 Assert.Equal(new[] { "it@example.org" }, db.EmailRepository.EntityQuery.Select(e => e.Address).ToArray());
+                _manager.InitEmail(new[] { "next@example.org" });
+                Assert.Equal(new[] { "next@example.org" }, db.EmailRepository.EntityQuery.Select(e => e.Address).ToArray());
                 var scan = db.ValkyrieScansRepository.GetByOperationUid(_manager.AggregatedScanResults.OperationUid);
                 Assert.Equal(scanId, scan.ScanId);
                 ScanPipelineTests.WaitFor(() => db.ValkyrieFilesRepository.GetByScanId(scan.AptScanOperationResultId).Any(f => f.Sha1 == unknownSha1 && f.Verdict == DAL.Entities.ValkyrieVerdict.Clean));

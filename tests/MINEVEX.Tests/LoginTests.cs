@@ -52,6 +52,7 @@ namespace MINEVEX.Tests
 
             var licence = SecurityCamCredentials.SetCredentials("user@example.org", " ", "LIC-2");
             Assert.Equal(("LIC-2", true), (licence.LicenseID, licence.CanApplay));
+            Assert.Null(SecurityCamCredentials.SetCredentials("user@example.org", "secret", null).LicenseID);
 
             Assert.False(SecurityCamCredentials.SetCredentials(null, null, null).CanApplay);
             SecurityCamCredentials.Reset();

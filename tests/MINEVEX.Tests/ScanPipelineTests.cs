@@ -185,12 +185,14 @@ namespace MINEVEX.Tests
                 Assert.Equal(ScanResultType.Canceled, context.ScanResults.Single(r => r.TargetUid == stopped.Uid).ResultType);
             }
 
+            // More computers than the ten worked on at a time: the last waits its turn and is
+            // stopped before it starts.
             using (var gate = new Gate())
             {
-                var (_, completed) = StartScan(gate, _standIn, Computer("pc-1", true), Computer("pc-2", true));
+                var (_, completed) = StartScan(gate, _standIn, Enumerable.Range(1, 11).Select(i => Computer("pc-" + i, true)).ToArray());
                 manager.StopScan(new Guid[0]);
                 gate.Release();
-                Assert.Equal(2, Within(completed).CanceledCount);
+                Assert.Equal(11, Within(completed).CanceledCount);
             }
         }
     }

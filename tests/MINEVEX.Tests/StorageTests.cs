@@ -1,6 +1,7 @@
 using System;
 using System.ComponentModel;
 using System.Data.Entity.Infrastructure;
+using System.IO;
 using System.Linq;
 using MINEVEX.DAL.Entities;
 using MINEVEX.DAL.Enums;
@@ -12,7 +13,7 @@ namespace MINEVEX.Tests
 {
     /// <summary>
     /// The local database through EntityStorage.Context, as the program opens it: the SQL Server
-    /// Compact file of the working directory's data folder, here a SQLite file.
+    /// Compact file of the program folder's data folder, here a SQLite file.
     /// </summary>
     public class StorageTests
     {
@@ -67,6 +68,7 @@ namespace MINEVEX.Tests
                 Assert.Equal(new[] { "bb", "cc" }, context.ModulesRepository.GetAll(null).Where(m => m.AptScanResultId == result.Id).Select(m => m.Sha1).OrderBy(h => h));
                 Assert.Null(context.AptScanOperationResultRepository.GetByOperationUid(Guid.NewGuid()));
             }
+            Assert.True(File.Exists(Path.Combine(AppContext.BaseDirectory, "data", "AptDatabase.sdf")));
         }
 
         [Fact]

@@ -7,14 +7,17 @@ namespace MINEVEX.Tests
     internal static class TestFolder
     {
         /// <summary>
-        /// The program keeps its database in the "data" folder of its working directory; the
-        /// tests work in a temporary one.
+        /// The program keeps its database in the "data" folder of its own folder; the tests start
+        /// it empty there, and work in a temporary working directory.
         /// </summary>
         [ModuleInitializer]
         internal static void UseTemporaryWorkingDirectory()
         {
+            var data = Path.Combine(AppContext.BaseDirectory, "data");
+            Directory.CreateDirectory(data);
+            File.Delete(Path.Combine(data, "AptDatabase.sdf"));
             var folder = Path.Combine(Path.GetTempPath(), "minevex-tests-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(Path.Combine(folder, "data"));
+            Directory.CreateDirectory(folder);
             Environment.CurrentDirectory = folder;
         }
     }

@@ -112,9 +112,8 @@ namespace MINEVEX.Core.Storage
 
         foreach(var file in scanResult.Files)
         {
-          // Files whose cloud lookup failed are not stored as modules. The rest are tagged as
-          // Cloud-sourced verdicts.
-          if (file.Cloud == CloudVerdict.FailedToAnalyze) continue;
+          // Every file is stored, tagged as a Cloud-sourced verdict; one whose lookup failed gets
+          // the program's own lookup verdict later.
           result.Modules.Add(file.MapModule(result.OperationResultId, VerdictSource.Cloud));
         }
 

@@ -150,8 +150,8 @@ namespace MINEVEX.Core.Valkyrie
             if (camRegistration == null || camRegistration.IsEmpty)
                 throw new InvalidOperationException("CAM license or CAM credentials are required");
 
-            // The proxy is created only once. Later credentials do not replace it.
-            if (networkCredential != null && ProxySettings.Proxy == null)
+            // Given proxy credentials replace the proxy set before (the usage events set one too).
+            if (networkCredential != null)
                 ProxySettings.Proxy = GetProxy(networkCredential);
 
             RegisterWithResponse response;

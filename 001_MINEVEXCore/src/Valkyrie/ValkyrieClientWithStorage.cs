@@ -286,11 +286,13 @@ namespace MINEVEX.Core.Valkyrie
         }
 
         /// <summary>
-        /// Sets the email for valkyrie
+        /// Sets the email for valkyrie and keeps it in storage, since the client sends it itself
+        /// when the next scan starts
         /// </summary>
         /// <param name="addresses">The addresses to set</param>
         public void InitEmail(string[] addresses)
         {
+            _storage.UpdateEmails(addresses);
             _valkyrieClient.InitEmail(addresses);
         }
         #endregion

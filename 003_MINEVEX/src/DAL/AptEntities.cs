@@ -42,13 +42,13 @@ namespace MINEVEX.DAL
 		/// </summary>
 		static AptEntities()
 		{
-			// The relative paths resolve against the current working directory. So the "data"
-			// folder is looked for there, and the database file moves if the process starts
-			// elsewhere.
+			// The paths resolve against the program's folder, so the "data" folder is looked for
+			// there, wherever the process starts.
+			var folder = AppDomain.CurrentDomain.BaseDirectory;
 			_connectionString = new SqlCeConnectionStringBuilder
 			{
 				Password = "<database-password>",
-				DataSource = Directory.Exists("data") ? "data\\AptDatabase.sdf" : "AptDatabase.sdf",
+				DataSource = Path.Combine(folder, Directory.Exists(Path.Combine(folder, "data")) ? "data\\AptDatabase.sdf" : "AptDatabase.sdf"),
 				PersistSecurityInfo = true
 			}.ToString();
 			// These settings are appended to the built string as raw text, so they must stay in

@@ -67,10 +67,10 @@ namespace MINEVEX.Core.Descent.Apt
         protected virtual void OnScanCompleted(object sender, AptDescentHelper.ScanCompletedEventArgs args)
         {
             AptInstallAgentThreadParams p = _paramsPerTargetUid[args.TargetUid];
-            // The check adds the no-verdict count, but the text shows only the failed-to-analyze
-            // count, so it can read "Lookup in Progress: 0." when only no-verdict files exist.
+            // Lookup in progress is the sum of files that failed to analyze and files with no
+            // verdict, as in the scan's progress.
             var analyzFailedString = args.FailedToAnalyzeFilesCount + args.NoVerdictFilesCount > 0
-                    ? $"Lookup in Progress: {args.FailedToAnalyzeFilesCount}."
+                    ? $"Lookup in Progress: {args.FailedToAnalyzeFilesCount + args.NoVerdictFilesCount}."
                     : string.Empty;
 
             // The percentage is shown with two decimals and ".00" removed, so 42.00 shows as "42"

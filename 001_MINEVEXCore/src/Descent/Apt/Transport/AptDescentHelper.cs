@@ -416,6 +416,8 @@ namespace MINEVEX.Core.Descent.Apt.Transport
                                 {
                                     TotalFilesScanned = totalFilesCount - SkippedFilesCount,
                                     UnknownFilesFound = UnknownFilesFound,
+                                    SafeFilesFound = safeFilesCount,
+                                    MalwaresFound = malwaresCount,
                                     NoVerdictFilesCount = NoVerdictFilesCount,
                                     FailedToAnalyzeFilesCount = failedToAnalyzeCount,
                                     SkippedFilesCount = SkippedFilesCount

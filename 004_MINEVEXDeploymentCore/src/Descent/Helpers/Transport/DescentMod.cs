@@ -22,6 +22,8 @@ namespace MINEVEX.DeploymentCore.Descent.Helpers.Transport
     /// </summary>
     public abstract class DescentMod : IDescentMod
     {
+        private const string CanceledMessage = "The scan was canceled.";
+
         private readonly ConcurrentDictionary<Guid, InstallAgentThreadParams> _running = new ConcurrentDictionary<Guid, InstallAgentThreadParams>();
 
         protected DescentMod(TaskFactory taskFactory, IChangeTrackingSubSystem changeTrackingSubSystem)
@@ -39,8 +41,22 @@ namespace MINEVEX.DeploymentCore.Descent.Helpers.Transport
         {
             _running[tp.AgentIdentity] = tp;
             // Not bound to the factory's token: a target stopped before its turn still runs, to
-            // report that it was canceled.
-            TaskFactory.StartNew(DeploymentThread, tp, CancellationToken.None);
+            // report that it was canceled, also when a derived thread's first step sees the stop.
+            TaskFactory.StartNew(() =>
+            {
+                try
+                {
+                    DeploymentThread(tp);
+                }
+                catch (OperationCanceledException)
+                {
+                    ProcessErrorOrCancel(DescentStatus.OperationCanceled, 0, CanceledMessage, tp);
+                }
+                finally
+                {
+                    _running.TryRemove(tp.AgentIdentity, out _);
+                }
+            }, CancellationToken.None);
         }
 
         protected virtual void DeploymentThread(object obj)
@@ -65,7 +81,7 @@ namespace MINEVEX.DeploymentCore.Descent.Helpers.Transport
             }
             catch (OperationCanceledException)
             {
-                ProcessErrorOrCancel(DescentStatus.OperationCanceled, 0, "The scan was canceled.", tp);
+                ProcessErrorOrCancel(DescentStatus.OperationCanceled, 0, CanceledMessage, tp);
             }
             catch (DescentException e)
             {
@@ -82,7 +98,6 @@ namespace MINEVEX.DeploymentCore.Descent.Helpers.Transport
                     DescentHelperBeforeRelease(dh);
                     dh.Release();
                 }
-                _running.TryRemove(tp.AgentIdentity, out _);
             }
         }
 

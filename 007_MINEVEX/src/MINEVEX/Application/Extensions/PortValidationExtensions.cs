@@ -6,16 +6,13 @@ namespace MINEVEX.Application.Extensions
         {
             hasError = false;
             ulong port = 0;
-            // A failed parse leaves port at zero, so non-numeric text passes unless empty; only
-            // empty input and values above 65535 are errors.
-            ulong.TryParse(value, out port);
-            if (string.IsNullOrEmpty(value))
+            // Empty input, text that is not a number (such as "-1") and values above 65535 are
+            // errors.
+            if (!ulong.TryParse(value, out port))
             {
                 hasError = true;
                 return "Please specify TCP Port";
             }
-            // Example: "70000" parses to 70000 and is rejected; "-1" fails to parse and passes as
-            // zero.
             if (port > 65535)
             {
                 hasError = true;
@@ -29,8 +26,7 @@ namespace MINEVEX.Application.Extensions
         {
             hasError = false;
             ulong port = 0;
-            ulong.TryParse(value, out port);
-            if (string.IsNullOrEmpty(value))
+            if (!ulong.TryParse(value, out port))
             {
                 hasError = true;
                 return "Please specify UDP Port";

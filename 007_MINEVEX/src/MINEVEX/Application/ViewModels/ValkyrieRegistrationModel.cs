@@ -41,9 +41,9 @@ namespace UFH.Application.Models
     private string _passwordBuffer;
 
     /// <summary>
-    /// Only non-'*' characters are taken as new input, then the buffer is masked again. E.g.
-    /// Password "ab", buffer "**c" gives "abc" and "***"; buffer "**" with Password "abc" truncates
-    /// it to "ab".
+    /// The leading '*'s, up to the password's length, stand for the characters kept; the rest is
+    /// new input, '*' included; then the buffer is masked again. E.g. Password "ab", buffer "**c*"
+    /// gives "abc*" and "****"; buffer "**" with Password "abc" truncates it to "ab".
     /// </summary>
     public string PasswordBuffer
     {
@@ -57,18 +57,10 @@ namespace UFH.Application.Models
         else
         {
 
-          for (int i = 0; i < _passwordBuffer.Length; i++)
-          {
-            if (_passwordBuffer[i] != '*')
-            {
-              if (string.IsNullOrEmpty(Password))
-                Password = string.Empty;
-
-              Password += _passwordBuffer[i];
-            }
-          }
-          if (Password.Length > _passwordBuffer.Length)
-            Password = Password.Substring(0, _passwordBuffer.Length);
+          var kept = 0;
+          while (kept < _passwordBuffer.Length && kept < (Password ?? string.Empty).Length && _passwordBuffer[kept] == '*')
+            kept++;
+          Password = (Password ?? string.Empty).Substring(0, kept) + _passwordBuffer.Substring(kept);
 
           
           _passwordBuffer = string.Empty;

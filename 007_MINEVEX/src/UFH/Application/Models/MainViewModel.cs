@@ -248,16 +248,19 @@ namespace UFH.Application.Models
         /* Options
          * -------------------------------------------------------------*/
 
+        /// <summary>
+        /// A port's change clears the validation error the options window shows.
+        /// </summary>
         public string TcpPort
         {
             get => _tcpPort;
-            set => Set(ref _tcpPort, value, nameof(TcpPort));
+            set { Set(ref _tcpPort, value, nameof(TcpPort)); Error = null; }
         }
 
         public string UdpPort
         {
             get => _udpPort;
-            set => Set(ref _udpPort, value, nameof(UdpPort));
+            set { Set(ref _udpPort, value, nameof(UdpPort)); Error = null; }
         }
 
         public IProxySettingsViewModel ProxySettings { get; }
