@@ -28,6 +28,9 @@ public static class LogHelper
     {
         // The UTC timestamp goes out in its own Write, ahead of the message line.
         System.Diagnostics.Trace.Write(String.Format("{0} : ", DateTime.UtcNow));
+        // Text without arguments is written as it is, braces included.
+        if (args == null || args.Length == 0)
+            format = format?.Replace("{", "{{").Replace("}", "}}");
 
         switch (severity)
         {

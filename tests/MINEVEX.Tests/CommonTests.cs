@@ -124,5 +124,26 @@ namespace MINEVEX.Tests
                 Assert.False(scheduler.IsEnabled);
             }
         }
+
+        [Fact]
+        public void TextWithoutArgumentsIsLoggedAsItIs()
+        {
+            using (var text = new System.IO.StringWriter())
+            using (var listener = new System.Diagnostics.TextWriterTraceListener(text))
+            {
+                System.Diagnostics.Trace.Listeners.Add(listener);
+                try
+                {
+                    LogHelper.Trace(System.Diagnostics.TraceEventType.Error, @"C:\ProgramData\Package Cache\{0A1B}\setup.exe");
+                    LogHelper.Trace(System.Diagnostics.TraceEventType.Warning, "{0} files", 3);
+                }
+                finally
+                {
+                    System.Diagnostics.Trace.Listeners.Remove(listener);
+                }
+                Assert.Contains(@"Package Cache\{0A1B}\setup.exe", text.ToString());
+                Assert.Contains("3 files", text.ToString());
+            }
+        }
     }
 }

@@ -120,7 +120,8 @@ namespace MINEVEX.Tests
         [Fact]
         public void PreviousScansAreListedWithTheirCountsAndAScansRowsAreReadBack()
         {
-            var operation = SaveOperation(("pc-prev", new[] { "m1", "u1", "n1" }));
+            // The agent's hashes keep their case; the cloud records' are lower-cased.
+            var operation = SaveOperation(("pc-prev", new[] { "M1", "u1", "n1" }));
             using (var context = Storage.Context)
             {
                 // The scan pipeline keeps the operation's id on each module, which joins it to the cloud records.
@@ -128,7 +129,7 @@ namespace MINEVEX.Tests
                     module.OperationResultId = operation.Id;
                 context.SaveChanges();
             }
-            SaveCloudScan(operation, "prev", ("m1", ValkyrieVerdict.Malware), ("u1", ValkyrieVerdict.Undetected));
+            SaveCloudScan(operation, "prev", ("M1", ValkyrieVerdict.Malware), ("u1", ValkyrieVerdict.Undetected));
 
             using (var context = Storage.Context)
             {
@@ -137,7 +138,7 @@ namespace MINEVEX.Tests
 
                 var rows = context.AptScanResultRepository.GetByOperationUid(operation.OperationUid).Single();
                 Assert.Equal("pc-prev", rows.ScanResult.ComputerName);
-                Assert.Equal(new[] { ("m1", (ValkyrieVerdict?)ValkyrieVerdict.Malware), ("n1", null), ("u1", ValkyrieVerdict.Undetected) },
+                Assert.Equal(new[] { ("M1", (ValkyrieVerdict?)ValkyrieVerdict.Malware), ("n1", null), ("u1", ValkyrieVerdict.Undetected) },
                     rows.Modules.Select(m => (m.Sha1, m.ValkyrieDetails?.Verdict)).OrderBy(m => m.Sha1));
             }
         }

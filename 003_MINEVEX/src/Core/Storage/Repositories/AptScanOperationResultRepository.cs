@@ -47,12 +47,13 @@ namespace MINEVEX.Core.Storage.Repositories
         {
             // A null or empty keyword returns every operation unfiltered.
             var query = !string.IsNullOrEmpty(keyword) ? DbContext.AptScanOperaionResults.Where(SearchByKeyword(keyword)) : DbContext.AptScanOperaionResults;
-            // Left join from modules to cloud file records on both Sha1 and operation id, so a
-            // module without a matching record still appears once with a null Valkyrie entry.
+            // Left join from modules to cloud file records on both Sha1 (the records' is lower-cased)
+            // and operation id, so a module without a matching record still appears once with a
+            // null Valkyrie entry.
             var dtoQuery = from i in query
                            let m = from module in i.AptScanResults.SelectMany(sr => sr.Modules)
                                    join valkyrieFile in i.ValkyrieScanInfo.ValkyrieFileInfos
-                                       on new { sha1 = module.Sha1, oId = module.OperationResultId }
+                                       on new { sha1 = module.Sha1.ToLower(), oId = module.OperationResultId }
                                        equals new { sha1 = valkyrieFile.Sha1, oId = valkyrieFile.ValkyrieScanInfoId } into joined
                                    from j in joined.DefaultIfEmpty()
                                    select new

@@ -77,8 +77,8 @@ namespace MINEVEX.Core.Storage.Repositories
             // several entries or none.
             var eq = DbSet.Where(c => c.OperationResult.OperationUid == operationUid);
 
-            // Files are joined to cloud records on both Sha1 and operation result id, so the same
-            // hash from another operation never matches. When several records match, only the
+            // Files are joined to cloud records on both Sha1, in any case, and operation result id,
+            // so the same hash from another operation never matches. When several records match, only the
             // first is kept; when none match, Valkyrie is null. The rows and the operation's cloud
             // records are read first and joined in memory (the database has no APPLY join), so the
             // counts are computed in memory too.
@@ -88,7 +88,7 @@ namespace MINEVEX.Core.Storage.Repositories
             {
                 Modules = c.Modules.GroupJoin(
                     valkyrieFiles,
-                    m => new { sha1 = m.Sha1, oId = m.OperationResultId },
+                    m => new { sha1 = m.Sha1.ToLower(), oId = m.OperationResultId },
                     v => new { sha1 = v.Sha1, oId = v.ValkyrieScanInfoId },
                     (m, vs) => new { Module = m, Valkyrie = vs.DefaultIfEmpty().FirstOrDefault() }),
                 Data = c
