@@ -43,6 +43,10 @@ namespace MINEVEX.Tests
             Assert.True(target.IsOnline);
             Assert.True(target.IsLocalComputer);
             Assert.Equal("localhost", target.Name);
+
+            // A line whose mask is no mask ("/30" read as 0.0.0.30) is refused, not expanded.
+            var refused = new EndpointAddressCollection { new SubnetAddress { IPAddress = "127.0.0.4", SubnetMask = "0.0.0.30" } };
+            Assert.Contains("InvalidSubnetMask: 127.0.0.4/0.0.0.30", Composition.Instance.Resolve<ITargetsManager>().GetIpAddressDiscoverer(refused).DiscoverAwaitable().Result.Error.Message);
         }
 
         [Fact]
@@ -53,6 +57,10 @@ namespace MINEVEX.Tests
 
             var target = Assert.Single(discoverer.Discover());
             Assert.Equal("localhost", target.Name);
+
+            // A line whose mask is no mask ("/30" read as 0.0.0.30) is refused, not expanded.
+            var refused = new EndpointAddressCollection { new SubnetAddress { IPAddress = "127.0.0.4", SubnetMask = "0.0.0.30" } };
+            Assert.Contains("InvalidSubnetMask: 127.0.0.4/0.0.0.30", Composition.Instance.Resolve<ITargetsManager>().GetIpAddressDiscoverer(refused).DiscoverAwaitable().Result.Error.Message);
             Assert.Equal("127.0.0.1", target.IPAddress);
             Assert.True(target.IsOnline);
             Assert.Empty(new TargetsManager(new WorkgroupObserver(browser), browser, null).GetWorkgroupDiscoverer("OTHER").Discover());

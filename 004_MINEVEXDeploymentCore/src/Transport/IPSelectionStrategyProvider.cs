@@ -10,6 +10,7 @@ namespace MINEVEX.DeploymentCore.Transport
     /// <summary>
     /// The addresses each kind of endpoint address stands for: a single address, every address
     /// of a range (both ends included), the host addresses of a subnet, or what a name resolves to.
+    /// A subnet whose mask is no mask (its bits not one run from the left) is refused.
     /// </summary>
     public sealed class IPSelectionStrategyProvider : IIPSatretegySelectionProvider
     {
@@ -25,6 +26,8 @@ namespace MINEVEX.DeploymentCore.Transport
                     return new IPSelectionStrategy(() =>
                     {
                         var mask = ToNumber(subnet.SubnetMask);
+                        if ((~mask & (~mask + 1)) != 0)
+                            throw new FormatException($"{InvalidityReason.InvalidSubnetMask}: {subnet.IPAddress}/{subnet.SubnetMask}");
                         var network = ToNumber(subnet.IPAddress) & mask;
                         var broadcast = network | ~mask;
                         // Masks of /31 and /32 have no network and broadcast address to leave out.

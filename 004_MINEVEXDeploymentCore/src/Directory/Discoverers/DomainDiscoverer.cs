@@ -5,8 +5,9 @@ using MINEVEX.DeploymentCore.Facade.Descent.DataContracts.DeploymentTargets;
 namespace MINEVEX.DeploymentCore.Directory.Discoverers
 {
     /// <summary>
-    /// The entries of the directory (Active Directory, Windows) under an LDAP path: the computers
-    /// and organization units one level down, or every computer of the domain from its root.
+    /// The entries of the directory (Active Directory, Windows) under an LDAP path: the computers,
+    /// organization units and the default Computers container one level down, or every computer
+    /// of its whole subtree (of the domain from its root).
     /// </summary>
     public class DomainDiscoverer : TargetsDiscoverer, IDomainDiscoverer
     {
@@ -33,8 +34,11 @@ namespace MINEVEX.DeploymentCore.Directory.Discoverers
             using (var searcher = new DirectorySearcher(root))
             {
                 searcher.SearchScope = _fromRoot ? SearchScope.Subtree : SearchScope.OneLevel;
-                searcher.Filter = _fromRoot ? "(objectCategory=computer)" : "(|(objectCategory=computer)(objectCategory=organizationalUnit))";
-                foreach (SearchResult entry in searcher.FindAll())
+                searcher.Filter = _fromRoot ? "(objectCategory=computer)" : "(|(objectCategory=computer)(objectCategory=organizationalUnit)(&(objectCategory=container)(cn=Computers)))";
+                // Paged, so a directory's answer is not cut at its size limit.
+                searcher.PageSize = 1000;
+                using (var results = searcher.FindAll())
+                foreach (SearchResult entry in results)
                 {
                     var isComputer = entry.Properties["objectClass"].Contains("computer");
                     targets.Add(new DeploymentTarget

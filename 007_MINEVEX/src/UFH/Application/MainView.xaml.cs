@@ -93,6 +93,7 @@ namespace UFH.Application
 			if (_camCredentialsdialog?.DataContext is ValkyrieRegistrationModel valkyrieRegistrationModel)
 			{
 				SecurityCamCredentials.Reset();
+				LoginResult = LoginResults.CAMCredentialsException;
 				_viewModel.LogInTxt = "Login";
 				_viewModel.LogedIn = false;
 				_viewModel.AsGuest = false;

@@ -68,8 +68,8 @@ namespace UFH.Application.Models
         }
 
         /// <summary>
-        /// A checked entry checks the loaded entries under it; the computers among the checked
-        /// entries are the targets.
+        /// A checked entry checks the loaded entries under it; the checked computers, and the checked
+        /// units whose entries were never loaded (their whole subtree), are the targets.
         /// </summary>
         private void SetChecked(DirectoryItem item, bool isChecked)
         {
@@ -80,7 +80,7 @@ namespace UFH.Application.Models
                 _checked.Remove(item);
             foreach (var child in item.Items ?? Enumerable.Empty<DirectoryItem>())
                 SetChecked(child, isChecked);
-            _storageService.SetValue(CheckedDirectoryItemsKey, _checked.Where(i => i.Type == DirectoryItemType.Computer).ToArray());
+            _storageService.SetValue(CheckedDirectoryItemsKey, _checked.Where(i => i.Type == DirectoryItemType.Computer || i.Items == null).ToArray());
         }
     }
 }

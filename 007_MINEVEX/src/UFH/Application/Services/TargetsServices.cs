@@ -93,11 +93,19 @@ namespace UFH.Application.Services
         }
 
         /// <summary>
-        /// The computers checked in the domain tree, with their addresses and whether they answer.
+        /// The computers checked in the domain tree, and every computer under a checked unit, once
+        /// each, with their addresses and whether they answer.
         /// </summary>
         public async Task<DeploymentTargetsCollection> ResolveAsync(DirectoryItem[] computers)
         {
-            var targets = new DeploymentTargetsCollection(computers.Select(c => new DeploymentTarget { Uid = c.TargetUid, Name = c.Name, DnsName = c.DnsName, LdapPath = c.LdapPath, EntryType = DomainEntryType.Computer }));
+            var targets = new DeploymentTargetsCollection(computers.Where(c => c.Type == DirectoryItemType.Computer).Select(c => new DeploymentTarget { Uid = c.TargetUid, Name = c.Name, DnsName = c.DnsName, LdapPath = c.LdapPath, EntryType = DomainEntryType.Computer }));
+            foreach (var unit in computers.Where(c => c.Type != DirectoryItemType.Computer))
+            {
+                var discovered = await _targetsManager.GetDomainDiscoverer(unit.LdapPath, true, null, null, null).DiscoverAwaitable();
+                if (discovered.Error != null)
+                    throw discovered.Error;
+                targets.AddRange(discovered.Targets.Where(t => targets.All(c => c.LdapPath != t.LdapPath)).ToArray());
+            }
             var resolved = await _targetsManager.GetDomainTargetsResolver(targets, null, null).ResolveAsync();
             if (resolved.Error != null)
                 throw resolved.Error;
@@ -105,8 +113,8 @@ namespace UFH.Application.Services
         }
 
         /// <summary>
-        /// One address a line (or separated by commas): "a-b" is a range, "a/mask" a subnet, an IP
-        /// address itself, anything else a DNS name.
+        /// One address a line (or separated by commas): "a-b" of two addresses is a range, "a/mask"
+        /// a subnet, an IP address itself, anything else (such as "DESKTOP-AB12") a DNS name.
         /// </summary>
         public static EndpointAddressCollection ParseAddresses(string addresses)
         {
@@ -114,9 +122,9 @@ namespace UFH.Application.Services
             foreach (var entry in (addresses ?? string.Empty).Split(new[] { '\r', '\n', ',', ';' }, StringSplitOptions.RemoveEmptyEntries).Select(a => a.Trim()).Where(a => a.Length > 0))
             {
                 var parts = entry.Split('-', '/');
-                if (parts.Length == 2 && entry.Contains('-'))
+                if (parts.Length == 2 && entry.Contains('-') && parts.All(p => IPAddress.TryParse(p.Trim(), out _)))
                     collection.Add(new IPRangeAddress { StartAddress = parts[0].Trim(), EndAddress = parts[1].Trim() });
-                else if (parts.Length == 2)
+                else if (parts.Length == 2 && entry.Contains('/'))
                     collection.Add(new SubnetAddress { IPAddress = parts[0].Trim(), SubnetMask = parts[1].Trim() });
                 else if (IPAddress.TryParse(entry, out _))
                     collection.Add(new SingleIPAddress { IPAddress = entry });
