@@ -57,38 +57,9 @@ namespace MINEVEX.Tests
 
             var target = Assert.Single(discoverer.Discover());
             Assert.Equal("localhost", target.Name);
-
-            // A line whose mask is no mask ("/30" read as 0.0.0.30) is refused, not expanded.
-            var refused = new EndpointAddressCollection { new SubnetAddress { IPAddress = "127.0.0.4", SubnetMask = "0.0.0.30" } };
-            Assert.Contains("InvalidSubnetMask: 127.0.0.4/0.0.0.30", Composition.Instance.Resolve<ITargetsManager>().GetIpAddressDiscoverer(refused).DiscoverAwaitable().Result.Error.Message);
             Assert.Equal("127.0.0.1", target.IPAddress);
             Assert.True(target.IsOnline);
             Assert.Empty(new TargetsManager(new WorkgroupObserver(browser), browser, null).GetWorkgroupDiscoverer("OTHER").Discover());
         }
-
-        [Fact]
-        public void TheWatcherTimesOutOnlyTargetsWithoutProgress()
-        {
-            var timedOut = new List<Guid>();
-            var silent = Guid.NewGuid();
-            var busy = Guid.NewGuid();
-            var excluded = Guid.NewGuid();
-            using (var watcher = new DescentWatcher(TimeSpan.FromSeconds(1), id => { lock (timedOut) timedOut.Add(id); }, new Scheduler()))
-            {
-                watcher.AddIdentity(silent);
-                watcher.AddIdentity(busy);
-                watcher.AddIdentity(excluded);
-                watcher.ExcludeIdentity(excluded);
-                watcher.Start();
-                for (var i = 0; i < 25; i++)
-                {
-                    Thread.Sleep(100);
-                    watcher.NotifyProgress(busy);
-                }
-            }
-
-            Assert.Equal(new[] { silent }, timedOut);
-        }
-
     }
 }

@@ -1,5 +1,7 @@
 using System;
 using System.Linq;
+using System.Threading;
+using MINEVEX.Common;
 using MINEVEX.Core;
 using MINEVEX.Core.Apt;
 using MINEVEX.Core.Descent.Apt;
@@ -39,6 +41,34 @@ namespace MINEVEX.Tests
             Assert.Equal((2, 2, 0), (end.NotPerformedCount, end.TotalCount, end.SucceededCount));
             Assert.All(end.OperationContext.ScanResults, r => Assert.Equal("This computer is not accessible.", r.ShortStatusMessage.ToString()));
             Assert.NotNull(end.OperationContext.CompletedTime);
+        }
+
+        private sealed class OneSecondWatchers : IDescentWatcherFactory
+        {
+            public IDescentWatcher CreateDescentWatcher(Action<Guid> onDescentTimeout) => new DescentWatcher(TimeSpan.FromSeconds(1), onDescentTimeout, new Scheduler());
+        }
+
+        [Fact]
+        public void AComputersClockStartsWithItsProgressAndEveryEndMovesTheBar()
+        {
+            var (reporting, waiting, offline) = (ScanPipelineTests.Computer("pc-reporting", true), ScanPipelineTests.Computer("pc-waiting", true), ScanPipelineTests.Computer("pc-offline", false));
+            var context = new MINEVEX.Core.Descent.AptScanOperationContext(new[] { reporting, waiting, offline }, new DevicesSourceDescription(), Composition.Instance.Resolve<IComputerDescentResultFactory>(), new OneSecondWatchers());
+            var timedOut = new System.Collections.Concurrent.ConcurrentQueue<Guid>();
+            var percentages = new System.Collections.Concurrent.ConcurrentQueue<double>();
+            context.TargetTimedOut += (s, uid) => timedOut.Enqueue(uid);
+            context.OperationProgressChanged += (s, e) => percentages.Enqueue(e.Percentage);
+
+            context.Changed(new ChangesTrackingItem(ChangeType.ItemPropertiesChanged,
+                new MINEVEX.Core.Descent.AptDescentProgressItem(reporting.Uid, "pc-reporting", context.OperationUid, FormattedText.Empty, AptScanStage.Connecting, 30)));
+            context.OnDescendOperationEvent(false, offline.Uid, FormattedText.Empty, FormattedText.Empty, string.Empty, 0, string.Empty);
+            Assert.Equal(new[] { 10.0, 130.0 / 3 }, percentages);
+
+            // The computer still waiting its turn has no clock; the silent one times out and ends.
+            ScanPipelineTests.WaitFor(() => timedOut.Count > 0);
+            Thread.Sleep(1500);
+            Assert.Equal(new[] { reporting.Uid }, timedOut);
+            Assert.Equal(200.0 / 3, percentages.Last());
+            Assert.Null(context.CompletedTime);
         }
 
         [Fact]

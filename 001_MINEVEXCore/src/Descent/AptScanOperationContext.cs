@@ -82,15 +82,24 @@ namespace MINEVEX.Core.Descent
             }
             if (own.Length > 0)
             {
-                var percentage = TotalTargetsCount == 0 ? 100 : _progress.Values.Sum(p => p.ProgressPercentage) / TotalTargetsCount;
-                OperationProgressChanged?.Invoke(this, new AptOperationProgressChangedEventArgs { OperationUid = OperationUid, Percentage = percentage, ProgressItems = _progress.Values.ToArray<IDescentProgressItem>() });
+                RaiseOperationProgressChanged();
             }
+        }
+
+        /// <summary>
+        /// A computer that has ended counts as done; the others count with their latest progress.
+        /// </summary>
+        private void RaiseOperationProgressChanged()
+        {
+            var percentage = TotalTargetsCount == 0 ? 100 : ScanResults.Sum(r => r.IsCompleted ? 100 : _progress.TryGetValue(r.TargetUid, out var p) ? p.ProgressPercentage : 0) / TotalTargetsCount;
+            OperationProgressChanged?.Invoke(this, new AptOperationProgressChangedEventArgs { OperationUid = OperationUid, Percentage = percentage, ProgressItems = _progress.Values.ToArray<IDescentProgressItem>() });
         }
 
         public override void OnDescendOperationEvent(bool ok, Guid computerUid, FormattedText errorMessage, FormattedText shortStatusMessage, string errorCode, int systemCode, string systemMessage, bool isCanceled = false)
         {
             _watcher.ExcludeIdentity(computerUid);
             base.OnDescendOperationEvent(ok, computerUid, errorMessage, shortStatusMessage, errorCode, systemCode, systemMessage, isCanceled);
+            RaiseOperationProgressChanged();
             if (CompletedTime.HasValue)
             {
                 _watcher.Dispose();
@@ -101,6 +110,7 @@ namespace MINEVEX.Core.Descent
         {
             var message = new FormattedText(ServerSideMessagesResources.AgentDescentTimeoutMessage);
             OnDescendOperationEvent(false, computerUid, message, message, DescentStatus.status_agent_timeout.ToString(), 0, message.ToString());
+            OnTargetTimedOut(computerUid);
         }
     }
 }

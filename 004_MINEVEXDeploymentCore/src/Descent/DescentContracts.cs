@@ -41,6 +41,7 @@ namespace MINEVEX.DeploymentCore.Descent
         IDevicesSourceDescription DevicesSourceDescription { get; }
         event EventHandler<IDescentResult> DescentCompleted;
         event EventHandler<IComputerDescentResult> ComputerDescentCompleted;
+        event EventHandler<Guid> TargetTimedOut;
     }
 
     /// <summary>

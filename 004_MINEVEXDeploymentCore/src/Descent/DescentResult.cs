@@ -28,6 +28,13 @@ namespace MINEVEX.DeploymentCore.Descent
         public event EventHandler<IDescentResult> DescentCompleted;
         public event EventHandler<IComputerDescentResult> ComputerDescentCompleted;
 
+        /// <summary>
+        /// A target went too long without progress; its work is to be stopped.
+        /// </summary>
+        public event EventHandler<Guid> TargetTimedOut;
+
+        protected void OnTargetTimedOut(Guid targetUid) => TargetTimedOut?.Invoke(this, targetUid);
+
         public Guid OperationUid { get; }
         public DateTime? CompletedTime { get; private set; }
         public int TotalTargetsCount { get; }

@@ -30,6 +30,8 @@ namespace MINEVEX.DeploymentCore.Descent
             _running[uid] = scanner;
             _changeTracking.RegisterListener(result as IChangeTrackingListener);
             ((IDescentResult)result).DescentCompleted += (sender, descentResult) => OnDescentCompleted(uid);
+            // A timed-out target's work is stopped, as Stop does for one target.
+            ((IDescentResult)result).TargetTimedOut += (sender, targetUid) => scanner.StopScan(targetUid);
             operationUid = uid;
             scanner.StartScan(_changeTracking, result);
         }

@@ -6,8 +6,9 @@ using MINEVEX.Common;
 namespace MINEVEX.DeploymentCore.Descent
 {
     /// <summary>
-    /// Watches the targets of an operation: a target with no progress for DescentTimeout is taken
-    /// out and reported through the timeout action.
+    /// Watches the targets of an operation: a target's clock starts with its first progress, and a
+    /// target with no progress for DescentTimeout is taken out and reported through the timeout
+    /// action. A target still waiting its turn has no clock.
     /// </summary>
     public sealed class DescentWatcher : IDescentWatcher
     {
@@ -27,7 +28,7 @@ namespace MINEVEX.DeploymentCore.Descent
 
         public TimeSpan DescentTimeout { get; }
 
-        public void AddIdentity(Guid agentIdentity) => _lastProgress[agentIdentity] = DateTime.UtcNow;
+        public void AddIdentity(Guid agentIdentity) => _lastProgress[agentIdentity] = DateTime.MaxValue;
 
         public void ExcludeIdentity(Guid agentIdentity) => _lastProgress.TryRemove(agentIdentity, out _);
 
