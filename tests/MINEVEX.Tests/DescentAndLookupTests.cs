@@ -81,6 +81,8 @@ namespace MINEVEX.Tests
             Assert.Equal("Cannot log on to the target computer.", shortMessage.ToString());
             Assert.Equal(ServerSideMessagesResources.AgentIsNotInstalledMessage.ToString(), scanner.GetDescentStatusDescription(DescentStatus.status_agent_is_not_installed, out _).ToString());
             Assert.Equal("Scan operation was canceled.", scanner.GetDescentStatusDescription(DescentStatus.status_operation_canceled, out _).ToString());
+            Assert.Equal("Scan operation was canceled.", scanner.GetDescentStatusDescription(DescentStatus.OperationCanceled, out _).ToString());
+            Assert.Equal("The scan ended unexpectedly on the target computer.", scanner.GetDescentStatusDescription(DescentStatus.ActionFailed, out _).ToString());
             Assert.Equal(ServerSideMessagesResources.UnsupportedErrorMessage.ToString(), scanner.GetDescentStatusDescription((DescentStatus)999, out _).ToString());
 
             var information = scanner.GetDescentStatusInformation(new ResourceText("null", "{0}|{1}|{2}|{3}"), DescentStatus.status_error, 5, "access denied", out var informationShort);

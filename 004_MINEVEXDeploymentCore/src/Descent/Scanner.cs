@@ -234,6 +234,7 @@ namespace MINEVEX.DeploymentCore.Descent
                         description = ServerSideMessagesResources.InstallationTimeoutMessage;
                         suggestion = ServerSideMessagesResources.InstallationTimeoutMessage;
                     } break;
+                case DescentStatus.OperationCanceled:
                 case DescentStatus.status_operation_canceled:
                     {
                         // This text is built inline rather than taken from the resource file.
@@ -246,6 +247,21 @@ namespace MINEVEX.DeploymentCore.Descent
 
                 case DescentStatus.status_insufficient_system_recources:
                     description = ServerSideMessagesResources.InsufficientSystemResourcesExistToCompleteRequestedService;
+                    break;
+
+                // The statuses of the agent's own steps.
+                case DescentStatus.ActionFailed:
+                    description = ServerSideMessagesResources.ScanTerminatedUnexpectedlyMessage;
+                    break;
+                case DescentStatus.ScanLaunchFailed:
+                case DescentStatus.WindowsServiceError:
+                    description = ServerSideMessagesResources.CannotStartRemoteServiceMessage;
+                    break;
+                case DescentStatus.InternalSystemError:
+                    description = ServerSideMessagesResources.InvalidResponseMessage;
+                    break;
+                case DescentStatus.DescentGeneralError:
+                    description = ServerSideMessagesResources.UnknownErrorMessage;
                     break;
 
                 // Any status not listed here, including ones added later, falls back to the

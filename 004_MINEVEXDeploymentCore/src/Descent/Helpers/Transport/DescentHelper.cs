@@ -110,6 +110,8 @@ namespace MINEVEX.DeploymentCore.Descent.Helpers.Transport
         public virtual void ExecuteAction(string actionName, string[] args, int timeoutInMs)
         {
             var binaryPath = $"\"%SystemRoot%\\{TempFolderName}\\{ServiceName}\" " + string.Join(" ", GetServiceParams().Concat(args));
+            // Set first, so that a service created but not started is removed at the release too.
+            _installed = true;
             try
             {
                 ServiceHelper.InstallAndStart(ServiceDisplayName, binaryPath, new string[0]);
@@ -118,17 +120,27 @@ namespace MINEVEX.DeploymentCore.Descent.Helpers.Transport
             {
                 throw new DescentException(DescentStatus.status_remote_cannot_run_descent_service, RemoteHostInfo.HostName, e.NativeErrorCode);
             }
-            _installed = true;
             HelperStarted?.Invoke(this, new DescentHelperEventArgs(RemoteHostInfo.TargetUid));
         }
 
+        /// <summary>
+        /// Removes the service, then the working folder, even when the service could not be
+        /// removed.
+        /// </summary>
         public void Release()
         {
             try
             {
                 if (_installed)
                 {
-                    ServiceHelper.StopAndDelete();
+                    try
+                    {
+                        ServiceHelper.StopAndDelete();
+                    }
+                    catch (Exception e)
+                    {
+                        MINEVEX.Common.LogHelper.Trace(System.Diagnostics.TraceEventType.Warning, "Cleanup on {0} failed: {1}", RemoteHostInfo.HostName, e.Message);
+                    }
                 }
                 if (RemoteWorkingDirectory != null && System.IO.Directory.Exists(RemoteWorkingDirectory))
                 {

@@ -18,6 +18,9 @@ namespace MINEVEX.DeploymentCore.Descent.Helpers.Transport
         private const int SERVICE_CONTROL_STOP = 1;
         private const int SERVICE_RUNNING = 4;
         private const int SERVICE_START_PENDING = 2;
+        private const int SERVICE_STOPPED = 1;
+        private const int SERVICE_NO_CHANGE = -1;
+        private const int ERROR_SERVICE_EXISTS = 1073;
 
         [StructLayout(LayoutKind.Sequential)]
         private struct SERVICE_STATUS
@@ -31,6 +34,10 @@ namespace MINEVEX.DeploymentCore.Descent.Helpers.Transport
         [DllImport("advapi32.dll", CharSet = CharSet.Unicode, SetLastError = true)]
         private static extern IntPtr CreateService(IntPtr manager, string serviceName, string displayName, int access, int serviceType,
             int startType, int errorControl, string binaryPath, string loadOrderGroup, IntPtr tagId, string dependencies, string account, string password);
+
+        [DllImport("advapi32.dll", CharSet = CharSet.Unicode, SetLastError = true)]
+        private static extern bool ChangeServiceConfig(IntPtr service, int serviceType, int startType, int errorControl, string binaryPath,
+            string loadOrderGroup, IntPtr tagId, string dependencies, string account, string password, string displayName);
 
         [DllImport("advapi32.dll", CharSet = CharSet.Unicode, SetLastError = true)]
         private static extern IntPtr OpenService(IntPtr manager, string serviceName, int access);
@@ -60,7 +67,8 @@ namespace MINEVEX.DeploymentCore.Descent.Helpers.Transport
         }
 
         /// <summary>
-        /// Creates the service (a demand-start one running binaryPath) and starts it with args.
+        /// Creates the service (a demand-start one running binaryPath) and starts it with args. A
+        /// service of that name left by an earlier run is reused with this binaryPath.
         /// </summary>
         public virtual void InstallAndStart(string displayName, string binaryPath, string[] args)
         {
@@ -70,15 +78,21 @@ namespace MINEVEX.DeploymentCore.Descent.Helpers.Transport
                     SERVICE_ERROR_NORMAL, binaryPath, null, IntPtr.Zero, null, null, null);
                 if (service == IntPtr.Zero)
                 {
+                    var error = Marshal.GetLastWin32Error();
+                    if (error != ERROR_SERVICE_EXISTS)
+                    {
+                        throw new Win32Exception(error);
+                    }
                     service = OpenService(manager, _serviceName, SERVICE_ALL_ACCESS);
-                }
-                if (service == IntPtr.Zero)
-                {
-                    throw new Win32Exception(Marshal.GetLastWin32Error());
+                    if (service == IntPtr.Zero)
+                    {
+                        throw new Win32Exception(Marshal.GetLastWin32Error());
+                    }
                 }
                 try
                 {
-                    if (!StartService(service, args.Length, args))
+                    if (!ChangeServiceConfig(service, SERVICE_NO_CHANGE, SERVICE_NO_CHANGE, SERVICE_NO_CHANGE, binaryPath, null, IntPtr.Zero, null, null, null, displayName)
+                        || !StartService(service, args.Length, args))
                     {
                         throw new Win32Exception(Marshal.GetLastWin32Error());
                     }
@@ -108,11 +122,20 @@ namespace MINEVEX.DeploymentCore.Descent.Helpers.Transport
             }
         }
 
+        /// <summary>
+        /// The service is deleted once it has stopped (after 30 seconds at the most), so that its
+        /// files are free.
+        /// </summary>
         public void StopAndDelete()
         {
             WithService(service =>
             {
-                ControlService(service, SERVICE_CONTROL_STOP, out _);
+                var stopping = ControlService(service, SERVICE_CONTROL_STOP, out var status);
+                for (var waited = 0; stopping && status.CurrentState != SERVICE_STOPPED && waited < 30000; waited += 500)
+                {
+                    System.Threading.Thread.Sleep(500);
+                    stopping = QueryServiceStatus(service, out status);
+                }
                 return DeleteService(service);
             });
         }
