@@ -37,13 +37,16 @@ namespace MINEVEX.Tests
             var unknownFile = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".exe");
             File.WriteAllText(unknownFile, "an unknown program");
             var unknownSha1 = Sha1Of(unknownFile);
+            // A file gone before its upload is skipped, and the skip ends its analysis.
+            var goneSha1 = Guid.NewGuid().ToString("N") + "00000000";
             var computer = ScanPipelineTests.Computer("pc-cloud", true);
             var other = ScanPipelineTests.Computer("pc-other", true);
 
             using (var gate = new ScanPipelineTests.Gate())
             {
                 var (context, completed) = ScanPipelineTests.StartScan(gate, _standIn, computer, other);
-                ScanPipelineTests.ResultArrives(context, computer, (unknownSha1, unknownFile, "unknown"), (ScanPipelineTests.MalwareSha1, @"C:\bad.exe", "malware"));
+                ScanPipelineTests.ResultArrives(context, computer, (unknownSha1, unknownFile, "unknown"), (ScanPipelineTests.MalwareSha1, @"C:\bad.exe", "malware"),
+                    (goneSha1, Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".exe"), "unknown"));
                 var notReady = Assert.ThrowsAny<AggregateException>(() => _manager.BuildReportAsync(ReportType.ExecutiveWithValkyrie, true).Wait());
                 Assert.IsType<DataNotReadyException>(notReady.InnerException);
                 gate.Release();
@@ -60,6 +63,8 @@ namespace MINEVEX.Tests
             Assert.StartsWith(_standIn.BaseUri + "signup_apikey/" + _standIn.Valkyrie.Scans[scanId].ApiKey, _manager.GetValkyrieDetailsLink());
 
             ScanPipelineTests.WaitFor(() => _manager.GetModifiedValkyrieVerdicts(null, new Dictionary<string, IModule>(), out _).Results.Any(r => r.Sha1 == unknownSha1 && r.Verdict == ValkyrieVerdict.Clean));
+            ScanPipelineTests.WaitFor(() => _manager.GetModifiedValkyrieVerdicts(null, new Dictionary<string, IModule>(), out _).Results.Any(r => r.Sha1 == goneSha1 && r.IsSkipped));
+            ScanPipelineTests.WaitFor(() => _standIn.Valkyrie.Scans[scanId].Ended);
             Assert.Equal(unknownSha1, _standIn.Valkyrie.Scans[scanId].FilePaths.Values.Single());
 
             Assert.True(_manager.SubmitEmailAsync(new[] { "it@example.org" }).Result.IsSucceeded);
@@ -88,8 +93,6 @@ namespace MINEVEX.Tests
                 Assert.Equal(report.FileName, _manager.BuildReportAsync(type, true).Result.FileName);
             }
 
-            _manager.StopScan(new Guid[0]);
-            ScanPipelineTests.WaitFor(() => _standIn.Valkyrie.Scans[scanId].Ended);
         }
 
         [Fact]

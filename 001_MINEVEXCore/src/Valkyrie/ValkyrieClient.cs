@@ -336,9 +336,9 @@ namespace MINEVEX.Core.Valkyrie
                 }
             }
 
-            // Only a changed verdict is reported. TryAdd keeps the first result per SHA1 until the
-            // progress timer drains it.
-            if (result.Verdict != fileInfo.PreviousValkyrieVerdict)
+            // Only a changed verdict, or a skip, is reported. TryAdd keeps the first result per SHA1
+            // until the progress timer drains it.
+            if (result.Verdict != fileInfo.PreviousValkyrieVerdict || result.IsSkipped)
             {
                 fileInfo.PreviousValkyrieVerdict = result.Verdict;
                 _pendingItemsResolved.TryAdd(result.Sha1, result);

@@ -63,6 +63,7 @@ namespace UFH.Application.Models
         private ReportKind _reportKind;
         private bool _stopRequested;
         private bool _isCloudScanStarted;
+        private bool _scanUpdateSent;
         private (int Unknown, int Malicious) _finishedCounts;
 
         public MainViewModel(IMineVexManager manager, ITargetsDiscoveryService discoveryService, IAptService aptService, IStorageService storageService,
@@ -86,7 +87,7 @@ namespace UFH.Application.Models
 
             _scanTimer.Tick += (s, e) => RaisePropertyChanged(nameof(ElapsedTime));
             _manager.ValkyrieAnalyzeStarted += (s, e) => _isCloudScanStarted = true;
-            _manager.ValkyrieAnalyzeProgressChanged += (s, e) => RunOnUi(() => ShowCurrentResults());
+            _manager.ValkyrieAnalyzeProgressChanged += (s, e) => RunOnUi(() => TrySendScanUpdated(ShowCurrentResults()));
             _manager.FlsAnalyzeProgressChanged += (s, e) => RunOnUi(() => ShowCurrentResults());
             _manager.ValkyrieAnalyzeCompleted += OnValkyrieAnalyzeCompleted;
 
@@ -379,6 +380,7 @@ namespace UFH.Application.Models
 
                 _stopRequested = false;
                 _isCloudScanStarted = false;
+                _scanUpdateSent = false;
                 ShowResult = false;
                 SelectedItems.Clear();
                 CurrentScanAvailable = true;
@@ -439,8 +441,7 @@ namespace UFH.Application.Models
         }
 
         /// <summary>
-        /// The cloud analysis has ended: the update event tells how many more files are unknown
-        /// and malicious than when the scan finished.
+        /// The cloud analysis has started (its start task has ended): its error is shown.
         /// </summary>
         private void OnValkyrieAnalyzeCompleted(object sender, AnalyzeCompletedEventArgs e)
         {
@@ -453,12 +454,25 @@ namespace UFH.Application.Models
                     OnError(e.Error);
                     return;
                 }
-                var counts = _statisticsService.GetVerdictCounts(computers);
-                _cmcClient.ScanUpdated(new ScanUpdatedRequest
-                {
-                    CountOfNewUnknownFilesAfterTheScanWasFinished = Math.Max(0, counts.Unknown - _finishedCounts.Unknown),
-                    CountOfNewMaliciousFilesAfterTheScanWasFinished = Math.Max(0, counts.Malicious - _finishedCounts.Malicious)
-                });
+                TrySendScanUpdated(computers);
+            });
+        }
+
+        /// <summary>
+        /// Once the cloud verdicts have all arrived (no file is in analysis), the update event
+        /// tells, once a scan, how many more files are unknown and malicious than when the scan
+        /// finished.
+        /// </summary>
+        private void TrySendScanUpdated(ThreatInfoItem[] computers)
+        {
+            if (!_isCloudScanStarted || _scanUpdateSent || _dataService.GetFiles(computers).Any(f => f.FinalVerdict == FinalVerdict.InProgress))
+                return;
+            _scanUpdateSent = true;
+            var counts = _statisticsService.GetVerdictCounts(computers);
+            _cmcClient.ScanUpdated(new ScanUpdatedRequest
+            {
+                CountOfNewUnknownFilesAfterTheScanWasFinished = Math.Max(0, counts.Unknown - _finishedCounts.Unknown),
+                CountOfNewMaliciousFilesAfterTheScanWasFinished = Math.Max(0, counts.Malicious - _finishedCounts.Malicious)
             });
         }
 
