@@ -120,7 +120,13 @@ namespace Telerik.Windows.Controls
             base.OnClick();
             if (!IsOpen)
             {
-                DropDownOpening?.Invoke(this, new RoutedEventArgs());
+                var opening = new RoutedEventArgs();
+                DropDownOpening?.Invoke(this, opening);
+                // A handler that handles the opening keeps the drop-down closed.
+                if (opening.Handled)
+                {
+                    return;
+                }
             }
             IsOpen = !IsOpen;
         }

@@ -104,8 +104,9 @@ namespace UFH.Application
 
         private void UserControl_Loaded(object sender, RoutedEventArgs e)
         {
-            // Loaded can fire more than once. This guard stops a second menu from being built and
-            // the filter message from being sent again.
+            // Loaded fires again each time the list is shown: the search box beside it filters it,
+            // and the guard stops a second menu from being built.
+            AppMessages.FilterMessages.Send(a => a.Target = treeList);
             if (RadContextMenu.GetContextMenu(this.treeList) != null)
                 return;
 
@@ -124,8 +125,6 @@ namespace UFH.Application
 
             menu.Items.Add(detailsItem);
             RadContextMenu.SetContextMenu(this.treeList, menu);
-
-            AppMessages.FilterMessages.Send(a => a.Target = treeList);
         }
 
         

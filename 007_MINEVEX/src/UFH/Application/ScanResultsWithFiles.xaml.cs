@@ -81,6 +81,8 @@ namespace UFH.Application
 
 		private void UserControl_Loaded(object sender, RoutedEventArgs e)
 		{
+			// The list is shown again (its tab chosen): the search box beside it filters it.
+			AppMessages.FilterMessages.Send(a => a.Target = treeList);
 			if (RadContextMenu.GetContextMenu(treeList) != null) return;
 			var menu = new RadContextMenu { IconColumnWidth = 0, Width = 160 };
 			menu.Opened += new RoutedEventHandler(this.menu_Opened);
@@ -93,7 +95,6 @@ namespace UFH.Application
 			item.SetVisibilityBinding();
 			menu.Items.Add(item);
 			RadContextMenu.SetContextMenu(treeList, menu);
-			AppMessages.FilterMessages.Send(a => a.Target = treeList);
 		}
 
 		/// <summary>

@@ -5,12 +5,17 @@ using MINEVEX.DAL.Storage.DTO;
 namespace UFH.Application.Models
 {
     /// <summary>
-    /// A row of the results: a computer with its files under it, or a file.
+    /// A row of the results: a computer with its files under it, or a file. Its members are the
+    /// columns the lists and the details window show.
     /// </summary>
     public interface IThreatInfoItem
     {
         bool IsComputer { get; }
         string Name { get; }
+        string Path { get; }
+        string Sha1 { get; }
+        string Verdict { get; }
+        ScanStatus Status { get; }
     }
 
     public class ThreatInfoItem : DomainObject, IThreatInfoItem

@@ -8,6 +8,7 @@ using MINEVEX.COT.Login;
 using MINEVEX.Core;
 using MINEVEX.Core.Descent.Apt;
 using MINEVEX.Core.Reports;
+using MINEVEX.Core.Storage;
 using MINEVEX.Core.Valkyrie;
 using MINEVEX.DAL.Storage;
 using MINEVEX.DeploymentCore;
@@ -101,10 +102,7 @@ namespace UFH.Application.Services
                     Status = new ScanStatus(GetStatus(result.ResultType, result.Computer.IsOnline))
                 };
                 foreach (var file in result.Files ?? new IModule[0])
-                {
-                    var finalVerdict = _calculator.GetFinalVerdict(file.Cloud, valkyrie.TryGetValue(file.Sha1, out var verdict) ? verdict : ValkyrieVerdict.NotAnalyzed);
-                    computer.Items.Add(new ThreatInfoItem { Name = System.IO.Path.GetFileName(file.Path), Path = file.Path, Sha1 = file.Sha1, FinalVerdict = finalVerdict, Verdict = _calculator.GetVerdictString(finalVerdict) });
-                }
+                    computer.Items.Add(FileItem(System.IO.Path.GetFileName(file.Path), file.Path, file.Sha1, file.Cloud, valkyrie.TryGetValue(file.Sha1, out var verdict) ? verdict : ValkyrieVerdict.NotAnalyzed));
                 return computer;
             }).ToArray();
         }
@@ -122,11 +120,19 @@ namespace UFH.Application.Services
                         TargetUid = result.ScanResult.TargetUid,
                         Status = new ScanStatus(result.ScanResult.Canceled ? ScanStatusEnum.Canceled : result.ScanResult.Succeeded ? ScanStatusEnum.Completed : result.ScanResult.IsOnline ? ScanStatusEnum.Failed : ScanStatusEnum.Offline)
                     };
+                    // The stored verdicts are shown as the current scan's are, by their final verdict.
                     foreach (var file in result.Modules)
-                        computer.Items.Add(new ThreatInfoItem { Name = file.Name ?? System.IO.Path.GetFileName(file.Path), Path = file.Path, Sha1 = file.Sha1, Verdict = file.ValkyrieDetails?.Verdict.ToString() ?? file.CloudVerdict.ToString() });
+                        computer.Items.Add(FileItem(file.Name ?? System.IO.Path.GetFileName(file.Path), file.Path, file.Sha1, file.CloudVerdict.ToBusiness(),
+                            file.ValkyrieDetails == null ? ValkyrieVerdict.NotAnalyzed : (ValkyrieVerdict)file.ValkyrieDetails.Verdict));
                     return computer;
                 }).ToArray();
             }
+        }
+
+        private ThreatInfoItem FileItem(string name, string path, string sha1, CloudVerdict cloud, ValkyrieVerdict valkyrie)
+        {
+            var finalVerdict = _calculator.GetFinalVerdict(cloud, valkyrie);
+            return new ThreatInfoItem { Name = name, Path = path, Sha1 = sha1, FinalVerdict = finalVerdict, Verdict = _calculator.GetVerdictString(finalVerdict) };
         }
 
         public IScanOperation[] GetPreviousScans(string keyword)

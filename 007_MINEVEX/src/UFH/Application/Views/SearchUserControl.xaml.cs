@@ -3,14 +3,17 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Data;
 using MINEVEX.Application.Extensions;
+using System.Windows.Media;
+using UFH.Application.Extensions;
 using UFH.Application.Messages;
 using UFH.Application.Messages.AppMessages;
 
 namespace UFH.Application.Views
 {
     /// <summary>
-    /// A search box: its text filters the list last named by a FilterMessage, keeping the rows
-    /// where one of the text properties holds it.
+    /// A search box: its text filters the list of its own panel last named by a FilterMessage
+    /// (a list sends one when it is shown), keeping the rows where one of the text properties
+    /// holds it.
     /// </summary>
     public partial class SearchUserControl : UserControl
     {
@@ -27,6 +30,9 @@ namespace UFH.Application.Views
         [MessageReceiver]
         public void AcceptMessage(FilterMessage message)
         {
+            var panel = this.GetVisualParent<DockPanel>();
+            if (panel != null && (message.Target as Visual)?.IsDescendantOf(panel) != true)
+                return;
             _target = message.Target as ItemsControl;
             ApplyFilter();
         }
