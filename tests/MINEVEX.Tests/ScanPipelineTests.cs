@@ -140,7 +140,8 @@ namespace MINEVEX.Tests
             using (var gate = new Gate())
             {
                 var (context, completed) = StartScan(gate, _standIn, first, second, offline, late);
-                ResultArrives(context, first, (MalwareSha1, @"C:\bad.exe", "servererror"), (CleanSha1, @"C:\good.exe", "servererror"), (unknownSha1, @"C:\new.exe", "unknown"));
+                // The agent's lookup failed ("error") or gave no verdict ("servererror"): the program's lookup answers.
+                ResultArrives(context, first, (MalwareSha1, @"C:\bad.exe", "servererror"), (CleanSha1, @"C:\good.exe", "error"), (unknownSha1, @"C:\new.exe", "unknown"));
 
                 // The lookup answers; a later computer's file then takes the known verdict.
                 WaitFor(() => manager.GetModifiedFileVerdicts(null).Length == 2);
