@@ -101,11 +101,11 @@ namespace Telerik.Windows.Controls
                 _userChange = false;
             };
             Header = box;
+            _tree.OnItemPrepared(this);
             if (IsLoadOnDemandEnabled && !HasItems)
             {
                 Items.Add(string.Empty);
             }
-            _tree.OnItemPrepared(this);
         }
 
         protected override DependencyObject GetContainerForItemOverride() => new RadTreeViewItem(_tree);

@@ -56,9 +56,13 @@ namespace MINEVEX.Tests
             }
 
             var started = false;
+            IValkyrieAnalysisResult[] atStartEnd = null;
             _manager.ValkyrieAnalyzeStarted += (s, e) => started = true;
+            _manager.ValkyrieAnalyzeCompleted += (s, e) => atStartEnd ??= _manager.GetModifiedValkyrieVerdicts(null, new Dictionary<string, IModule>(), out _).Results;
             _manager.StartValkyrieAnalysis(null, null, null, "user@example.org", "secret", null, "UFH");
-            ScanPipelineTests.WaitFor(() => started);
+            ScanPipelineTests.WaitFor(() => started && atStartEnd != null);
+            // The files sent are in analysis from the start, before any verdict has come back.
+            Assert.Contains(atStartEnd, r => r.Sha1 == unknownSha1);
             var scanId = _standIn.Valkyrie.Scans.Single(s => _manager.GetValkyrieDetailsLink().EndsWith("?scan_id=" + s.Key)).Key;
             Assert.StartsWith(_standIn.BaseUri + "signup_apikey/" + _standIn.Valkyrie.Scans[scanId].ApiKey, _manager.GetValkyrieDetailsLink());
 
@@ -92,7 +96,15 @@ namespace MINEVEX.Tests
                 Assert.DoesNotContain(Path.GetFileName(unknownFile), text);
                 Assert.Equal(report.FileName, _manager.BuildReportAsync(type, true).Result.FileName);
             }
+        }
 
+        [Fact]
+        public void AReportBeforeAnyScanIsNotReady()
+        {
+            var composition = Composition.RegisterModules(Composition.CreateIsolated());
+
+            var notReady = Assert.ThrowsAny<AggregateException>(() => composition.Resolve<IMineVexManager>().BuildReportAsync(ReportType.ExecutiveWithValkyrie, true).Wait());
+            Assert.IsType<DataNotReadyException>(notReady.InnerException);
         }
 
         [Fact]

@@ -11,7 +11,13 @@ namespace MINEVEX.Tests
     {
         private static readonly Lazy<ICompositionHelper> Composed = new Lazy<ICompositionHelper>(() =>
         {
-            CompositionHelper.Instance.RegisterModules(new[]
+            RegisterModules(CompositionHelper.Instance).Verify();
+            return CompositionHelper.Instance;
+        });
+
+        public static ICompositionHelper RegisterModules(ICompositionHelper helper)
+        {
+            helper.RegisterModules(new[]
             {
                 typeof(MINEVEX.Common.DependencyLocator),
                 typeof(MINEVEX.DeploymentCore.DependencyLocator),
@@ -22,12 +28,11 @@ namespace MINEVEX.Tests
             // tests give one.
             if (!OperatingSystem.IsWindows())
             {
-                CompositionHelper.Instance.AllowOverridingRegistrations(true);
-                CompositionHelper.Instance.RegisterSingleton<IMachineKeyProvider>(() => new MachineKey());
+                helper.AllowOverridingRegistrations(true);
+                helper.RegisterSingleton<IMachineKeyProvider>(() => new MachineKey());
             }
-            CompositionHelper.Instance.Verify();
-            return CompositionHelper.Instance;
-        });
+            return helper;
+        }
 
         public static ICompositionHelper Instance => Composed.Value;
 

@@ -1,4 +1,3 @@
-using System;
 using MINEVEX.Common;
 using Xunit;
 

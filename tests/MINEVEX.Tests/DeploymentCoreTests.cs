@@ -1,15 +1,11 @@
-using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Threading;
 using MINEVEX.Common;
 using MINEVEX.DeploymentCore;
 using MINEVEX.DeploymentCore.Descent;
 using MINEVEX.DeploymentCore.Directory;
-using MINEVEX.DeploymentCore.Directory.Discoverers;
 using MINEVEX.DeploymentCore.Facade.Descent.Commands;
 using MINEVEX.DeploymentCore.Facade.Descent.DataContracts.SearchCriteria.EndpointAddress;
-using MINEVEX.DeploymentCore.Messages;
 using MINEVEX.DeploymentCore.Properties;
 using Xunit;
 

@@ -83,6 +83,7 @@ namespace MINEVEX.Tests
             Assert.Equal("Scan operation was canceled.", scanner.GetDescentStatusDescription(DescentStatus.status_operation_canceled, out _).ToString());
             Assert.Equal("Scan operation was canceled.", scanner.GetDescentStatusDescription(DescentStatus.OperationCanceled, out _).ToString());
             Assert.Equal("The scan ended unexpectedly on the target computer.", scanner.GetDescentStatusDescription(DescentStatus.ActionFailed, out _).ToString());
+            Assert.Equal(ServerSideMessagesResources.InsufficientSystemResourcesExistToCompleteRequestedService.ToString(), scanner.GetDescentStatusDescription(DescentStatus.WindowsServiceError, out _).ToString());
             Assert.Equal(ServerSideMessagesResources.UnsupportedErrorMessage.ToString(), scanner.GetDescentStatusDescription((DescentStatus)999, out _).ToString());
 
             var information = scanner.GetDescentStatusInformation(new ResourceText("null", "{0}|{1}|{2}|{3}"), DescentStatus.status_error, 5, "access denied", out var informationShort);

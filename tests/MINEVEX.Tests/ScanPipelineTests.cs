@@ -140,7 +140,8 @@ namespace MINEVEX.Tests
             using (var gate = new Gate())
             {
                 var (context, completed) = StartScan(gate, _standIn, first, second, offline, late);
-                // The agent's lookup failed ("error") or gave no verdict ("servererror"): the program's lookup answers.
+                // The agent's lookup failed ("error") or gave no verdict ("servererror"): the
+                // program's lookup answers.
                 ResultArrives(context, first, (MalwareSha1, @"C:\bad.exe", "servererror"), (CleanSha1, @"C:\good.exe", "error"), (unknownSha1, @"C:\new.exe", "unknown"));
 
                 // The lookup answers; a later computer's file then takes the known verdict.
@@ -176,14 +177,21 @@ namespace MINEVEX.Tests
             var manager = Composition.Instance.Resolve<IMineVexManager>();
             var stopped = Computer("pc-stopped", true);
             var other = Computer("pc-other", true);
+            var timedOut = Computer("pc-timed-out", true);
             using (var gate = new Gate())
             {
-                var (context, completed) = StartScan(gate, _standIn, stopped, other);
+                var (context, completed) = StartScan(gate, _standIn, stopped, other, timedOut);
                 manager.StopScan(new[] { stopped.Uid });
+                // A timeout reports the computer failed, then stops its work; it keeps its failure.
+                var message = new MINEVEX.DeploymentCore.Messages.FormattedText(MINEVEX.DeploymentCore.Properties.ServerSideMessagesResources.AgentDescentTimeoutMessage);
+                context.OnDescendOperationEvent(false, timedOut.Uid, message, message, DescentStatus.status_agent_timeout.ToString(), 0, message.ToString());
+                manager.StopScan(new[] { timedOut.Uid });
                 gate.Release();
                 var end = Within(completed);
-                Assert.Equal((1, 1, 0), (end.CanceledCount, end.FailedCount, end.NotPerformedCount));
+                Assert.Equal((1, 2, 0), (end.CanceledCount, end.FailedCount, end.NotPerformedCount));
                 Assert.Equal(ScanResultType.Canceled, context.ScanResults.Single(r => r.TargetUid == stopped.Uid).ResultType);
+                var timedOutResult = context.ScanResults.Single(r => r.TargetUid == timedOut.Uid);
+                Assert.Equal((ScanResultType.Failed, message.ToString()), (timedOutResult.ResultType, timedOutResult.ResultErrorText));
             }
 
             // More computers than the ten worked on at a time: the last waits its turn and is

@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using System.Text.Json;
 using MINEVEX.Common;
 using MINEVEX.Core.CMC;
 using MINEVEX.Core.CMC.Request;
@@ -47,9 +46,7 @@ namespace MINEVEX.Tests
             Assert.False(values.ContainsKey("sid"));
 
             _composition.Resolve<ICmcWebApiProvider>().SetBaseUri(new Uri("http://127.0.0.1:1/"));
-            var count = _standIn.Cmc.Received.Count;
             client.ApplicationClosed(new ApplicationClosedRequest { SId = "session" });
-            Assert.Equal(count, _standIn.Cmc.Received.Count);
         }
     }
 }

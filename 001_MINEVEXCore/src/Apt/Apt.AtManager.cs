@@ -111,6 +111,9 @@ namespace MINEVEX.Core.Apt
                 // A new id marks the cloud results as changed, which also changes
                 // CurrentOperationUid.
                 ValkyrieOperationUid = Guid.NewGuid();
+                // Queued files are changes too: readers see them in analysis before any verdict.
+                if (!_latestValkyrieVerdictUpdate.HasValue || tm > _latestValkyrieVerdictUpdate.Value)
+                    _latestValkyrieVerdictUpdate = tm;
             }
         }
 
@@ -834,13 +837,13 @@ namespace MINEVEX.Core.Apt
         }
 
         /// <summary>
-        /// Throws DataNotReadyException until the aggregated scan has a real completion time.
+        /// Throws DataNotReadyException until there is a scan with a real completion time.
         /// </summary>
         private ReportData GetReportData()
         {
             var operationContext = AggregatedScanResults;
 
-            if (!operationContext.CompletedTime.HasValue || operationContext.CompletedTime.Value == DateTime.MinValue)
+            if (operationContext == null || !operationContext.CompletedTime.HasValue || operationContext.CompletedTime.Value == DateTime.MinValue)
                 throw new DataNotReadyException();
 
             var reportData = new ReportData

@@ -246,6 +246,7 @@ namespace MINEVEX.DeploymentCore.Descent
                     break;
 
                 case DescentStatus.status_insufficient_system_recources:
+                case DescentStatus.WindowsServiceError:
                     description = ServerSideMessagesResources.InsufficientSystemResourcesExistToCompleteRequestedService;
                     break;
 
@@ -254,7 +255,6 @@ namespace MINEVEX.DeploymentCore.Descent
                     description = ServerSideMessagesResources.ScanTerminatedUnexpectedlyMessage;
                     break;
                 case DescentStatus.ScanLaunchFailed:
-                case DescentStatus.WindowsServiceError:
                     description = ServerSideMessagesResources.CannotStartRemoteServiceMessage;
                     break;
                 case DescentStatus.InternalSystemError:

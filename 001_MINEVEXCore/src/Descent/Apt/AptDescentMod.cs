@@ -268,13 +268,14 @@ namespace MINEVEX.Core.Descent.Apt
 
         /// <summary>
         /// Records the outcome on the result before the base handling runs: OperationCanceled maps
-        /// to Canceled and every other status to Failed.
+        /// to Canceled and every other status to Failed. A result already reported (a timeout,
+        /// say) keeps its outcome.
         /// </summary>
         protected override void ProcessErrorOrCancel(DescentStatus descentStatus, int win32ErrorCode, string errorMessage, InstallAgentThreadParams atp)
         {
             AptInstallAgentThreadParams p = (AptInstallAgentThreadParams)atp;
 
-            if (p.Result != null)
+            if (p.Result != null && !p.Result.IsCompleted)
             {
                 string errorString = errorMessage;
                 ScanResultType operationStatus = ScanResultType.Failed;

@@ -78,10 +78,10 @@ namespace MINEVEX.Core.Storage.Repositories
             var eq = DbSet.Where(c => c.OperationResult.OperationUid == operationUid);
 
             // Files are joined to cloud records on both Sha1, in any case, and operation result id,
-            // so the same hash from another operation never matches. When several records match, only the
-            // first is kept; when none match, Valkyrie is null. The rows and the operation's cloud
-            // records are read first and joined in memory (the database has no APPLY join), so the
-            // counts are computed in memory too.
+            // so the same hash from another operation never matches. When several records match,
+            // only the first is kept; when none match, Valkyrie is null. The rows and the
+            // operation's cloud records are read first and joined in memory (the database has no
+            // APPLY join), so the counts are computed in memory too.
             var valkyrieFiles = DbContext.ValkyrieFiles.Where(v => v.ValkyrieScanInfo.AptScanOperationResult.OperationUid == operationUid).ToArray();
             var result = 
             eq.Include(c => c.Modules).ToArray().Select(c => new

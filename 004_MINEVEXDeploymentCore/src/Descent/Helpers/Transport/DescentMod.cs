@@ -63,6 +63,8 @@ namespace MINEVEX.DeploymentCore.Descent.Helpers.Transport
         {
             var tp = (InstallAgentThreadParams)obj;
             DescentHelper dh = null;
+            // The end is reported once the computer has been cleaned up.
+            Action report = null;
             try
             {
                 ThrowIfCancelled(tp);
@@ -77,19 +79,19 @@ namespace MINEVEX.DeploymentCore.Descent.Helpers.Transport
                 ThrowIfCancelled(tp);
                 ExecuteAction(dh, tp);
                 ProcessResults(tp, dh);
-                tp.DescentCallback.OnDescentCallback(DescentStatus.Success, 0, string.Empty);
+                report = () => tp.DescentCallback.OnDescentCallback(DescentStatus.Success, 0, string.Empty);
             }
             catch (OperationCanceledException)
             {
-                ProcessErrorOrCancel(DescentStatus.OperationCanceled, 0, CanceledMessage, tp);
+                report = () => ProcessErrorOrCancel(DescentStatus.OperationCanceled, 0, CanceledMessage, tp);
             }
             catch (DescentException e)
             {
-                ProcessErrorOrCancel(e.Status, e._win32error, e.Message, tp);
+                report = () => ProcessErrorOrCancel(e.Status, e._win32error, e.Message, tp);
             }
             catch (Exception e)
             {
-                ProcessErrorOrCancel(DescentStatus.DescentGeneralError, 0, e.Message, tp);
+                report = () => ProcessErrorOrCancel(DescentStatus.DescentGeneralError, 0, e.Message, tp);
             }
             finally
             {
@@ -98,6 +100,7 @@ namespace MINEVEX.DeploymentCore.Descent.Helpers.Transport
                     DescentHelperBeforeRelease(dh);
                     dh.Release();
                 }
+                report?.Invoke();
             }
         }
 

@@ -20,7 +20,6 @@ using Microsoft.Win32;
 using Telerik.Windows.Controls;
 using UFH.Application.Attributes;
 using UFH.Application.Extensions;
-using UFH.Application.Helpers;
 using UFH.Application.Messages;
 using UFH.Application.Models.ModelBase;
 using UFH.Application.Properties;
@@ -367,10 +366,21 @@ namespace UFH.Application.Models
 
         private async void StartScan(bool isQuickScan)
         {
+            _stopRequested = false;
             IsScanInProgress = true;
             try
             {
                 var targets = await GetTargetsAsync();
+                // A stop pressed while the targets resolve ends the scan before it starts.
+                if (_stopRequested)
+                {
+                    ShowResult = false;
+                    IsScanInProgress = false;
+                    ScanProcessCompleted?.Invoke(this, EventArgs.Empty);
+                    return;
+                }
+                if (targets.Length == 0)
+                    throw new InvalidOperationException("Please select the computers to scan.");
 
                 var source = new DevicesSourceDescription { Type = TargetSource, Description = TargetSource == ETargetsDiscovererType.NetworkAddresses ? IpAddresses : TargetSource.ToString() };
                 var scanner = _aptService.CreateScanner(targets, source, isQuickScan, TcpPort, UdpPort, Login, Password);
@@ -378,7 +388,6 @@ namespace UFH.Application.Models
                 scanner.ComputerScanCompleted += (s, e) => RunOnUi(() => ShowCurrentResults());
                 scanner.ScanCompleted += OnScanCompleted;
 
-                _stopRequested = false;
                 _isCloudScanStarted = false;
                 _scanUpdateSent = false;
                 ShowResult = false;
@@ -441,7 +450,8 @@ namespace UFH.Application.Models
         }
 
         /// <summary>
-        /// The cloud analysis has started (its start task has ended): its error is shown.
+        /// The cloud analysis' start task has ended: the rows are refreshed and its error is shown;
+        /// without one, the scan-update event goes now if no file is in analysis (none was sent).
         /// </summary>
         private void OnValkyrieAnalyzeCompleted(object sender, AnalyzeCompletedEventArgs e)
         {
@@ -592,7 +602,6 @@ namespace UFH.Application.Models
 
         private void OnError(Exception e)
         {
-            Error = e.Message;
             ErrorOccurred?.Invoke(this, new DomainEventArgs { Exception = e });
         }
 
