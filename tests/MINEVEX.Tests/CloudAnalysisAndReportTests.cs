@@ -99,6 +99,15 @@ namespace MINEVEX.Tests
         }
 
         [Fact]
+        public void AFileOnTheAdminShareOfThisComputerIsReadFromItsLocalPath()
+        {
+            var file = new ValkyrieFileInfo(ScanPipelineTests.CleanSha1, ScanPipelineTests.Computer("pc-local", true), @"\\pc-local\c$\$Recycle.Bin\a.exe", 3, CloudVerdict.Unknown, ValkyrieVerdict.NotAnalyzed);
+
+            Assert.Equal(@"c:\$Recycle.Bin\a.exe", file.GetNetworkPath("pc-local"));
+            Assert.Equal(@"d:\x$\b.exe", file.GetNetworkPath(@"\\pc-local\d$\x$\b.exe", "pc-local"));
+        }
+
+        [Fact]
         public void AReportBeforeAnyScanIsNotReady()
         {
             var composition = Composition.RegisterModules(Composition.CreateIsolated());

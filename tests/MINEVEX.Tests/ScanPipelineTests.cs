@@ -5,12 +5,14 @@ using System.Threading;
 using System.Threading.Tasks;
 using MINEVEX.Common;
 using MINEVEX.Core;
+using MINEVEX.Core.Apt;
 using MINEVEX.Core.Descent;
 using MINEVEX.Core.Descent.Apt;
 using MINEVEX.DAL.Storage;
 using MINEVEX.DeploymentCore.Descent;
 using MINEVEX.DeploymentCore.Directory;
 using MINEVEX.DeploymentCore.Facade.Descent.DataContracts.DeploymentTargets;
+using MINEVEX.DeploymentCore.Messages;
 using Xunit;
 
 namespace MINEVEX.Tests
@@ -203,6 +205,34 @@ namespace MINEVEX.Tests
                 gate.Release();
                 Assert.Equal(11, Within(completed).CanceledCount);
             }
+        }
+
+        /// <summary>
+        /// The scan's aggregate of runs: a run that had ended before the aggregate took it (an
+        /// offline computer ends at once) is not waited for, and a merged run's computers count
+        /// in the total.
+        /// </summary>
+        [Fact]
+        public void AnAggregateOfEndedRunsIsNotInProgressAndCountsEveryComputer()
+        {
+            var factory = Composition.Instance.Resolve<IAptFactory>();
+            IAptScanOperationContext Ended(params DeploymentTarget[] targets)
+            {
+                var context = (IAptScanOperationContext)factory.CreateContext(targets, new DevicesSourceDescription { Type = ETargetsDiscovererType.NetworkAddresses, Description = "127.0.0.1" });
+                var text = new FormattedText(new ResourceText("null", "This computer is not accessible."));
+                foreach (var target in targets)
+                {
+                    context.OnDescendOperationEvent(false, target.Uid, text, text, string.Empty, 0, string.Empty);
+                }
+                return context;
+            }
+
+            var aggregate = new AggregatedAptScanResult(Ended(Computer("pc-a", false), Computer("pc-b", false)));
+            Assert.False(aggregate.IsOperationInProgress());
+            aggregate.MergeOperationContext(Ended(Computer("pc-c", false)));
+            Assert.False(aggregate.IsOperationInProgress());
+            aggregate.CalculateOperationStatistics();
+            Assert.Equal(3, aggregate.TotalTargetsCount);
         }
     }
 }

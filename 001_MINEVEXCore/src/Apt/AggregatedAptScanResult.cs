@@ -36,8 +36,10 @@ namespace MINEVEX.Core.Apt
             DeviceSourceDescription = aptScanContext.DevicesSourceDescription;
             CompletedTime = aptScanContext.CompletedTime;
 
-            // The base operation counts as in progress until its completion event removes it.
-            OperationsInProgress.Add(aptScanContext.OperationUid);
+            // The base operation counts as in progress until its completion event removes it; one
+            // that has already ended is not waited for.
+            if (aptScanContext.CompletedTime == null)
+                lock (OperationsInProgress) OperationsInProgress.Add(aptScanContext.OperationUid);
 
             // ToDictionary throws if the context holds two results with the same TargetUid.
             _scanResults = new ConcurrentDictionary<Guid, IAptScanResult>(aptScanContext.ScanResults.ToDictionary(r => r.TargetUid));
@@ -81,9 +83,8 @@ namespace MINEVEX.Core.Apt
                 // The last context to finish sets the completion time, whatever order the runs end
                 // in.
                 CompletedTime = aptScanContext.CompletedTime;
-                // OperationsInProgress is a plain HashSet; concurrent event threads touching it
-                // are not synchronized here.
-                OperationsInProgress.Remove(aptScanContext.OperationUid);
+                // Runs finish on their own threads, so the set is changed under its lock.
+                lock (OperationsInProgress) OperationsInProgress.Remove(aptScanContext.OperationUid);
             }
         }
 
@@ -113,9 +114,11 @@ namespace MINEVEX.Core.Apt
             }
 
             // The UID is recorded even if the same context is merged twice. Merging twice also
-            // subscribes twice, so each of its events then runs twice.
+            // subscribes twice, so each of its events then runs twice. A context that has already
+            // ended is not in progress.
             AggregatedOperationUids.Add(aptScanContext.OperationUid);
-            OperationsInProgress.Add(aptScanContext.OperationUid);
+            if (aptScanContext.CompletedTime == null)
+                lock (OperationsInProgress) OperationsInProgress.Add(aptScanContext.OperationUid);
             
             // Merged results are stored before subscribing, so recalculation triggered by events
             // always includes them.
@@ -130,7 +133,7 @@ namespace MINEVEX.Core.Apt
         /// <returns></returns>
         public bool IsOperationInProgress(Guid operationUid)
         {
-            return OperationsInProgress.Contains(operationUid);
+            lock (OperationsInProgress) return OperationsInProgress.Contains(operationUid);
         }
 
         /// <summary>
@@ -140,7 +143,7 @@ namespace MINEVEX.Core.Apt
         public bool IsOperationInProgress()
         {
             // True while any tracked run, base or merged, has not raised DescentCompleted.
-            return OperationsInProgress.Any();
+            lock (OperationsInProgress) return OperationsInProgress.Any();
         }
 
         /// <summary>
@@ -202,7 +205,7 @@ namespace MINEVEX.Core.Apt
         /// <summary>
         ///     Total targets count of the description.
         /// </summary>
-        public int TotalTargetsCount { get; }
+        public int TotalTargetsCount { get; private set; }
 
         /// <summary>
         ///     When the description was started.
@@ -229,8 +232,9 @@ namespace MINEVEX.Core.Apt
         /// </summary>
         public void CalculateOperationStatistics()
         {
-            // The unused out value is discarded, so TotalTargetsCount is never recomputed.
-            StatisticsCalculator.CalculateOperationStatistics(ScanResults, out var failed, out var notPerformed, out var suceeded, out var _, out var canceled);
+            // The total counts the merged runs' targets too.
+            StatisticsCalculator.CalculateOperationStatistics(ScanResults, out var failed, out var notPerformed, out var suceeded, out var total, out var canceled);
+            TotalTargetsCount = total;
             SucceededTargetsCount = suceeded;
             FailedTargetsCount = failed;
             NotPerformedTargetsCount = notPerformed;

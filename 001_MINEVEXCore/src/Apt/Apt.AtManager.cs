@@ -144,8 +144,9 @@ namespace MINEVEX.Core.Apt
                         _valkyrieHashAndModifiedDateMapped[val.Sha1] = tm;
                         var prevItems = _valkyrieAnalysisResultsModified[prevTm];
                         // An empty bucket is dropped instead of kept. Otherwise the sorted map
-                        // would fill with empty time keys.
-                        if (prevItems.Count == 1)
+                        // would fill with empty time keys. The bucket of this same tick stays,
+                        // since the result is added to it below.
+                        if (prevItems.Count == 1 && prevItems != items)
                             _valkyrieAnalysisResultsModified.Remove(prevTm);
                         else
                             prevItems.Remove(val);
@@ -251,9 +252,9 @@ namespace MINEVEX.Core.Apt
             bool updateWasApplied = false;
             foreach (var scanResult in GetResultsEnumerator().ToArray())
             {
-                // Files that are not analyzed or already marked malware are never overwritten
-                // here.
-                var badFiles = scanResult.Files.Where(f => f.Cloud != CloudVerdict.NotAnalyzed && f.Cloud != CloudVerdict.Malware).ToArray();
+                // Files already marked malware are never overwritten here; a file whose lookup
+                // failed takes the verdict a later lookup found.
+                var badFiles = scanResult.Files.Where(f => f.Cloud != CloudVerdict.Malware).ToArray();
 
                 foreach (var badFile in badFiles)
                 {
@@ -418,9 +419,8 @@ namespace MINEVEX.Core.Apt
                         var comp = scanResult.AptReport.Computer;
                         var computer = new ComputerInformation(comp, scanResult.TargetUid);
 
-                        // The match uses the computer's own FilePath before it is overwritten, so
-                        // entries on the same IP with different paths can still be added.
-                        if (!result.Computers.Any(c => c.IP == computer.IP && c.FilePath == computer.FilePath))
+                        // Entries on the same IP with different paths can still be added.
+                        if (!result.Computers.Any(c => c.IP == computer.IP && c.FilePath == badFile.Path))
                         {
                             computer.FilePath = badFile.Path;
                             result.Computers.Add(computer);

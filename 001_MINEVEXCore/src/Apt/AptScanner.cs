@@ -86,6 +86,8 @@ namespace MINEVEX.Core.Apt
                 _scanOperationContext.OperationProgressChanged -= scanOperationContext_OperationProgressChanged;
                 _scanOperationContext.ComputerDescentCompleted -= ScanOperationContextOnComputerDescentCompleted;
             }
+            // The completion carries the context when the subsystem had none for the start.
+            _scanOperationContext = _scanOperationContext ?? aptArgs.Context;
             OnScanCompleted(new ScanCompletedEventArgs()
             {
                 OperationUid   = _scanOperationContext.OperationUid,

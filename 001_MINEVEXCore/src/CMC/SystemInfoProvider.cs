@@ -16,7 +16,7 @@ namespace MINEVEX.Core.CMC
         {
             string registryKey = "SOFTWARE\\Microsoft\\Windows NT\\CurrentVersion";
             RegistryKey hklm = Registry.LocalMachine;
-            RegistryKey regKey = hklm.OpenSubKey(registryKey);
+            using RegistryKey regKey = hklm.OpenSubKey(registryKey);
             if (regKey != null)
             {
                 var tmpMajorVersion = regKey.GetValue("CurrentMajorVersionNumber")?.ToString();
@@ -56,7 +56,8 @@ namespace MINEVEX.Core.CMC
             using (var searcher = new ManagementObjectSearcher("SELECT * FROM Win32_OperatingSystem"))
             {
 
-                var results = searcher.Get().OfType<ManagementObject>().Select(o => (uint)o.GetPropertyValue("ProductType")).ToList();
+                using var found = searcher.Get();
+                var results = found.OfType<ManagementObject>().Select(o => (uint)o.GetPropertyValue("ProductType")).ToList();
                 var result = results.First();
                 return result != 1;
             }

@@ -91,6 +91,7 @@ namespace MINEVEX.Core.Reports
             {
                 LogHelper.Trace(TraceEventType.Error, TraceCategory.ReportBuilder, "Report failed: {0}", ex);
                 args.Error = ex;
+                args.State = context.State;
             }
             finally
             {

@@ -182,9 +182,11 @@ namespace MINEVEX.Core.Reports
         {
             get
             {
-                // The shares are divided by this sum, so the five percentages add up to 100%; when
-                // every count is zero the double division gives NaN.
+                // The shares are divided by this sum, so the five percentages add up to 100%; with
+                // no files there is no rating, as in the file audit report.
                 var totalCount = SafeFilesCount + UnknownFilesFound + MalwareFilesFound + NotAnalyzedFilesCount + PendingAnalysisFilesCount;
+                if (totalCount == 0)
+                    return new ItemRatingInfo[0];
                 var filesRating = new List<ItemRatingInfo>
                 {
                     new FileRatingValkyrieInfo

@@ -26,9 +26,7 @@ namespace MINEVEX.Core.Reports
             TargetUid = aptScanResult.TargetUid;
             HostName = aptScanResult.Computer?.Name;
             IpAddress = aptScanResult.Computer?.IPAddress;
-            // Unlike the lines around it, AptReport itself is dereferenced without a null check,
-            // so a result with no report throws here.
-            OsName = aptScanResult.AptReport.Computer?.Os?.ToString();
+            OsName = aptScanResult.AptReport?.Computer?.Os?.ToString();
             OrganizationUnit = aptScanResult.Computer?.OrganizationUnit;
             TotalFilesCount = aptScanResult.TotalFilesCount;
             UnknownFilesCount = aptScanResult.UnknownFilesCount;

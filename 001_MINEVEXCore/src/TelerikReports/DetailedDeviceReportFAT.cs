@@ -67,13 +67,12 @@ namespace MINEVEX.Core.TelerikReports
             // when Length is 0, but the handler has no guard of its own.
             int MaxOfVulnerableDevs = data.Top10VulnerableDevices.Max(t => t.BadFilesCount);
             // When the largest count is 0, 1 or 2, the numeric axis is forced to one label and one
-            // grid line per whole file (0.1 as the minimum), so it shows no fractional ticks such
-            // as 0.5.
+            // grid line per whole file from 0, so it shows no fractional ticks such as 0.5.
             if (MaxOfVulnerableDevs < 3)
             {
                 ((NumericalScale)graphAxis1.Scale).LabelStep = 1.0;
                 ((NumericalScale)graphAxis1.Scale).MajorStep = 1.0;
-                ((NumericalScale)graphAxis1.Scale).Minimum = 0.1;
+                ((NumericalScale)graphAxis1.Scale).Minimum = 0;
             }
 
             // A device may appear in several rows, one per BadFileType, and the rows stack into

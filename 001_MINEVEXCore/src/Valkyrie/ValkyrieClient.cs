@@ -425,9 +425,9 @@ namespace MINEVEX.Core.Valkyrie
             catch (Exception ex)
             {
                 IValkyrieAnalysisResult skipReason = null;
-                // Cancellation is recognised by the text of the WebException message. Any other
-                // wording falls through to the general cases.
-                if ((ex is WebException) && ex.Message == "The request was aborted: The request was canceled.")
+                // Cancellation is recognised by the WebException's status, whatever the language
+                // of its message.
+                if (ex is WebException webException && webException.Status == WebExceptionStatus.RequestCanceled)
                 {
                     skipReason = ValkyrieAnalysisResult.CreateSkipInfo(f.Sha1, "The request was canceled by user", SkippReasonEnum.OperationCanceled);
                 }

@@ -4,6 +4,7 @@ using System.Collections.ObjectModel;
 using System.Diagnostics;
 using System.Net;
 using System.Runtime.CompilerServices;
+using System.Text.RegularExpressions;
 using MINEVEX.Common;
 using MINEVEX.Core.Descent.Apt;
 using MINEVEX.DeploymentCore;
@@ -141,9 +142,10 @@ namespace MINEVEX.Core.Valkyrie
                     //for local scan replace network path on local path
                     //\\DESKTOP-MAIN\d$\Valkyrie_TestData\FileActualWP.exe => d:\Valkyrie_TestData\FileActualWP.exe 
                     string networkPath = path.TrimStart(new[] { '\\' });
-                    // Drops the leading slashes and the host segment, then turns the share's '$'
-                    // back into ':', e.g. "\\HOST\d$\x.exe" becomes "d:\x.exe".
-                    return networkPath.Substring(networkPath.IndexOf('\\') + 1).Replace(@"$", @":");
+                    // Drops the leading slashes and the host segment, then turns the drive share's
+                    // '$' back into ':', e.g. "\\HOST\d$\x.exe" becomes "d:\x.exe"; a '$' in a
+                    // folder name stays.
+                    return Regex.Replace(networkPath.Substring(networkPath.IndexOf('\\') + 1), @"^([A-Za-z])\$", "$1:");
                 }
                 // For a remote computer a UNC path keeps its host and only ':' is changed to '$'.
                 return path.Replace(@":", @"$");
@@ -176,7 +178,7 @@ namespace MINEVEX.Core.Valkyrie
                     //for local scan replace network path on local path
                     //\\DESKTOP-MAIN\d$\Valkyrie_TestData\FileActualWP.exe => d:\Valkyrie_TestData\FileActualWP.exe 
                     string networkPath = Path.TrimStart('\\');
-                    return networkPath.Substring(networkPath.IndexOf('\\') + 1).Replace(@"$", @":");
+                    return Regex.Replace(networkPath.Substring(networkPath.IndexOf('\\') + 1), @"^([A-Za-z])\$", "$1:");
                 }
                 return Path.Replace(@":", @"$");
             }

@@ -52,9 +52,8 @@ namespace MINEVEX.Core.Descent.Apt
 
         public override void StopScan(Guid targetUid)
         {
-            // This only works after StartScan has run, since the mod is created on the scan
-            // thread.
-            this._descentMod.StopScan(targetUid);
+            // The mod is created on the scan thread; before that there is nothing running to stop.
+            this._descentMod?.StopScan(targetUid);
         }
 
         public override void StartScan(IChangeTrackingSubSystem changeTrackingSubSystem, IDescentQueryResult result)

@@ -289,9 +289,8 @@ namespace MINEVEX.Core.Descent.Apt
 
         public override int GetHashCode()
         {
-            // This hash is case-sensitive while Equals is not, so Sha1 values that differ only in
-            // case are equal but can hash differently.
-            return Sha1.GetHashCode();
+            // Case-insensitive, as Equals is.
+            return StringComparer.OrdinalIgnoreCase.GetHashCode(Sha1);
         }
     }
 

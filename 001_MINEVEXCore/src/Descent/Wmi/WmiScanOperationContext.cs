@@ -99,12 +99,11 @@ namespace MINEVEX.Core.Descent.Wmi
         }
 
         /// <summary>
-        /// Averages progress over results that are no longer InProgress, e.g. 100 and 50 give 75.
-        /// With none finished this divides 0 by 0 and returns NaN.
+        /// Averages progress over every target, running ones included, e.g. 100 and 50 give 75.
         /// </summary>
         private double CalculateTotalPercentage()
         {
-            var values = _scanResults.Values.Where(result => result.ResultType!= ScanResultType.InProgress).ToArray();
+            var values = _scanResults.Values.ToArray();
             // Every scan result can return a max of 100%.
             var maxPossibleValue = values.Count()*100;
             // The actual value of progress so far.;

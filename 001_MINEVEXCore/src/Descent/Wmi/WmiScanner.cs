@@ -141,7 +141,7 @@ namespace MINEVEX.Core.Descent.Wmi
 
 
                 // Create an object searcher based on our query.
-                var objSearcher = new ManagementObjectSearcher(scope, query);
+                using var objSearcher = new ManagementObjectSearcher(scope, query);
                 // Without a timeout, an unresponsive host could block this thread indefinitely.
                 objSearcher.Options.Timeout = TimeSpan.FromMinutes(2);
 
