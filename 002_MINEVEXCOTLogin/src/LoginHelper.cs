@@ -242,7 +242,7 @@ namespace MINEVEX.COT.Login
                 case "GET":
                     httpContent = new StringContent(pJsonContent, Encoding.UTF8, "text/html");
                     request.Content = httpContent;
-                    var resget = client.GetAsync(pUrl);
+                    var resget = client.SendAsync(request);
                     resget.Wait(20000);
                     return resget.Result;
                 default:

@@ -27,6 +27,7 @@ namespace MINEVEX.Tests
         public void AnAccountSignsInAndWrongOnesGetTheirResults()
         {
             Assert.Equal(LoginResults.NoError, SignIn("user@example.org", "secret"));
+            Assert.Equal(CheckAuthResults.SUCCESS_AUTHENTICATED, LoginHelper.CheckAuth(SecurityCamCredentials.Instance));
             Assert.Equal(LoginResults.AccountNotFound, SignIn("user@example.org", "wrong"));
             Assert.Equal(LoginResults.UserNotFound, SignIn("nobody@example.org", "secret"));
 
