@@ -119,10 +119,10 @@ namespace MINEVEX.Valkyrie
         /// </summary>
         public static ValkyrieAnalysisResult CreateSkipInfo(string sha1, string reason, SkippReasonEnum skippReasonEnum)
         {
-            // SkipReasonAsEnum is never assigned, so it stays null even for skipped results.
             var result = new ValkyrieAnalysisResult(sha1, ValkyrieVerdict.NotAnalyzed)
             {
                 IsSkipped = true,
+                SkipReasonAsEnum = skippReasonEnum,
                 SkipReason = reason,
                 IsWhiteListed = false,
                 LastAnalysisDate = null

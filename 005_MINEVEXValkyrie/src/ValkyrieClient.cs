@@ -215,12 +215,13 @@ namespace MINEVEX.Valkyrie
 
         this.OnAnalyzeProgressChanged(this._pendingItemsResolved, true);
         // A scan id opened by this tick is closed again in the background once this round has been
-        // reported.
+        // reported; the next tick that needs one opens a new one.
         if (isAptScanIdRegenerated)
         {
           Task.Factory.StartNew((t) =>
           {
             ValkyrieWebApiProvider.EndScan(new EndScanRequest(this._apiKey, _machineCount, this._aptScanId));
+            this._aptScanId = null;
           }, TaskCreationOptions.None);
         }
       }
@@ -470,7 +471,7 @@ namespace MINEVEX.Valkyrie
       // CancellationTokenSource has no effect when it is already cancelled.
       this._cancellationTokenSource?.Cancel();
       this._pendingItemsResolved.Clear();
-      this._automaticAnalyseInProgressByHash.Clear();
+      lock (this._automaticAnalyseSync) this._automaticAnalyseInProgressByHash.Clear();
       this._cancellationTokenSource?.Cancel();
     }
 
@@ -512,6 +513,7 @@ namespace MINEVEX.Valkyrie
         Task.Factory.StartNew((t) =>
         {
           ValkyrieWebApiProvider.EndScan(new EndScanRequest(this._apiKey, this._machineCount, this._aptScanId));
+          this._aptScanId = null;
         }, TaskCreationOptions.None);
       }
 
@@ -857,7 +859,7 @@ namespace MINEVEX.Valkyrie
 
       this._analysisResults = [];
       this._pendingItemsResolved.Clear();
-      this._automaticAnalyseInProgressByHash.Clear();
+      lock (this._automaticAnalyseSync) this._automaticAnalyseInProgressByHash.Clear();
       this._login = login;
       this._password = password;
       this.OnAnalyzeStarted();

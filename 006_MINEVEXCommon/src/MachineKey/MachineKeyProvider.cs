@@ -60,9 +60,18 @@ public class MachineKeyProvider : IMachineKeyProvider
 
     private static string GetGeneratedFromGuid()
     {
-        // Opened for writing, so a missing key or missing write access returns null and the ID
-        // moves to HKCU, one per user.
-        using (RegistryKey localKey = Registry.LocalMachine.OpenSubKey(REG_KEY_PELREVO, true))
+        // Opened for writing, so a missing key or missing write access (which throws) gives null
+        // and the ID moves to HKCU, one per user.
+        RegistryKey machineKey;
+        try
+        {
+            machineKey = Registry.LocalMachine.OpenSubKey(REG_KEY_PELREVO, true);
+        }
+        catch (System.Security.SecurityException)
+        {
+            machineKey = null;
+        }
+        using (RegistryKey localKey = machineKey)
         {
             if (localKey == null)
             {

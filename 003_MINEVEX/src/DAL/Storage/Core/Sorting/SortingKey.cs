@@ -125,7 +125,7 @@ namespace MINEVEX.DAL.Storage.Core.Sorting {
 			// any run of spaces or tabs counts as one separator. For example, "  Name \t desc "
 			// splits to ["Name", "desc"].
 			string[] parsed = Regex.Split(sortingKey.Trim(), @"\s+");
-			if(parsed.Length == 0) {
+			if(parsed.Length == 0 || parsed[0].Length == 0) {
 				throw new FormatException("The value should not be an empty string.");
 			} else if(parsed.Length > 2) {
 				throw new FormatException("The value has wrong format.");
