@@ -112,7 +112,7 @@ namespace UFH.Application
 				else
 				{
 					var win = new MainWindow();
-					win.Loaded += (s, a) =>
+					win.Loaded += async (s, a) =>
 					 {
 						 // A missing registry value leaves _eulaVersion null, which never equals a
 						 // real current version, so the EULA is shown on first run.
@@ -127,7 +127,7 @@ namespace UFH.Application
 							 _splash?.Dispatcher.Invoke(_splash.Close);
 							 // Yielding lets the splash close render before CallOnLoaded starts
 							 // its work.
-							 System.Windows.Threading.Dispatcher.Yield();
+							 await System.Windows.Threading.Dispatcher.Yield();
 							 win.CallOnLoaded();
 						 }
 					 };

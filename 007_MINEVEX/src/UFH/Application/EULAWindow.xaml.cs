@@ -29,12 +29,12 @@ namespace UFH.Application
             {
                 StreamResourceInfo res = System.Windows.Application.GetResourceStream(new System.Uri("EULA.pdf", System.UriKind.Relative));
 
-                // A null result leaves the viewer without a document.
+                // A null result leaves the viewer without a document. The stream stays open, since
+                // the viewer goes on reading it while the document loads.
                 if (res != null)
                     _full.Dispatcher.BeginInvoke((Action)(() =>
                     {
-                        using (Stream s = res.Stream)
-                            _full.pdf.DocumentSource = new PdfDocumentSource(s);
+                        _full.pdf.DocumentSource = new PdfDocumentSource(res.Stream);
                     }));
             });
 

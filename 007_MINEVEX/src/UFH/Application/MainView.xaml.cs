@@ -237,9 +237,16 @@ namespace UFH.Application
 
                 CloseCamLicenceWindow();
 		    };
-			// The dialog opens only when the user is neither signed in nor a guest.
+			// The dialog opens only when the user is neither signed in nor a guest. Closed with its
+			// close button, it is replaced as Cancel replaces it, since a closed window can't be
+			// shown again.
 			if (!(_viewModel.LogedIn || _viewModel.AsGuest))
-			    _camCredentialsdialog.ShowDialog();
+			{
+			    var dialog = _camCredentialsdialog;
+			    dialog.ShowDialog();
+			    if (_camCredentialsdialog == dialog)
+			        _camCredentialsdialog = new CamCredentialsWindow();
+			}
 		}
 
 		private void CloseCamLicenceWindow()
@@ -376,7 +383,7 @@ namespace UFH.Application
 				if (ex is InvalidOperationException || ex is ValkyrieRegistrationFailedException)
 				{
 					var errorControl = new ErrorWindow();
-					errorControl.Text.Text = e.Error.Message;
+					errorControl.Text.Text = ex.Message;
 					errorControl.Owner = System.Windows.Application.Current.MainWindow;
 					errorControl.ShowDialog();
 				}

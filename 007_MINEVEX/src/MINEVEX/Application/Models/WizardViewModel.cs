@@ -333,6 +333,7 @@ namespace UFH.Application.Models
                     return;
                 _useCurrentCredentials = value;
                 _useCurrentDomainForDeploy = value;
+                OnCredentialsChanged();
                 RaisePropertyChanged("UseCurrentCredentials");
                 RaisePropertyChanged("UseCurrentDomainForDeploy");
                 RaisePropertyChanged("Login");
