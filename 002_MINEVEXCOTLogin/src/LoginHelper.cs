@@ -34,10 +34,10 @@ namespace MINEVEX.COT.Login
             // The body is read to completion here before any parsing; the HTTP client is disposed
             // inside LoginAsync.
             string resString;
-            using (var token = LoginAsync(userCredentials))
+            using (var loginTask = LoginAsync(userCredentials))
             {
-                await Task.WhenAll(token);
-                resString = token.Result;
+                await Task.WhenAll(loginTask);
+                resString = loginTask.Result;
             }
             // A body that is null, empty or not valid JSON gives a null root here, and the result
             // stays ERR_AUTHENTICATION.
@@ -66,10 +66,10 @@ namespace MINEVEX.COT.Login
         public static CheckAuthResults CheckAuth(SecurityCamCredentials userCredentials)
         {
             string resString = string.Empty;
-            using (var token = CheckAuthAsync(userCredentials))
+            using (var checkTask = CheckAuthAsync(userCredentials))
             {
-                token.Wait();
-                resString = token.Result;
+                checkTask.Wait();
+                resString = checkTask.Result;
             }
 
             // Unparsable JSON or an unknown code both give ERR_MISSING_PARAM, so this value also
@@ -95,8 +95,7 @@ namespace MINEVEX.COT.Login
         /// <param name="jsonRes"></param>
         private static TResult ParseJson<TResult>(string jsonRes) where TResult : class, new()
         {
-            DataContractJsonSerializerSettings ss = new DataContractJsonSerializerSettings();
-            var ser = new DataContractJsonSerializer(typeof(TResult), ss);
+            var ser = new DataContractJsonSerializer(typeof(TResult), new DataContractJsonSerializerSettings());
             TResult res = default(TResult);
             try
             {

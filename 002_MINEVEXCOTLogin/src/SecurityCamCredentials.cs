@@ -1,4 +1,3 @@
-using MINEVEX.COT.Login;
 using System.Net;
 using System.Security;
 
@@ -9,11 +8,11 @@ namespace MINEVEX.COT.Login
         /// <summary>
         /// Property for login flag
         /// </summary>
-        public bool CanApplay { get; private set; } = true;
+        public bool CanApply { get; private set; } = true;
 
         /// <summary>
         /// The constructor overrides the true initializer, so a new instance always starts with
-        /// CanApplay false.
+        /// CanApply false.
         /// </summary>
         private SecurityCamCredentials()
         {
@@ -21,10 +20,10 @@ namespace MINEVEX.COT.Login
             Password = string.Empty.ConvertToSecureString();
             Namespace = null;
             LicenseID = null;
-            CanApplay = false;
+            CanApply = false;
         }
 
-        private static readonly object _syncOobject = new object();
+        private static readonly object _syncObject = new object();
 
         private static SecurityCamCredentials _instance;
 
@@ -36,7 +35,7 @@ namespace MINEVEX.COT.Login
                 // each creating an instance.
                 if (_instance == null)
                 {
-                    lock (_syncOobject)
+                    lock (_syncObject)
                     {
                         if (_instance == null)
                         {
@@ -69,20 +68,20 @@ namespace MINEVEX.COT.Login
                 instance.Login = login;
                 instance.Password = password.ConvertToSecureString();
                 instance.LicenseID = null;
-                instance.CanApplay = true;
+                instance.CanApply = true;
             }
             else
             {
                 if (!(string.IsNullOrWhiteSpace(licenseID)))
                 {
                     instance.LicenseID = licenseID;
-                    instance.CanApplay = true;
+                    instance.CanApply = true;
                 }
                 else
                 {
                     // Earlier login, password or license values are kept; only the flag is
                     // cleared.
-                    instance.CanApplay = false;
+                    instance.CanApply = false;
                 }
             }
         }
@@ -100,7 +99,7 @@ namespace MINEVEX.COT.Login
         public string LicenseID { get; set; }
 
         /// <summary>
-        /// The next call to Instance builds a fresh object, with empty credentials and CanApplay
+        /// The next call to Instance builds a fresh object, with empty credentials and CanApply
         /// false.
         /// </summary>
         public static void Reset()

@@ -49,15 +49,15 @@ namespace MINEVEX.Tests
         {
             SecurityCamCredentials.Reset();
             var both = SecurityCamCredentials.SetCredentials("user@example.org", "secret", "LIC-1");
-            Assert.Equal(("user@example.org", "secret", null, true), (both.Login, both.Password.ConvertToString(), both.LicenseID, both.CanApplay));
+            Assert.Equal(("user@example.org", "secret", null, true), (both.Login, both.Password.ConvertToString(), both.LicenseID, both.CanApply));
 
             var licence = SecurityCamCredentials.SetCredentials("user@example.org", " ", "LIC-2");
-            Assert.Equal(("LIC-2", true), (licence.LicenseID, licence.CanApplay));
+            Assert.Equal(("LIC-2", true), (licence.LicenseID, licence.CanApply));
             Assert.Null(SecurityCamCredentials.SetCredentials("user@example.org", "secret", null).LicenseID);
 
-            Assert.False(SecurityCamCredentials.SetCredentials(null, null, null).CanApplay);
+            Assert.False(SecurityCamCredentials.SetCredentials(null, null, null).CanApply);
             SecurityCamCredentials.Reset();
-            Assert.Equal((null, null, false), (SecurityCamCredentials.Instance.Login, SecurityCamCredentials.Instance.Password.ConvertToString(), SecurityCamCredentials.Instance.CanApplay));
+            Assert.Equal((null, null, false), (SecurityCamCredentials.Instance.Login, SecurityCamCredentials.Instance.Password.ConvertToString(), SecurityCamCredentials.Instance.CanApply));
         }
     }
 }

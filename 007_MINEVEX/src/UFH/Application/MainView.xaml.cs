@@ -133,7 +133,7 @@ namespace UFH.Application
 						// version.
 						if (string.IsNullOrWhiteSpace(valkyrieRegistrationModel.LicenseId))
 						{
-							if (credentials.CanApplay)
+							if (credentials.CanApply)
 							{
 								var logResult =  LoginHelper.Login(credentials);
 								try
@@ -200,7 +200,7 @@ namespace UFH.Application
                 // "ABCD".
                 if (LoginResult == LoginResults.NoError)
                 {
-                    if (SecurityCamCredentials.Instance.CanApplay)
+                    if (SecurityCamCredentials.Instance.CanApply)
                     {
                         _viewModel.LogInTxt = SecurityCamCredentials.Instance.Login?.Split('@').FirstOrDefault();
                         _viewModel.LogedIn = true;
