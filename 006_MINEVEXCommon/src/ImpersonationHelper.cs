@@ -54,6 +54,7 @@ public class ImpersonationHelper : IDisposable
     private const int LOGON32_LOGON_NEW_CREDENTIALS = 9;
     private const int LOGON32_PROVIDER_DEFAULT = 0;
     private const int LOGON32_PROVIDER_WINNT50 = 3;
+    private const int SECURITY_IMPERSONATION = 2;
 
     #endregion
 
@@ -112,9 +113,7 @@ public class ImpersonationHelper : IDisposable
                           (logonType == Logon32LogonType.NewCredentials) ? LOGON32_PROVIDER_WINNT50 : LOGON32_PROVIDER_DEFAULT,
                           ref token) != 0)
             {
-                // The second argument is a SECURITY_IMPERSONATION_LEVEL, and 2 means
-                // SecurityImpersonation.
-                if (DuplicateToken(token, LOGON32_LOGON_INTERACTIVE, ref tokenDuplicate) != 0)
+                if (DuplicateToken(token, SECURITY_IMPERSONATION, ref tokenDuplicate) != 0)
                 {
                     tempWindowsIdentity = new WindowsIdentity(tokenDuplicate);
                     // A Guest logon does not throw. The constructor returns and the thread keeps
