@@ -61,9 +61,9 @@ namespace MINEVEX.Valkyrie
             SHA1 = valkyrie.SHA1;
         }
 
-        public ValkyrieAnalysisResult(string Sha1, ValkyrieVerdict verdict)
+        public ValkyrieAnalysisResult(string sha1, ValkyrieVerdict verdict)
         {
-            SHA1 = Sha1;
+            SHA1 = sha1;
             Verdict = verdict;
         }
 
@@ -117,18 +117,18 @@ namespace MINEVEX.Valkyrie
         /// Every skip starts as NotAnalyzed with IsSkipped true; only DbLongPending changes the
         /// verdict, to Pending.
         /// </summary>
-        public static ValkyrieAnalysisResult CreateSkipInfo(string sha1, string reason, SkippReasonEnum skippReasonEnum)
+        public static ValkyrieAnalysisResult CreateSkipInfo(string sha1, string reason, SkippReasonEnum skipReasonEnum)
         {
             var result = new ValkyrieAnalysisResult(sha1, ValkyrieVerdict.NotAnalyzed)
             {
                 IsSkipped = true,
-                SkipReasonAsEnum = skippReasonEnum,
+                SkipReasonAsEnum = skipReasonEnum,
                 SkipReason = reason,
                 IsWhiteListed = false,
                 LastAnalysisDate = null
             };
 
-            switch (skippReasonEnum)
+            switch (skipReasonEnum)
             {
                 case SkippReasonEnum.FileSize:
                     // Fixed text ignores reason, so SkipReason and OperationStatus can differ
@@ -150,7 +150,7 @@ namespace MINEVEX.Valkyrie
                     break;
                 // Any unhandled enum value throws, so new skip reasons need a case here.
                 default:
-                    throw new ArgumentOutOfRangeException(nameof(skippReasonEnum), skippReasonEnum, null);
+                    throw new ArgumentOutOfRangeException(nameof(skipReasonEnum), skipReasonEnum, null);
             }
 
             return result;

@@ -19,9 +19,9 @@ namespace MINEVEX.Valkyrie
 		/// </summary>
 		public bool IsUpdate { get; }
 		
-		public ValkyrieAnalyzeProgressChangedEventArgs(int progressInt, ProgressInfo<T> progressInfo, bool isUpdate = false)
+		public ValkyrieAnalyzeProgressChangedEventArgs(int percent, ProgressInfo<T> progressInfo, bool isUpdate = false)
 		{
-			Percent = progressInt;
+			Percent = percent;
 			ProgressInfo = progressInfo;
 			IsUpdate = isUpdate;
 		}

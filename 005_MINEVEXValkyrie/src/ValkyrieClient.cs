@@ -22,11 +22,11 @@ namespace MINEVEX.Valkyrie
     /// 25 * 1024 * 1024 = 26,214,400 bytes. Files over this are reported as skipped instead of
     /// uploaded.
     /// </summary>
-    private const int MaxFileLenght = 25 * 1024 * 1024;
+    private const int MaxFileLength = 25 * 1024 * 1024;
     /// <summary>
     /// 3 minutes = 180,000 ms between background status checks after the first one.
     /// </summary>
-    private readonly int _changeTrakingIntervalInMs = (int)TimeSpan.FromMinutes(3).TotalMilliseconds;
+    private readonly int _changeTrackingIntervalInMs = (int)TimeSpan.FromMinutes(3).TotalMilliseconds;
 
     private string _apiKey;
     private int _fileScanned;
@@ -228,7 +228,7 @@ namespace MINEVEX.Valkyrie
 
       if (!stopTimer)
       {
-        _checkStatusesTimer?.Change(this._changeTrakingIntervalInMs, -1);
+        _checkStatusesTimer?.Change(this._changeTrackingIntervalInMs, -1);
       }
     }
 
@@ -536,7 +536,7 @@ namespace MINEVEX.Valkyrie
 
       if (restartCheckingStatusTimer)
       {
-        _checkStatusesTimer.Change(_changeTrakingIntervalInMs, -1);
+        _checkStatusesTimer.Change(_changeTrackingIntervalInMs, -1);
       }
     }
 
@@ -592,7 +592,7 @@ namespace MINEVEX.Valkyrie
         return CancelOperation(filePath, sha1);
       }
 
-      if (fileInfo.Size > MaxFileLenght)
+      if (fileInfo.Size > MaxFileLength)
       {
         result = ValkyrieAnalysisResult.CreateSkipInfo(sha1, "Maximum file size per upload to 25 MB.", SkippReasonEnum.FileSizeLimitExceeded);
         Trace.WriteLine($"{DateTime.UtcNow:MM/dd/yy H:mm:ss.ffff} : File {filePath} " + "greater than 25 Mb");
@@ -703,7 +703,7 @@ namespace MINEVEX.Valkyrie
 
         // The size limit applies only when the service asks for an upload. Files it already knows
         // are answered whatever their size.
-        if (response.Upload && fileInfo.Size > MaxFileLenght)
+        if (response.Upload && fileInfo.Size > MaxFileLength)
         {
           result = ValkyrieAnalysisResult.CreateSkipInfo(sha1, "Maximum file size per upload to 25 MB.", SkippReasonEnum.FileSizeLimitExceeded);
           Trace.WriteLine($"{DateTime.UtcNow:MM/dd/yy H:mm:ss.ffff} : File {filePath} greater than 25 Mb");
