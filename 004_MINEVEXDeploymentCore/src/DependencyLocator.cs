@@ -20,7 +20,7 @@ namespace MINEVEX.DeploymentCore
             resolver.RegisterSingleton<INetworkObserver, NetworkObserver>();
             resolver.RegisterSingleton<INetworkBrowser, NetworkBrowser>();
             resolver.RegisterSingleton<IWorkgroupObserver, WorkgroupObserver>();
-            resolver.RegisterSingleton<IIPSatretegySelectionProvider, IPSelectionStrategyProvider>();
+            resolver.RegisterSingleton<IIPSelectionStrategyProvider, IPSelectionStrategyProvider>();
             resolver.RegisterSingleton<ITargetsManager, TargetsManager>();
         }
     }

@@ -20,7 +20,7 @@ namespace MINEVEX.Tests
         }
 
         private static string[] Addresses(BaseEndpointAddress address) =>
-            Composition.Instance.Resolve<IIPSatretegySelectionProvider>().GetStrategy(address).GetIPs().Select(ip => ip.ToString()).ToArray();
+            Composition.Instance.Resolve<IIPSelectionStrategyProvider>().GetStrategy(address).GetIPs().Select(ip => ip.ToString()).ToArray();
 
         [Fact]
         public void AddressesExpandAndTheDiscovererFindsThisComputer()

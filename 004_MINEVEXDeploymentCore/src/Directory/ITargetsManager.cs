@@ -13,7 +13,7 @@ namespace MINEVEX.DeploymentCore.Directory
     {
         IDomainTargetsResolver GetDomainTargetsResolver ( DeploymentTargetsCollection deploymentTargets, string admin, string password );
 
-        IDomainDiscoverer GetDomainDiscoverer ( string ldapPath, bool bfromRoot, string domainController, string admin, string password );
+        IDomainDiscoverer GetDomainDiscoverer ( string ldapPath, bool fromRoot, string domainController, string admin, string password );
 
         IWorkgroupDiscoverer GetWorkgroupDiscoverer ( string workgroupName );
 

@@ -11,9 +11,9 @@ namespace MINEVEX.DeploymentCore.Directory
     {
         private readonly IWorkgroupObserver _workgroupObserver;
         private readonly INetworkBrowser _networkBrowser;
-        private readonly IIPSatretegySelectionProvider _strategies;
+        private readonly IIPSelectionStrategyProvider _strategies;
 
-        public TargetsManager(IWorkgroupObserver workgroupObserver, INetworkBrowser networkBrowser, IIPSatretegySelectionProvider strategies)
+        public TargetsManager(IWorkgroupObserver workgroupObserver, INetworkBrowser networkBrowser, IIPSelectionStrategyProvider strategies)
         {
             _workgroupObserver = workgroupObserver;
             _networkBrowser = networkBrowser;
@@ -28,9 +28,9 @@ namespace MINEVEX.DeploymentCore.Directory
             return new DomainTargetsResolver(deploymentTargets);
         }
 
-        public IDomainDiscoverer GetDomainDiscoverer(string ldapPath, bool bfromRoot, string domainController, string admin, string password)
+        public IDomainDiscoverer GetDomainDiscoverer(string ldapPath, bool fromRoot, string domainController, string admin, string password)
         {
-            return new DomainDiscoverer(ldapPath, bfromRoot, domainController, admin, password);
+            return new DomainDiscoverer(ldapPath, fromRoot, domainController, admin, password);
         }
 
         public IWorkgroupDiscoverer GetWorkgroupDiscoverer(string workgroupName)

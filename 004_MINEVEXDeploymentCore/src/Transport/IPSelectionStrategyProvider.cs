@@ -12,7 +12,7 @@ namespace MINEVEX.DeploymentCore.Transport
     /// of a range (both ends included), the host addresses of a subnet, or what a name resolves to.
     /// A subnet whose mask is no mask (its bits not one run from the left) is refused.
     /// </summary>
-    public sealed class IPSelectionStrategyProvider : IIPSatretegySelectionProvider
+    public sealed class IPSelectionStrategyProvider : IIPSelectionStrategyProvider
     {
         public IIPSelectionStrategy GetStrategy(BaseEndpointAddress address)
         {

@@ -8,18 +8,18 @@ namespace MINEVEX.DeploymentCore.Descent.Exceptions.Transport
     /// </summary>
     public class DescentException : Exception
     {
-        public readonly int _win32error;
+        public readonly int Win32Error;
 
         public DescentException(Win32Exception win32Exception)
             : this(StatusOf(win32Exception.NativeErrorCode), win32Exception.Message)
         {
-            _win32error = win32Exception.NativeErrorCode;
+            Win32Error = win32Exception.NativeErrorCode;
         }
 
         public DescentException(DescentStatus status, string hostName, int win32Error)
             : this(status, $"{status} ({hostName})")
         {
-            _win32error = win32Error;
+            Win32Error = win32Error;
         }
 
         public DescentException(DescentStatus status, string message) : base(message)

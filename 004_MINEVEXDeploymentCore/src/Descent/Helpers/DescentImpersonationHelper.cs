@@ -170,7 +170,7 @@ namespace MINEVEX.DeploymentCore.Descent.Helpers
                 InitializeInternal(hostInfo, cancellationToken, impersonateAsNetworkService, remoteAdminPath);
                 return hostInfo.HostName;
             }
-            catch (DescentException ex) when (ex._win32error == 52)
+            catch (DescentException ex) when (ex.Win32Error == 52)
             {
                 // if the resource is not reachable by host name, resolve the name as an IP address and repeat initialization
                 if (cancellationToken.IsCancellationRequested)

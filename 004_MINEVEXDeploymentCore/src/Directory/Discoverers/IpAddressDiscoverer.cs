@@ -11,9 +11,9 @@ namespace MINEVEX.DeploymentCore.Directory.Discoverers
     public class IpAddressDiscoverer : TargetsDiscoverer, IIpAddressDiscoverer
     {
         private readonly EndpointAddressCollection _addresses;
-        private readonly IIPSatretegySelectionProvider _strategies;
+        private readonly IIPSelectionStrategyProvider _strategies;
 
-        public IpAddressDiscoverer(EndpointAddressCollection addresses, IIPSatretegySelectionProvider strategies)
+        public IpAddressDiscoverer(EndpointAddressCollection addresses, IIPSelectionStrategyProvider strategies)
         {
             _addresses = addresses;
             _strategies = strategies;

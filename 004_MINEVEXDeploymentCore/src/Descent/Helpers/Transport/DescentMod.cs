@@ -87,7 +87,7 @@ namespace MINEVEX.DeploymentCore.Descent.Helpers.Transport
             }
             catch (DescentException e)
             {
-                report = () => ProcessErrorOrCancel(e.Status, e._win32error, e.Message, tp);
+                report = () => ProcessErrorOrCancel(e.Status, e.Win32Error, e.Message, tp);
             }
             catch (Exception e)
             {

@@ -7,7 +7,7 @@ namespace MINEVEX.DeploymentCore.Facade.Descent.Commands
     /// <summary>
     /// Chooses how a BaseEndpointAddress is turned into IP addresses.
     /// </summary>
-    public interface IIPSatretegySelectionProvider : IService
+    public interface IIPSelectionStrategyProvider : IService
     {
         IIPSelectionStrategy GetStrategy(BaseEndpointAddress address);
     }
