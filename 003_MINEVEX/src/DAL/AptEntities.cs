@@ -24,7 +24,7 @@ namespace MINEVEX.DAL
 
 		public virtual DbSet<AptScanResult> AptScanResults { get; set; }
 
-		public virtual DbSet<AptScanOperationResult> AptScanOperaionResults { get; set; }
+		public virtual DbSet<AptScanOperationResult> AptScanOperationResults { get; set; }
 
 		public virtual DbSet<Module> Modules { get; set; }
 

@@ -36,7 +36,7 @@ namespace MINEVEX.DAL.Entities
         }
         public HashSet<Module> Modules { get; set; }
         #endregion
-        #region public proeprties
+        #region Public properties
 
         [Key]
         public long Id { get; set; }

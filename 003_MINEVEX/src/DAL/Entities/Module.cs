@@ -36,7 +36,7 @@ namespace MINEVEX.DAL.Entities
             get { return Id == 0; }
         }
         #endregion
-        #region public proeprties
+        #region Public properties
 
         [Key]
         public long Id { get; set; }

@@ -19,19 +19,18 @@ namespace MINEVEX.Core.Storage.Repositories
 
         protected override DbSet<AptScanOperationResult> DbSet
         {
-            get { return DbContext.AptScanOperaionResults; }
+            get { return DbContext.AptScanOperationResults; }
         }
 
         public override IQueryable<AptScanOperationResult> EntityQuery
         {
-            get { return DbContext.AptScanOperaionResults; }
+            get { return DbContext.AptScanOperationResults; }
         }
 
         public AptScanOperationResult GetByOperationUid(Guid operationUid)
         {
             // Loads related entities as well; returns null when no operation has this id.
-            var result = DbSet.Where(o => o.OperationUid == operationUid).ExecuteDbQueryFirstOrDefault(includeRelations: true);
-            return result;
+            return DbSet.Where(o => o.OperationUid == operationUid).ExecuteDbQueryFirstOrDefault(includeRelations: true);
         }
 
         public static Expression<Func<AptScanOperationResult, bool>> SearchByKeyword(string keyword)
@@ -46,7 +45,7 @@ namespace MINEVEX.Core.Storage.Repositories
         public IAptScanOperationDTO[] Search(string keyword)
         {
             // A null or empty keyword returns every operation unfiltered.
-            var query = !string.IsNullOrEmpty(keyword) ? DbContext.AptScanOperaionResults.Where(SearchByKeyword(keyword)) : DbContext.AptScanOperaionResults;
+            var query = !string.IsNullOrEmpty(keyword) ? DbContext.AptScanOperationResults.Where(SearchByKeyword(keyword)) : DbContext.AptScanOperationResults;
             // Left join from modules to cloud file records on both Sha1 (the records' is lower-cased)
             // and operation id, so a module without a matching record still appears once with a
             // null Valkyrie entry.
@@ -85,8 +84,7 @@ namespace MINEVEX.Core.Storage.Repositories
                                    FinishedOnUi = i.ValkyrieScanInfo.FinishedWithoutErrorHandling
                                } : null
                            };
-            IAptScanOperationDTO[] result = dtoQuery.ExecuteDbQuery();
-            return result;
+            return dtoQuery.ExecuteDbQuery();
         }
     }
 }

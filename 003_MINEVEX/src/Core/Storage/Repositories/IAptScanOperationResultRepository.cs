@@ -12,6 +12,6 @@ namespace MINEVEX.Core.Storage.Repositories
         /// <summary>
         /// Free-text search over operations returning summary rows.
         /// </summary>
-        IAptScanOperationDTO[] Search(string keyworld);
+        IAptScanOperationDTO[] Search(string keyword);
     }
 }

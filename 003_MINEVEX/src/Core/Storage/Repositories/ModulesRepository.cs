@@ -61,8 +61,8 @@ namespace MINEVEX.Core.Storage.Repositories
 					};
 					// Each hash gets its own parameter, @hash0, @hash1 and so on, matching the
 					// names GetCommaSeparatedList emits for the same order.
-					parameters.AddRange(hashes.Select((hash, index) => (object)new System.Data.SqlServerCe.SqlCeParameter("@hash" + index, (object)hash)));
-					var t = DbContext.Database.ExecuteSqlCommand(@"UPDATE [Modules]
+					parameters.AddRange(hashes.Select((hash, index) => new System.Data.SqlServerCe.SqlCeParameter("@hash" + index, hash)));
+					DbContext.Database.ExecuteSqlCommand(@"UPDATE [Modules]
                            SET [CloudVerdict] = @verdict
                               ,[VerdictSource] = @verdictSource
                          WHERE [Sha1] IN (" + GetCommaSeparatedList(hashes) + @") AND EXISTS

@@ -39,8 +39,7 @@ namespace MINEVEX.Core.Storage.Repositories
 		/// </summary>
 		public ValkyrieFileInfo[] GetByScanId(int scanId)
 		{
-			ValkyrieFileInfo[] files = DbSet.Where(s => s.ValkyrieScanInfoId == scanId).ExecuteDbQuery();
-			return files;
+			return DbSet.Where(s => s.ValkyrieScanInfoId == scanId).ExecuteDbQuery();
 		}
 
 		#endregion

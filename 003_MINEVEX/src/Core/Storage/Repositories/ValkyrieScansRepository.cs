@@ -40,8 +40,7 @@ namespace MINEVEX.Core.Storage.Repositories
 		/// </summary>
 		public ValkyrieScanInfo GetByOperationUid(Guid operationUid)
 		{
-			ValkyrieScanInfo scan = DbSet.Where(o => o.AptScanOperationResult.OperationUid == operationUid).ExecuteDbQueryFirstOrDefault();
-			return scan;
+			return DbSet.Where(o => o.AptScanOperationResult.OperationUid == operationUid).ExecuteDbQueryFirstOrDefault();
 		}
 
 		#endregion

@@ -43,8 +43,7 @@ namespace MINEVEX.DAL.Storage.Core
 			// when total pages were requested.
 			ExecuteCalcTotalPages(sortingAndPaging, resultQueriesWithPaging.TotalItemsCountQuery);
 
-			TSource[] result = ExecuteQueryInternal(resultQueriesWithPaging.ResultQuery);
-			return result;
+			return ExecuteQueryInternal(resultQueriesWithPaging.ResultQuery);
 		}
 
 		/// <summary>
@@ -118,8 +117,7 @@ namespace MINEVEX.DAL.Storage.Core
 
 			// Stops at the first entity for which the action returns false. Entities after it are
 			// never processed. An empty result gives true.
-			bool processResult = ProcessQueryInternal(resultQueriesWithPaging.ResultQuery, entityProcessAction);
-			return processResult;
+			return ProcessQueryInternal(resultQueriesWithPaging.ResultQuery, entityProcessAction);
 		}
 
 		/// <summary>
@@ -181,8 +179,7 @@ namespace MINEVEX.DAL.Storage.Core
 			// The Sorting argument becomes a SortingAndPaging through its implicit conversion.
 			// Even a null sorting is wrapped into a non-null object with no keys and no paging.
 			IQueryable<TSource> resultQuery = BuildQuery(query, sorting, cacheEntitiesInContext).ResultQuery;
-			TSource result = ExecuteFirstOrDefaultQueryInternal(resultQuery);
-			return result;
+			return ExecuteFirstOrDefaultQueryInternal(resultQuery);
 		}
 
 		/// <summary>
@@ -203,8 +200,7 @@ namespace MINEVEX.DAL.Storage.Core
 			// Passing null turns off sorting and paging, so only the tracking choice is applied.
 			IQueryable<TSource> resultQuery = BuildQuery(query, null, cacheEntitiesInContext).ResultQuery;
 			// Throws if the query returns more than one row.
-			TSource result = ExecuteSingleOrDefaultQueryInternal(resultQuery);
-			return result;
+			return ExecuteSingleOrDefaultQueryInternal(resultQuery);
 		}
 
 		/// <summary>
@@ -218,8 +214,7 @@ namespace MINEVEX.DAL.Storage.Core
 			if (query == null) throw new ArgumentNullException("query");
 
 			// Counts every row of the query as given; any paging already inside it is kept.
-			int result = ExecuteCountQueryInternal(query);
-			return result;
+			return ExecuteCountQueryInternal(query);
 		}
 
 		/// <summary>
@@ -233,8 +228,7 @@ namespace MINEVEX.DAL.Storage.Core
 			if (query == null) throw new ArgumentNullException("query");
 			// On an empty result this throws for a non-nullable value type and returns null for a
 			// nullable or reference type.
-			TSource result = ExecuteMaxQueryInternal(query);
-			return result;
+			return ExecuteMaxQueryInternal(query);
 		}
 
 		/// <summary>
@@ -247,8 +241,7 @@ namespace MINEVEX.DAL.Storage.Core
 		{
 			if (query == null) throw new ArgumentNullException("query");
 
-			bool result = ExecuteAnyQueryInternal(query);
-			return result;
+			return ExecuteAnyQueryInternal(query);
 		}
 
 		#endregion
@@ -318,45 +311,38 @@ namespace MINEVEX.DAL.Storage.Core
 		private static bool ProcessQueryInternal<TSource>(IEnumerable<TSource> query, Func<TSource, bool> entityProcessAction)
 		{
 			// All short-circuits: it stops at the first false and is true for an empty sequence.
-			bool resultFlag = query.All(entityProcessAction);
-			return resultFlag;
+			return query.All(entityProcessAction);
 		}
 
 		private static TSource[] ExecuteQueryInternal<TSource>(IEnumerable<TSource> resultQuery)
 		{
 			// The query runs here; the results are materialized in full into an array.
-			TSource[] result = resultQuery.ToArray();
-			return result;
+			return resultQuery.ToArray();
 		}
 
 		private static TSource ExecuteFirstOrDefaultQueryInternal<TSource>(IQueryable<TSource> resultQuery)
 		{
-			TSource entity = resultQuery.FirstOrDefault();
-			return entity;
+			return resultQuery.FirstOrDefault();
 		}
 
 		private static TSource ExecuteSingleOrDefaultQueryInternal<TSource>(IQueryable<TSource> resultQuery)
 		{
-			TSource entity = resultQuery.SingleOrDefault();
-			return entity;
+			return resultQuery.SingleOrDefault();
 		}
 
 		private static int ExecuteCountQueryInternal<TSource>(IQueryable<TSource> resultQuery)
 		{
-			int result = resultQuery.Count();
-			return result;
+			return resultQuery.Count();
 		}
 
 		private static TSource ExecuteMaxQueryInternal<TSource>(IQueryable<TSource> resultQuery)
 		{
-			TSource result = resultQuery.Max();
-			return result;
+			return resultQuery.Max();
 		}
 
 		private static bool ExecuteAnyQueryInternal<TSource>(IQueryable<TSource> resultQuery)
 		{
-			bool result = resultQuery.Any();
-			return result;
+			return resultQuery.Any();
 		}
 
 		#endregion

@@ -48,8 +48,7 @@ namespace MINEVEX.DAL.Storage.Core
 
 		virtual public TEntity[] GetAll(SortingAndPaging<TEntity> sortingAndPaging, bool cacheEntitiesInContext = true)
 		{
-			TEntity[] entities = EntityQuery.ExecuteDbQuery(sortingAndPaging, cacheEntitiesInContext);
-			return entities;
+			return EntityQuery.ExecuteDbQuery(sortingAndPaging, cacheEntitiesInContext);
 		}
 
 		/// <summary>
@@ -58,14 +57,12 @@ namespace MINEVEX.DAL.Storage.Core
 		/// </summary>
 		virtual public int GetCount()
 		{
-			int count = DbSet.ExecuteDbQueryCount();
-			return count;
+			return DbSet.ExecuteDbQueryCount();
 		}
 
 		virtual public TEntity GetFirstOrDefault(Sorting<TEntity> sorting, bool cacheEntitiesInContext = true)
 		{
-			TEntity entity = EntityQuery.ExecuteDbQueryFirstOrDefault(sorting, cacheEntitiesInContext);
-			return entity;
+			return EntityQuery.ExecuteDbQueryFirstOrDefault(sorting, cacheEntitiesInContext);
 		}
 
 		/// <summary>
@@ -73,8 +70,7 @@ namespace MINEVEX.DAL.Storage.Core
 		/// </summary>
 		virtual public TEntity GetSingleOrDefault(bool cacheEntitiesInContext = true)
 		{
-			TEntity entity = EntityQuery.ExecuteDbQuerySingleOrDefault(cacheEntitiesInContext);
-			return entity;
+			return EntityQuery.ExecuteDbQuerySingleOrDefault(cacheEntitiesInContext);
 		}
 
 		virtual public TEntity Add(TEntity entity)
@@ -210,8 +206,7 @@ namespace MINEVEX.DAL.Storage.Core
 
 		virtual public TEntity ExecuteFind(params object[] keyValues)
 		{
-			TEntity result = (TEntity)DbSet.Find(keyValues);
-			return result;
+			return (TEntity)DbSet.Find(keyValues);
 		}
 
 		#endregion

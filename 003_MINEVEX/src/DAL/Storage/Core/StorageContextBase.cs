@@ -21,13 +21,12 @@ namespace MINEVEX.DAL.Storage.Core
 
         protected StorageContextBase(TDbContext dbContext)
         {
-            var context = dbContext;
-            if (context == null)
+            if (dbContext == null)
             {
                 throw new ArgumentNullException("dbContext");
             }
 
-            _dbContext = context;
+            _dbContext = dbContext;
             _disposed = false;
         }
 

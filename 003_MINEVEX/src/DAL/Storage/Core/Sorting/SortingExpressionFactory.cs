@@ -18,11 +18,10 @@ namespace MINEVEX.DAL.Storage.Core.Sorting
         {
             if (keyName == null) throw new ArgumentNullException("keyName");
             if (keyName.Length == 0) throw new ArgumentException("The value should not be an empty string.", "keyName");
-            var expression = CreateSortingExpessionInstance(keyName);
-            return expression;
+            return CreateSortingExpressionInstance(keyName);
         }
 
-        private static ISortingExpression<TSource> CreateSortingExpessionInstance(string propertyName)
+        private static ISortingExpression<TSource> CreateSortingExpressionInstance(string propertyName)
         {
             var sourceType = typeof(TSource);
             // The parameter name only affects how the lambda prints.
@@ -34,8 +33,7 @@ namespace MINEVEX.DAL.Storage.Core.Sorting
             // are not boxed to object, which a query provider might not translate.
             var returnLambdaType = typeof(Func<,>).MakeGenericType(sourceType, returnType);
             var lambdaExpr = Expression.Lambda(returnLambdaType, prop, param);
-            var expressionInstance = CreateSortingExpessionInstance(lambdaExpr, sourceType, returnType);
-            return expressionInstance;
+            return CreateSortingExpressionInstance(lambdaExpr, sourceType, returnType);
         }
 
         private static string GetParamName(Type paramType)
@@ -48,13 +46,13 @@ namespace MINEVEX.DAL.Storage.Core.Sorting
             return sb.ToString();
         }
 
-        private static ISortingExpression<TSource> CreateSortingExpessionInstance(LambdaExpression lambdaExpression,
+        private static ISortingExpression<TSource> CreateSortingExpressionInstance(LambdaExpression lambdaExpression,
             Type sourceType, Type returnType)
         {
-            var expresstionType = typeof(SortingExpression<,>).MakeGenericType(sourceType, returnType);
+            var expressionType = typeof(SortingExpression<,>).MakeGenericType(sourceType, returnType);
             // Reflection is needed here because TKey is only known at runtime, from the property's
             // type.
-            var expressionInstance = Activator.CreateInstance(expresstionType, lambdaExpression);
+            var expressionInstance = Activator.CreateInstance(expressionType, lambdaExpression);
             return (ISortingExpression<TSource>) expressionInstance;
         }
     }
