@@ -52,7 +52,7 @@ namespace MINEVEX.Core.CMC
             var requestParameters = new RequestParameters
             {
                 SessionIdentifier = _sessionIdentifier,
-                AnalizeIdentifier = _analyzeIdentifier,
+                AnalyzeIdentifier = _analyzeIdentifier,
                 AccountIdentifier = _accountIdentifier,
                 EventParamValue = eventParams.EventParamValue,
                 EventId = eventParams.EventId,

@@ -6,7 +6,7 @@ namespace MINEVEX.Core.CMC
     public interface IRequestParameters
     {
         string SessionIdentifier { get; set; }
-        string AnalizeIdentifier { get; set; }
+        string AnalyzeIdentifier { get; set; }
         string AccountIdentifier { get; set; }
         string EventParamValue { get; set; }
         string EventId { get; set; }

@@ -91,8 +91,8 @@ namespace MINEVEX.Core.CMC
             if (requestParameters.SessionIdentifier != null) 
                 fieldsAndValues["sid"] = requestParameters.SessionIdentifier;
             
-            if (requestParameters.AnalizeIdentifier != null)
-                fieldsAndValues["aid"] = requestParameters.AnalizeIdentifier;
+            if (requestParameters.AnalyzeIdentifier != null)
+                fieldsAndValues["aid"] = requestParameters.AnalyzeIdentifier;
 
             var generalInfo = new GeneralInfo(_generalInfoParameters.ApplicationIdentifier,
                 _generalInfoParameters.MachineCode, _generalInfoParameters.GlobalMachineCode,

@@ -6,7 +6,7 @@ namespace MINEVEX.Core.CMC
 	public class RequestParameters : IRequestParameters
 	{
 		public string SessionIdentifier { get; set; }
-		public string AnalizeIdentifier { get; set; }
+		public string AnalyzeIdentifier { get; set; }
 		public string AccountIdentifier { get; set; }
 		public string EventParamValue { get; set; }
 		public string EventId { get; set; }

@@ -279,9 +279,7 @@ namespace MINEVEX.Core.Reports
 
                 // OrderBy is stable, so targets with the same severity index keep their merge
                 // order.
-                var targetsSorted = succeededList.OrderBy(t => t.SeverityIndex).ToArray();
-                ScanResult[] succeededTargetsSorted = targetsSorted;
-                return succeededTargetsSorted;
+                return succeededList.OrderBy(t => t.SeverityIndex).ToArray();
             }
         }
     }

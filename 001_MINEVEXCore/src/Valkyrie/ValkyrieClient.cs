@@ -32,14 +32,14 @@ namespace MINEVEX.Core.Valkyrie
         /// <summary>
         /// 3 minutes = 180,000 ms between status passes.
         /// </summary>
-        private readonly int _changeTrakingIntervalInMs = (int)TimeSpan.FromMinutes(3).TotalMilliseconds;
+        private readonly int _changeTrackingIntervalInMs = (int)TimeSpan.FromMinutes(3).TotalMilliseconds;
         /// <summary>
         /// This evaluates to 2.
         /// </summary>
         private readonly int _delayAfterStartScanInSeconds = TimeSpan.FromSeconds(2).Seconds;
         public const int MaxFileLengthMb = 150;
 
-        private const int MaxFileLenght = 150 * 1024 * 1024;
+        private const int MaxFileLength = 150 * 1024 * 1024;
         #endregion
 
         #region events
@@ -109,7 +109,7 @@ namespace MINEVEX.Core.Valkyrie
             _checkStatusesTimer = checkStatusTimer;
             _delayTimer = delayTimer;
             _progressNotifyTimer.SetInterval(TimeSpan.FromSeconds(1));
-            _checkStatusesTimer.SetInterval(TimeSpan.FromMilliseconds(_changeTrakingIntervalInMs));
+            _checkStatusesTimer.SetInterval(TimeSpan.FromMilliseconds(_changeTrackingIntervalInMs));
             _progressNotifyTimer.TimeoutCallback += ProgressNotifyTimerCallback;
             _checkStatusesTimer.TimeoutCallback += CheckStatusesTimerCallback;
 
@@ -224,7 +224,7 @@ namespace MINEVEX.Core.Valkyrie
                 _isCheckingInProgress = true;
                 // Each pass that proceeds puts the normal 3 minute interval back, so any 50 ms
                 // setting lasts for one tick only.
-                _checkStatusesTimer.SetInterval(TimeSpan.FromMilliseconds(_changeTrakingIntervalInMs));
+                _checkStatusesTimer.SetInterval(TimeSpan.FromMilliseconds(_changeTrackingIntervalInMs));
             }
 
             bool needSkip = false;
@@ -559,7 +559,7 @@ namespace MINEVEX.Core.Valkyrie
                 {
                     // The size limit applies only when an upload is requested. 150 * 1024 * 1024 =
                     // 157,286,400 bytes.
-                    if (fileInfo.Size > MaxFileLenght)
+                    if (fileInfo.Size > MaxFileLength)
                     {
                         result = ValkyrieAnalysisResult.CreateSkipInfo(sha1, $"Maximum file size per upload to {MaxFileLengthMb} MB.");
                         Trace.WriteLine($"{DateTime.UtcNow:MM/dd/yy H:mm:ss.ffff} : File {originalFilePath} greater than {MaxFileLengthMb} Mb");

@@ -45,8 +45,7 @@ namespace MINEVEX.Core.Descent.Apt
         public IAptDescentMod CreateDescentMode(TaskFactory taskFactory,
             IChangeTrackingSubSystem changeTrackingSubSystem)
         {
-            var result = new AptDescentMod(taskFactory, changeTrackingSubSystem);
-            return result;
+            return new AptDescentMod(taskFactory, changeTrackingSubSystem);
         }
     }
 }

@@ -619,8 +619,7 @@ namespace MINEVEX.Core.Apt
             var aptscanResults = GetResultsEnumerator().ToArray();
 
             var distinctFiles = GetDistinctUknownFileInfo(aptscanResults);
-            var resultList = distinctFiles.Where(x => dict.ContainsKey(x.Sha1)).ToList();
-            return resultList;
+            return distinctFiles.Where(x => dict.ContainsKey(x.Sha1)).ToList();
         }
         
         public int GetDistinctFilesCount()
@@ -637,8 +636,7 @@ namespace MINEVEX.Core.Apt
             }
 
             // With no date, the full history is returned.
-            var results = modifiedDate.HasValue ? items.Where(vc => vc.ModifiedDateTime > modifiedDate.Value).ToArray() : items;
-            return results;
+            return modifiedDate.HasValue ? items.Where(vc => vc.ModifiedDateTime > modifiedDate.Value).ToArray() : items;
         }
 
         private void FlsManagerOnAnalyzed(object sender, FlsRequestEventArgs<IFlsResult> e)
@@ -832,8 +830,7 @@ namespace MINEVEX.Core.Apt
         public async Task<ReportFile> BuildReportAsync(ReportType reportType, bool saveFile = true)
         {
             var reportBuilder = _reportBuilderFactory.GetReportBuilder(reportType.ScanStage());
-            var result = await reportBuilder.BuildReportAsync(GetReportData(), reportType, saveFile);
-            return result;
+            return await reportBuilder.BuildReportAsync(GetReportData(), reportType, saveFile);
         }
 
         /// <summary>
