@@ -49,7 +49,7 @@ namespace MINEVEX.Tests
             });
 
             Assert.Equal(new[] { "a", "d" }, files.Keys.OrderBy(k => k));
-            Assert.Equal(new[] { @"\\127.0.0.1\C:\pc1\a.exe", @"\\127.0.0.1\C:\pc2\A.exe" }, files["a"].FilePathes);
+            Assert.Equal(new[] { @"\\127.0.0.1\C:\pc1\a.exe", @"\\127.0.0.1\C:\pc2\A.exe" }, files["a"].FilePaths);
             Assert.False(helper.ShouldSendToValkyrie(new MINEVEX.Core.FlsResult("x", CloudVerdict.NoVerdict)));
         }
 

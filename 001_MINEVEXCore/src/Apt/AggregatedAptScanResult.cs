@@ -233,9 +233,9 @@ namespace MINEVEX.Core.Apt
         public void CalculateOperationStatistics()
         {
             // The total counts the merged runs' targets too.
-            StatisticsCalculator.CalculateOperationStatistics(ScanResults, out var failed, out var notPerformed, out var suceeded, out var total, out var canceled);
+            StatisticsCalculator.CalculateOperationStatistics(ScanResults, out var failed, out var notPerformed, out var succeeded, out var total, out var canceled);
             TotalTargetsCount = total;
-            SucceededTargetsCount = suceeded;
+            SucceededTargetsCount = succeeded;
             FailedTargetsCount = failed;
             NotPerformedTargetsCount = notPerformed;
             CanceledTargetsCount = canceled;

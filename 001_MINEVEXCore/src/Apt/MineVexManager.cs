@@ -432,7 +432,7 @@ namespace MINEVEX.Core.Apt
             return dict;
         }
 
-        private List<IValkyrieFileInfo> GetDistinctUknownFileInfo(IAptScanResult[] results)
+        private List<IValkyrieFileInfo> GetDistinctUnknownFileInfo(IAptScanResult[] results)
         {
             var fileList = _distinctHelper.GetDistinctFileInfo(results);
 
@@ -443,13 +443,13 @@ namespace MINEVEX.Core.Apt
         public IAptScanner GetAptScanner(IComputer[] targets, IDevicesSourceDescription devicesSourceDescription, IScanOptions options)
         {
             _flsManager.UpdateFlsPorts(options.UdpPort, options.TcpPort);
-            IAptScanner scaner = _aptScannerFactory.CreateAptScanner(_descentSubSystem, targets, devicesSourceDescription, options);
+            IAptScanner scanner = _aptScannerFactory.CreateAptScanner(_descentSubSystem, targets, devicesSourceDescription, options);
 
-            scaner.ScanStarted += OnScanStarted;
-            scaner.ComputerScanCompleted += OnScannerOnScanCompleted;
-            scaner.ScanCompleted += OnScanCompleted;
+            scanner.ScanStarted += OnScanStarted;
+            scanner.ComputerScanCompleted += OnScannerOnScanCompleted;
+            scanner.ScanCompleted += OnScanCompleted;
 
-            return scaner;
+            return scanner;
         }
 
         private void OnScannerOnScanCompleted(object sender, ComputerScanCompletedEventArgs args)
@@ -506,7 +506,7 @@ namespace MINEVEX.Core.Apt
                         {
                             //update queue and put into results
                             contextItem.Cloud = file.Cloud;
-                            var context = contextItem.Clone() as IAptVerdictContext;
+                            var context = contextItem.Clone();
                             updatedVerdicts.Add(context);
                             // The hash is now resolved, so it is no longer sent for another
                             // lookup.
@@ -515,7 +515,7 @@ namespace MINEVEX.Core.Apt
                         else if (contextItem.IsUnknown())
                         {
                             contextItem.Cloud = file.Cloud;
-                            var newContext = contextItem.Clone() as IAptVerdictContext;
+                            var newContext = contextItem.Clone();
                             updatedVerdicts.Add(newContext);
                             filesToValkyrie.Remove(contextItem);
                         }
@@ -618,7 +618,7 @@ namespace MINEVEX.Core.Apt
         {
             var aptscanResults = GetResultsEnumerator().ToArray();
 
-            var distinctFiles = GetDistinctUknownFileInfo(aptscanResults);
+            var distinctFiles = GetDistinctUnknownFileInfo(aptscanResults);
             return distinctFiles.Where(x => dict.ContainsKey(x.Sha1)).ToList();
         }
         
@@ -653,12 +653,12 @@ namespace MINEVEX.Core.Apt
         /// </summary>
         private void OnScanStarted(object sender, ScanStartedEventArgs e)
         {
-            var scaner = sender as IAptScanner;
+            var scanner = sender as IAptScanner;
 
-            if (scaner?.ScanOperationContext == null)
+            if (scanner?.ScanOperationContext == null)
                 return;
 
-            AggregatedScanResults = new AggregatedAptScanResult(scaner.ScanOperationContext);
+            AggregatedScanResults = new AggregatedAptScanResult(scanner.ScanOperationContext);
 
             _flsManager.Cancel();
             _filesShouldSendToValkyrieCount = 0;
@@ -684,18 +684,18 @@ namespace MINEVEX.Core.Apt
             _shouldSendToValkyrie.Clear();
             ValkyrieAnalysisResult.Clear();
 
-            _entityStorage.SaveOperationContext(scaner.ScanOperationContext);
+            _entityStorage.SaveOperationContext(scanner.ScanOperationContext);
         }
 
         private void OnScanCompleted(object sender, ScanCompletedEventArgs e)
         {
-            var scaner = sender as IAptScanner;
+            var scanner = sender as IAptScanner;
 
-            if (scaner != null)
+            if (scanner != null)
             {
-                scaner.ScanStarted -= OnScanStarted;
-                scaner.ComputerScanCompleted -= OnScannerOnScanCompleted;
-                scaner.ScanCompleted -= OnScanCompleted;
+                scanner.ScanStarted -= OnScanStarted;
+                scanner.ComputerScanCompleted -= OnScannerOnScanCompleted;
+                scanner.ScanCompleted -= OnScanCompleted;
             }
             // Refreshing the id changes CurrentOperationUid, so report consumers see new data.
             if (e.SucceededCount > 0)

@@ -265,7 +265,7 @@ namespace MINEVEX.Core.Reports
                         NoVerdictFilesCount = target.NoVerdictFilesCount,
                         PendingAnalysisFilesCount = target.PendingAnalysisFilesCount,
 
-                        UknownFilesValkyrie = ownedFiles.Where(f => f.FileType == BadFileType.Unknown).ToArray(),
+                        UnknownFilesValkyrie = ownedFiles.Where(f => f.FileType == BadFileType.Unknown).ToArray(),
                         MaliciousFilesValkyrie = ownedFiles.Where(f => f.FileType == BadFileType.Infected).ToArray(),
                         FailedToAnalyzeFilesValkyrie =
                             ownedFiles.Where(f => f.FileType == BadFileType.NotAnalyzed).ToArray(),

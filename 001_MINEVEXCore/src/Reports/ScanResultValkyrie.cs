@@ -7,7 +7,7 @@ namespace MINEVEX.Core.Reports
         public DetailedBadFileWithValkyrie[] PendingAnalysisFilesValkyrie { get; internal set; }
         public DetailedBadFileWithValkyrie[] MaliciousFilesValkyrie { get; internal set; }
         public DetailedBadFileWithValkyrie[] FailedToAnalyzeFilesValkyrie { get; internal set; }
-        public DetailedBadFileWithValkyrie[] UknownFilesValkyrie { get; internal set; }
+        public DetailedBadFileWithValkyrie[] UnknownFilesValkyrie { get; internal set; }
 
         /// <summary>
         /// Sort key with the most severe verdict first: Infected 0, Vulnerable 1, Unknown 2, Safe

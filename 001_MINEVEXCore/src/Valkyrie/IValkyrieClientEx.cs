@@ -14,7 +14,7 @@ namespace MINEVEX.Core.Valkyrie
             int machineCount,
             System.Net.NetworkCredential proxyCredential,
             string productName,
-            Guid operaionUid);
+            Guid operationUid);
 
         /// <summary>
         /// Tries to mark the scan finished in storage.

@@ -13,7 +13,7 @@ namespace MINEVEX.Core.Valkyrie
         /// <summary>
         /// Every path recorded through AddFullPath.
         /// </summary>
-        IEnumerable<string> FilePathes { get; }
+        IEnumerable<string> FilePaths { get; }
 
         CloudVerdict FlsCloud { get; }
 

@@ -433,20 +433,20 @@ namespace MINEVEX.Core.Valkyrie
                 }
                 else
                 {
-                    SkippReasonEnum skippReasonEnum = SkippReasonEnum.Unknown;
+                    SkippReasonEnum skipReasonEnum = SkippReasonEnum.Unknown;
                     if (ex is InvalidUserNameException)
-                        skippReasonEnum = SkippReasonEnum.InvalidUserName;
+                        skipReasonEnum = SkippReasonEnum.InvalidUserName;
                     string exMess = ex.Message;
                     // Missing local files are matched by message prefix, and the path is dropped
                     // from the reported text.
                     if (ex.Message.StartsWith("Could not find file"))//for local files
                     {
                         exMess = "Could not find file";
-                        skippReasonEnum = SkippReasonEnum.FileNotFound;
+                        skipReasonEnum = SkippReasonEnum.FileNotFound;
                     }
                     else if (ex is WebException)
-                        skippReasonEnum = SkippReasonEnum.VConnectionFailed;
-                    skipReason = ValkyrieAnalysisResult.CreateSkipInfo(f.Sha1, exMess, skippReasonEnum);
+                        skipReasonEnum = SkippReasonEnum.VConnectionFailed;
+                    skipReason = ValkyrieAnalysisResult.CreateSkipInfo(f.Sha1, exMess, skipReasonEnum);
                 }
                 MergeResult(skipReason, f);
                 Trace.WriteLine($"{DateTime.UtcNow:MM/dd/yy H:mm:ss.ffff} : Submit Failed SHA1 = {f.Sha1} Reason : {ex.Message}" + $" {ex.InnerException?.Message ?? string.Empty}");
@@ -513,7 +513,7 @@ namespace MINEVEX.Core.Valkyrie
                 if (_filesCount > 0)
                 {
                     // For example, 30 scanned of 120 gives 25.
-                    percentage = ((double)_fileScanned) / ((double)_filesCount) * 100;
+                    percentage = (double)_fileScanned / _filesCount * 100;
                 }
                 int per = Convert.ToInt32(percentage);
                 var resultsViewModels = items.Values.ToArray();
@@ -599,7 +599,7 @@ namespace MINEVEX.Core.Valkyrie
                     
                     string filePath = WebUtility.HtmlDecode(originalFilePath);
 
-                    var submitReqeust = new SubmitToAutomaticRequest
+                    var submitRequest = new SubmitToAutomaticRequest
                     {
                         ApiKey = _apiKey,
                         SubmitToken = response.SubmitToken,
@@ -608,7 +608,7 @@ namespace MINEVEX.Core.Valkyrie
                         FilePath = WebUtility.HtmlDecode(originalFilePath)
                     };
                     SubmitToAutomaticResponse submitToAutomaticResponse;
-                    ValkyrieResponse ddd;
+                    ValkyrieResponse submitFilePathsResponse;
                     using (IDescentImpersonationHelper impersonationHelper = _impersonationHelperFactory.CreateImpersonationHelper())
                     {
                         string userName = null;
@@ -633,7 +633,7 @@ namespace MINEVEX.Core.Valkyrie
                             {
                                 return CancelOperation(originalFilePath, sha1);
                             }
-                            submitToAutomaticResponse = _provider.SubmitToAutomaticAnalysis(submitReqeust, fs, cancellationToken, fileName);
+                            submitToAutomaticResponse = _provider.SubmitToAutomaticAnalysis(submitRequest, fs, cancellationToken, fileName);
                         }
                         IValkyrieFileInfo fileToSubmit = null;
                         // The entry for the same SHA1 from AllowSubmit is preferred, so that all
@@ -646,21 +646,21 @@ namespace MINEVEX.Core.Valkyrie
                         {
                             fileToSubmit = fileInfo;
                         }
-                        List<FilePath> pathes = new List<FilePath>();
-                        foreach (var fileInfoFilePath in fileToSubmit.FilePathes)
+                        List<FilePath> filePaths = new List<FilePath>();
+                        foreach (var fileInfoFilePath in fileToSubmit.FilePaths)
                         {
                             Uri uri = new Uri(fileInfoFilePath);
-                            pathes.Add(new FilePath
+                            filePaths.Add(new FilePath
                             {
                                 MachineName = uri.Host,
                                 Path = uri.LocalPath.Substring(uri.Host.Length + 3)//+3  == \\\\
                             });
                         }
-                        ddd = _provider.FatSubmitFiles(new FatSubmitFilePathsRequest
+                        submitFilePathsResponse = _provider.FatSubmitFiles(new FatSubmitFilePathsRequest
                         {
                             Sha1 = sha1,
                             ApiKey = _apiKey,
-                            FilePaths = pathes.ToArray(),
+                            FilePaths = filePaths.ToArray(),
                             ScanId = _aptScanId
                         });
                     }
@@ -670,8 +670,8 @@ namespace MINEVEX.Core.Valkyrie
                     if (submitToAutomaticResponse.ReturnCode != ErrorCodesEnum.Success)
                         throw new InvalidOperationException(submitToAutomaticResponse.ReturnCode.GetEnumDescription());
                     
-                    if (ddd.ReturnCode != ErrorCodesEnum.Success)
-                        throw new InvalidOperationException(ddd.ReturnCode.GetEnumDescription());
+                    if (submitFilePathsResponse.ReturnCode != ErrorCodesEnum.Success)
+                        throw new InvalidOperationException(submitFilePathsResponse.ReturnCode.GetEnumDescription());
 
                     Trace.WriteLine($"{DateTime.UtcNow:MM/dd/yy H:mm:ss.ffff}: SHA1: {sha1} FilePath: {originalFilePath} " + $"Presence = {response.Presence}, [File Uploaded]");
                     // The file is recorded only after both calls succeed, so CheckInAnalysisFiles

@@ -78,9 +78,9 @@ namespace MINEVEX.Core.Valkyrie
         public ValkyrieVerdict PreviousValkyrieVerdict { get; set; }
 
         /// <summary>
-        /// Returns all stored file pathes
+        /// Returns all stored file paths
         /// </summary>
-        public IEnumerable<string> FilePathes
+        public IEnumerable<string> FilePaths
         {
             get
             {

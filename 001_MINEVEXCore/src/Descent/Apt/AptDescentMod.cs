@@ -69,7 +69,7 @@ namespace MINEVEX.Core.Descent.Apt
             AptInstallAgentThreadParams p = _paramsPerTargetUid[args.TargetUid];
             // Lookup in progress is the sum of files that failed to analyze and files with no
             // verdict, as in the scan's progress.
-            var analyzFailedString = args.FailedToAnalyzeFilesCount + args.NoVerdictFilesCount > 0
+            var analyzeFailedString = args.FailedToAnalyzeFilesCount + args.NoVerdictFilesCount > 0
                     ? $"Lookup in Progress: {args.FailedToAnalyzeFilesCount + args.NoVerdictFilesCount}."
                     : string.Empty;
 
@@ -78,7 +78,7 @@ namespace MINEVEX.Core.Descent.Apt
             ResourceText message = new ResourceText("null", $"{args.TotalFilesScanned} files scanned ({string.Format("{0:0.00}", args.Percentage).Replace(".00", string.Empty)}%). " +
                         $"Unknown files: {args.UnknownFilesFound}. " +
                         $"Malicious files: {args.MalwaresFound}. " +
-                        $"{analyzFailedString} {string.Empty}");
+                        $"{analyzeFailedString} {string.Empty}");
 
             NotifyProgressChanged(p.OperationUid, p.RemoteHostInfo.HostName, p.AgentIdentity, message, AptScanStage.ScanCompleted, args.TotalFilesScanned, args.UnknownFilesFound, args.MalwaresFound, args.SafeFilesFound, 100D, args.FailedToAnalyzeFilesCount, args.NoVerdictFilesCount);
         }
@@ -241,14 +241,14 @@ namespace MINEVEX.Core.Descent.Apt
             // Lookup in progress is the sum of files that failed to analyze and files with no
             // verdict, e.g. 3 + 2 = 5.
             int lookupInProgressCount = args.FailedToAnalyzeFilesCount + args.NoVerdictFilesCount;
-            var analyzFailedString = lookupInProgressCount > 0
+            var analyzeFailedString = lookupInProgressCount > 0
                     ? $"Lookup in Progress: {lookupInProgressCount}."
                     : string.Empty;
 
             ResourceText message = new ResourceText("null", $"{args.TotalFilesScanned} files scanned ({string.Format("{0:0.00}", args.Percentage).Replace(".00", string.Empty)}%). " +
                 $"Unknown files: {args.UnknownFilesFound}. " +
                 $"Malicious files: {args.MalwaresFound}. " +
-                $"{analyzFailedString} ");
+                $"{analyzeFailedString} ");
 
             AptInstallAgentThreadParams p = _paramsPerTargetUid[args.TargetUid];
             NotifyProgressChanged(p.OperationUid, p.RemoteHostInfo.HostName, p.AgentIdentity, message, AptScanStage.ScanInProgress, args.TotalFilesScanned, args.UnknownFilesFound, args.MalwaresFound, args.SafeFilesFound, args.Percentage, args.FailedToAnalyzeFilesCount, args.NoVerdictFilesCount);

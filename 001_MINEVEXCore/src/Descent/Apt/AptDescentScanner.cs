@@ -34,7 +34,7 @@ namespace MINEVEX.Core.Descent.Apt
             IDescentQueryResult result = _aptFactory.CreateContext(Targets, DevicesSourceDescription);
             IAptScanOperationContextInternal context = (IAptScanOperationContextInternal)result;
 
-            ((IAptScanOperationContextInternal)context).SetScanKind(_scanOptions.ScanKind);
+            context.SetScanKind(_scanOptions.ScanKind);
             return context;
         }
 

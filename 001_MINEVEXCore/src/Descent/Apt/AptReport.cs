@@ -46,15 +46,15 @@ namespace MINEVEX.Core.Descent.Apt
         private static readonly string[] moreThanOneCount = { "Years", "Months" };
 
         private const int DaysInYear = 365;
-        private const int DaysOnMonth = 30;
+        private const int DaysInMonth = 30;
         private const string OneDay = "Day";
         private const string OneMonth = "Month";
         private const string OneYear = "Year";
-        private const string MoreThenOneDay = "Days";
-        private const string MoreThenOneMonth = "Months";
-        private const string MoreThenOneYear = "Years";
+        private const string MoreThanOneDay = "Days";
+        private const string MoreThanOneMonth = "Months";
+        private const string MoreThanOneYear = "Years";
         private const string OneHour = "Hour";
-        private const string MoreThenOneHour = "Hours";
+        private const string MoreThanOneHour = "Hours";
         private const string SpaceCharacter = " ";
 
         public static string GetAge(DateTime fileCreation, bool shortDate = true)
@@ -71,16 +71,16 @@ namespace MINEVEX.Core.Descent.Apt
             // Under a day shows whole hours, and under an hour shows an empty string because
             // Formatter returns empty for 0.
             if (daysCount == 0)          
-                return Formatter((int)span.TotalHours, OneHour, MoreThenOneHour);
+                return Formatter((int)span.TotalHours, OneHour, MoreThanOneHour);
 
 
             // Years first, then months from the remainder. Example: 400 days is 1 year with 35
             // days left, then 1 month with 5 days left.
             for (int i = 0; i < intervalsInDays.Length; i++)
             {
-                int intreval = intervalsInDays[i];
-                int count = daysCount / intreval;
-                daysCount = daysCount % intreval;
+                int interval = intervalsInDays[i];
+                int count = daysCount / interval;
+                daysCount = daysCount % interval;
 
                 if (count <= 0)                
                     continue;
@@ -94,11 +94,11 @@ namespace MINEVEX.Core.Descent.Apt
                     return result;
             }
             // Exactly 365 days gives "1 Year" in both forms, because 0 days formats as empty.
-            result = result + Formatter(daysCount, OneDay, MoreThenOneDay);
+            result = result + Formatter(daysCount, OneDay, MoreThanOneDay);
             return result;
         }
 
-        private static string Formatter(int count, string stringForOneCount, string stringForMoreThenOne)
+        private static string Formatter(int count, string stringForOneCount, string stringForMoreThanOne)
         {
 
             if (count == 0)                
@@ -106,7 +106,7 @@ namespace MINEVEX.Core.Descent.Apt
             
 
             if (count > 1)
-                return string.Format("{0} {1}", count, stringForMoreThenOne);
+                return string.Format("{0} {1}", count, stringForMoreThanOne);
 
             if (count == 1)
                 return string.Format("{0} {1}", count, stringForOneCount);

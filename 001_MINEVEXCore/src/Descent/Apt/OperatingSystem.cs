@@ -15,7 +15,7 @@ namespace MINEVEX.Core.Descent.Apt
         [XmlAttribute("BitSystem")]
         public OsPlatform Platform { get; set; }
 
-        #region POS (product OS version signature properties for the wmi qwery fast-mapping)
+        #region POS (product OS version signature properties for the wmi query fast-mapping)
 
         /// <summary>
         /// Provides additional information about a system, such as whether the computer is a workstation, domain controller,

@@ -42,13 +42,13 @@ namespace MINEVEX.Core.Descent.Apt
         /// A single flag turns the process, driver and autorun scans on or off together, and the
         /// kind is always Custom.
         /// </summary>
-        public ScanOptions(string tcpPort, string udpPort, string[] paths, bool scanCitical, string login, string password, bool isRescan = false) : this(tcpPort, udpPort, ScanKind.Custom, login, password, isRescan)
+        public ScanOptions(string tcpPort, string udpPort, string[] paths, bool scanCritical, string login, string password, bool isRescan = false) : this(tcpPort, udpPort, ScanKind.Custom, login, password, isRescan)
         {
             ScanPaths = paths;
 
-            ScanProcesses = scanCitical;
-            ScanDrivers = scanCitical;
-            ScanAutoruns = scanCitical;
+            ScanProcesses = scanCritical;
+            ScanDrivers = scanCritical;
+            ScanAutoruns = scanCritical;
         }
     }
 }

@@ -45,7 +45,7 @@ namespace MINEVEX.Core.Descent.Wmi
         /// </summary>
         protected readonly ConcurrentDictionary<Guid, Thread> Threads = new ConcurrentDictionary<Guid, Thread>();
 
-        #region Contructors.
+        #region Constructors.
 
         public WmiScanner(IEnumerable<DeploymentTarget> targets, string login, string password,DevicesSourceDescription  devicesSourceDescription)
             : base(targets, login, password,devicesSourceDescription)

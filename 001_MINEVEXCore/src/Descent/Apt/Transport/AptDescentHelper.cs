@@ -563,7 +563,7 @@ namespace MINEVEX.Core.Descent.Apt.Transport
                 {
                     // No enumerated files reads as 100 percent, which avoids dividing by zero.
                     // With 50 scanned of 200 enumerated the result is 25.
-                    return (EnumeratedFilesCount == 0) ? 100 : ((double)TotalFilesScanned / (double)EnumeratedFilesCount) * 100;
+                    return (EnumeratedFilesCount == 0) ? 100 : ((double)TotalFilesScanned / EnumeratedFilesCount) * 100;
                 }
             }
         }
