@@ -67,7 +67,7 @@ namespace MINEVEX.DAL.Entities
         {
             get { return _finished; }
             // Same normalization as Started; null stays null.
-            set { _finished = value == null ? (DateTime?)null : (value.Value.Kind == DateTimeKind.Local ? value.Value.ToUniversalTime() : DateTime.SpecifyKind(value.Value, DateTimeKind.Utc)); }
+            set { _finished = value == null ? null : (value.Value.Kind == DateTimeKind.Local ? value.Value.ToUniversalTime() : DateTime.SpecifyKind(value.Value, DateTimeKind.Utc)); }
         }
 
         public string SourceDescription { get; set; }
