@@ -616,9 +616,9 @@ namespace MINEVEX.Core.Apt
         /// </summary>
         private List<IValkyrieFileInfo> GetFilesToAnalyzeForValkyrie(Dictionary<string, CloudVerdict> dict)
         {
-            var aptscanResults = GetResultsEnumerator().ToArray();
+            var aptScanResults = GetResultsEnumerator().ToArray();
 
-            var distinctFiles = GetDistinctUnknownFileInfo(aptscanResults);
+            var distinctFiles = GetDistinctUnknownFileInfo(aptScanResults);
             return distinctFiles.Where(x => dict.ContainsKey(x.Sha1)).ToList();
         }
         

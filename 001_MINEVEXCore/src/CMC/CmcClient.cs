@@ -69,7 +69,7 @@ namespace MINEVEX.Core.CMC
         /// The offset is formatted as text, e.g. +03:00 gives "GMT+03:00" and -05:00 gives
         /// "GMT-05:00". The negative case takes 6 characters so the sign is kept.
         /// </summary>
-        private static string GetTimeZoneFormated()
+        private static string GetTimeZoneFormatted()
         {
             var span = TimeZone.CurrentTimeZone.GetUtcOffset( DateTime.Now );
             string timeZoneValue = string.Empty;
@@ -99,7 +99,7 @@ namespace MINEVEX.Core.CMC
             var culture = _cultureInfoProvider.GetCulture();
             // The local time is converted to UTC before the Unix-seconds conversion.
             var utcTime = TimeZone.CurrentTimeZone.ToUniversalTime(DateTime.Now);
-            var timeZoneValue = GetTimeZoneFormated();
+            var timeZoneValue = GetTimeZoneFormatted();
             var additionalParameters = new System.Collections.Generic.List<IParameter>
             {
                 new Parameter { Name = "op_sy", Value = "Windows", IsApplication = true },

@@ -236,14 +236,14 @@ namespace MINEVEX.Core.Reports
                 MergeResults(_Targets, ValkyrieAnalysisResult, out mergedTargets, out uniqueBadFiles, out uniqueBadFiles);
                 // Materialized once because the per-target filter below scans the whole list for
                 // every target.
-                var uniquefilesSorted = uniqueBadFiles.ToArray();
+                var uniqueFilesSorted = uniqueBadFiles.ToArray();
 
                 var succeededList = new List<ScanResultValkyrie>();
                 foreach (var target in mergedTargets)
                 {
                     // A file belongs to every target that appears in its target list, so one file
                     // can be listed under several machines.
-                    var ownedFiles = uniquefilesSorted.Where(file => file.Targets.Any(tg => tg.TargetUid == target.TargetUid)).ToArray();
+                    var ownedFiles = uniqueFilesSorted.Where(file => file.Targets.Any(tg => tg.TargetUid == target.TargetUid)).ToArray();
                     var errorType = ScanResultMapper.ToBusiness(target.ResultType);
 
 

@@ -40,11 +40,11 @@ namespace MINEVEX.Core.TelerikReports
             AptReportData reportData = 
                 (AptReportData)report.DataSource;
 
-            var allbadfilesCount = reportData.AllBadFilesSorted.Length;
+            var allBadFilesCount = reportData.AllBadFilesSorted.Length;
             // The spacer before the per-device detail subreport shows only when at least one bad
             // file exists. With an empty array it is hidden and, through CanShrink, takes no
             // space.
-            panelSpaceBeforeDetailsPerProgram.Visible = allbadfilesCount > 0;
+            panelSpaceBeforeDetailsPerProgram.Visible = allBadFilesCount > 0;
         }
 
         /// <summary>

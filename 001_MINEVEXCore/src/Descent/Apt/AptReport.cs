@@ -41,9 +41,9 @@ namespace MINEVEX.Core.Descent.Apt
     /// </summary>
     public class FileAgeFormatter
     {
-        private static readonly int[] intervalsInDays = {365, 30};
-        private static readonly string[] oneCount = { "Year", "Month" };
-        private static readonly string[] moreThanOneCount = { "Years", "Months" };
+        private static readonly int[] intervalsInDays = {DaysInYear, DaysInMonth};
+        private static readonly string[] oneCount = { OneYear, OneMonth };
+        private static readonly string[] moreThanOneCount = { MoreThanOneYear, MoreThanOneMonth };
 
         private const int DaysInYear = 365;
         private const int DaysInMonth = 30;

@@ -38,7 +38,7 @@ namespace MINEVEX.Core.Descent.Apt.Transport
         private string _resultsFile;
         private string _tvlFile;
         private string _trlFile;
-        private readonly string[] _additionFiles;
+        private readonly string[] _additionalFiles;
         private const string AptScannerTempFolderName = "PelrevoMineVexScanner";
         private readonly IScanOptions _options;
         #endregion
@@ -55,7 +55,7 @@ namespace MINEVEX.Core.Descent.Apt.Transport
         #region Protected Methods
         protected override string[] GetAdditionalFilesToCopy(bool isX64)
         {
-            return _additionFiles;
+            return _additionalFiles;
         }
         #endregion
 
@@ -85,7 +85,7 @@ namespace MINEVEX.Core.Descent.Apt.Transport
 
             // The two list files are passed as extra files to copy to the remote working
             // directory. The command line points at the remote copies built in InitPaths.
-            _additionFiles = new[] { TvlFileLocalPath, TrlFileLocalPath };
+            _additionalFiles = new[] { TvlFileLocalPath, TrlFileLocalPath };
 
             _options = options;
         }
