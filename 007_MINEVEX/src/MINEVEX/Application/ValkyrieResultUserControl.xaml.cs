@@ -24,7 +24,7 @@ namespace MINEVEX.Application
             // yet.
             Loaded += (s, e) =>
             {
-                if (RadContextMenu.GetContextMenu(treeList2) != null)
+                if (RadContextMenu.GetContextMenu(treeList) != null)
                     return;
 
                 RadContextMenu contextMenu = new RadContextMenu();
@@ -41,7 +41,7 @@ namespace MINEVEX.Application
 
                 contextMenu.Items.Add(item);
 
-                RadContextMenu.SetContextMenu(treeList2, contextMenu);
+                RadContextMenu.SetContextMenu(treeList, contextMenu);
             };
         }
 
@@ -57,15 +57,15 @@ namespace MINEVEX.Application
                 item.IsSelected = true;
                 item.IsCurrent = true;
                 // Only a ValkyrieFile row can become the selection; any other cell clears it.
-                treeList2.SelectedItem = ((item.DataContext as ValkyrieFile) != null) ? item.DataContext : null;
+                treeList.SelectedItem = ((item.DataContext as ValkyrieFile) != null) ? item.DataContext : null;
             }
         }
 
         private void item_Click(object sender, RoutedEventArgs e)
         {
-            if (treeList2.SelectedItem != null)
+            if (treeList.SelectedItem != null)
             {
-                var file = treeList2.SelectedItem as ValkyrieFile;
+                var file = treeList.SelectedItem as ValkyrieFile;
                 // The window opens only when the view model's selection matches the tree's, so it
                 // shows the item the command selected.
                 if (file != null && ViewModel.SelectedValkyrieItem == file)

@@ -30,12 +30,12 @@ namespace MINEVEX.Application
                  menu.IconColumnWidth = 0;
                  menu.Width = 160;
                  menu.Opened += menu_Opened;
-                 RadMenuItem detailsitem = new RadMenuItem();
-                 detailsitem.CreateHeaderDataTemplate("Details");
+                 RadMenuItem detailsItem = new RadMenuItem();
+                 detailsItem.CreateHeaderDataTemplate("Details");
 
-                 detailsitem.Command = ViewModel.SelectValkyrieCommand;
-                 detailsitem.Click += item_Click;
-                 menu.Items.Add(detailsitem);
+                 detailsItem.Command = ViewModel.SelectValkyrieCommand;
+                 detailsItem.Click += item_Click;
+                 menu.Items.Add(detailsItem);
                  RadContextMenu.SetContextMenu(treeList2, menu);
              };
         }
@@ -84,14 +84,14 @@ namespace MINEVEX.Application
         {
             if (e.OriginalSource != null)
             {
-                FrameworkElement originalelement = e.OriginalSource as FrameworkElement;
+                FrameworkElement originalElement = e.OriginalSource as FrameworkElement;
 
-                if (originalelement == null)
+                if (originalElement == null)
                 {
                     return;
                 }
 
-                var selectedValkyrieItem = originalelement.DataContext as ValkyrieFile;
+                var selectedValkyrieItem = originalElement.DataContext as ValkyrieFile;
                 // The same equality check as the menu; the double-clicked element's DataContext
                 // must already be the selected item.
                 if (selectedValkyrieItem != null && ViewModel.SelectedValkyrieItem == selectedValkyrieItem)

@@ -32,10 +32,10 @@ namespace UFH.Application
                 // A null result leaves the viewer without a document. The stream stays open, since
                 // the viewer goes on reading it while the document loads.
                 if (res != null)
-                    _full.Dispatcher.BeginInvoke((Action)(() =>
+                    _full.Dispatcher.BeginInvoke(() =>
                     {
                         _full.pdf.DocumentSource = new PdfDocumentSource(res.Stream);
-                    }));
+                    });
             });
 
             Activate();
@@ -61,11 +61,10 @@ namespace UFH.Application
         {
             // Queued rather than called directly, so the Close below runs first. The full window
             // then takes over the accept or decline choice.
-            this.Dispatcher.BeginInvoke((Action)(() =>
+            this.Dispatcher.BeginInvoke(() =>
             {
                 _full.ShowDialog();
-            }
-));
+            });
             Close();
         }
     }

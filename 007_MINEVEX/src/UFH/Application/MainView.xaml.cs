@@ -44,7 +44,7 @@ namespace UFH.Application
 	    /// resets the view model to the logged-out state.
 	    /// </summary>
 	    public LoginResults LoginResult { get; set; } = LoginResults.CAMCredentialsException;
-	    private CamCredentialsWindow _camCredentialsdialog = new CamCredentialsWindow();
+	    private CamCredentialsWindow _camCredentialsDialog = new CamCredentialsWindow();
 	    /***************************************
 	     * Constructor															 *
 		***************************************/
@@ -70,7 +70,7 @@ namespace UFH.Application
 		private void LogOnButton_DropDownOpening(object sender, RoutedEventArgs e)
 		{
 		    // The Logout menu only opens for a signed-in user or a guest.
-		    if (!(_viewModel.LogedIn || _viewModel.AsGuest) || _hideDropDownOnLogonButton)
+		    if (!(_viewModel.LoggedIn || _viewModel.AsGuest) || _hideDropDownOnLogonButton)
 		    {
 			    e.Handled = true;
 			    _hideDropDownOnLogonButton = false;
@@ -80,7 +80,7 @@ namespace UFH.Application
 
 	    private void LogOnClick(object sender, RoutedEventArgs e)
 	    {
-		    if (!_viewModel.LogedIn && !_viewModel.AsGuest)
+		    if (!_viewModel.LoggedIn && !_viewModel.AsGuest)
 		    {
 			    _hideDropDownOnLogonButton = true;
 				ShowRegisterToValkyrieWindow();
@@ -90,12 +90,12 @@ namespace UFH.Application
 		private void LogoutMenuItemClick(object sender, RoutedEventArgs e)
 		{
 			// Logout only clears state while the dialog still carries a ValkyrieRegistrationModel.
-			if (_camCredentialsdialog?.DataContext is ValkyrieRegistrationModel valkyrieRegistrationModel)
+			if (_camCredentialsDialog?.DataContext is ValkyrieRegistrationModel valkyrieRegistrationModel)
 			{
 				SecurityCamCredentials.Reset();
 				LoginResult = LoginResults.CAMCredentialsException;
 				_viewModel.LogInTxt = "Login";
-				_viewModel.LogedIn = false;
+				_viewModel.LoggedIn = false;
 				_viewModel.AsGuest = false;
 			}
 		}
@@ -106,19 +106,19 @@ namespace UFH.Application
 		{
 			// Handlers are wired only when the dialog opens, so a signed-in user's completed scans do
 			// not add them again to the dialog that opens after a logout.
-			if (_viewModel.LogedIn || _viewModel.AsGuest)
+			if (_viewModel.LoggedIn || _viewModel.AsGuest)
 				return;
-			if (_camCredentialsdialog?.DataContext is ValkyrieRegistrationModel valkyrieRegistrationModel)
+			if (_camCredentialsDialog?.DataContext is ValkyrieRegistrationModel valkyrieRegistrationModel)
 			{
-				_camCredentialsdialog.Owner = System.Windows.Application.Current.MainWindow;
+				_camCredentialsDialog.Owner = System.Windows.Application.Current.MainWindow;
 				// Handlers are added to the current dialog instance; CloseCamLicenceWindow
 				// replaces that instance, so every opening wires handlers to a fresh window.
-				_camCredentialsdialog.OkClick += (sender, args) => 
+				_camCredentialsDialog.OkClick += (sender, args) => 
 				{
 					Dispatcher.Invoke(() =>
 					{
-						_camCredentialsdialog.loading.IsBusy = true;
-						_camCredentialsdialog.ok.Visibility = Visibility.Collapsed;
+						_camCredentialsDialog.loading.IsBusy = true;
+						_camCredentialsDialog.ok.Visibility = Visibility.Collapsed;
 					});
 
 					// Reset before each attempt so a previous success cannot leak into a failed
@@ -162,7 +162,7 @@ namespace UFH.Application
 								if (!isValid.Item1)
 								{
 									LoginResult = LoginResults.GotWrongLicense;
-									_camCredentialsdialog.SetErrorMessage(isValid.Item2);
+									_camCredentialsDialog.SetErrorMessage(isValid.Item2);
 								}
 								else
 								{
@@ -179,8 +179,8 @@ namespace UFH.Application
 
 					Dispatcher.Invoke(() =>
 					{
-						_camCredentialsdialog.ok.Visibility = Visibility.Visible;
-						_camCredentialsdialog.loading.IsBusy = false;
+						_camCredentialsDialog.ok.Visibility = Visibility.Visible;
+						_camCredentialsDialog.loading.IsBusy = false;
 					});
 
 					// Only a successful account or licence result closes the dialog; failures
@@ -192,8 +192,8 @@ namespace UFH.Application
 				};
 			}
 
-            _camCredentialsdialog.CancelClick += (sender, args) => CloseCamLicenceWindow();
-            _camCredentialsdialog.OnClosingEvent += (sender, arg) =>
+            _camCredentialsDialog.CancelClick += (sender, args) => CloseCamLicenceWindow();
+            _camCredentialsDialog.OnClosingEvent += (sender, arg) =>
             {
                 // The closing handler turns LoginResult into the toolbar text: the part of the
                 // login before '@', or the licence ID before the first '-', e.g. "ABCD-1234" shows
@@ -203,36 +203,36 @@ namespace UFH.Application
                     if (SecurityCamCredentials.Instance.CanApply)
                     {
                         _viewModel.LogInTxt = SecurityCamCredentials.Instance.Login?.Split('@').FirstOrDefault();
-                        _viewModel.LogedIn = true;
+                        _viewModel.LoggedIn = true;
                         _viewModel.AsGuest = false;
                     }
                 }
                 else if (LoginResult == LoginResults.NoErrorLicense)
                 {
                     _viewModel.LogInTxt = SecurityCamCredentials.Instance.LicenseID?.Split('-').FirstOrDefault();
-                    _viewModel.LogedIn = true;
+                    _viewModel.LoggedIn = true;
                     _viewModel.AsGuest = false;
                 }
                 else if (LoginResult != LoginResults.GuestAccount)
                 {
                     _viewModel.LogInTxt = "Login";
-                    _viewModel.LogedIn = false;
+                    _viewModel.LoggedIn = false;
                     _viewModel.AsGuest = false;
                 }
 
                 Dispatcher.Invoke(() =>
                 {
-                    _camCredentialsdialog.loading.IsBusy = false;
-                    _camCredentialsdialog.ok.Visibility = Visibility.Collapsed;
+                    _camCredentialsDialog.loading.IsBusy = false;
+                    _camCredentialsDialog.ok.Visibility = Visibility.Collapsed;
                 });
                 
             };
-		    _camCredentialsdialog.OnGuestButtonClick += (sender, arg) =>
+		    _camCredentialsDialog.OnGuestButtonClick += (sender, arg) =>
 		    {
 		        SecurityCamCredentials.Reset();
 		        LoginResult = LoginResults.GuestAccount;
 		        _viewModel.LogInTxt = "Guest";
-		        _viewModel.LogedIn = false;
+		        _viewModel.LoggedIn = false;
 		        _viewModel.AsGuest = true;
 
                 CloseCamLicenceWindow();
@@ -240,12 +240,12 @@ namespace UFH.Application
 			// The dialog opens only when the user is neither signed in nor a guest. Closed with its
 			// close button, it is replaced as Cancel replaces it, since a closed window can't be
 			// shown again.
-			if (!(_viewModel.LogedIn || _viewModel.AsGuest))
+			if (!(_viewModel.LoggedIn || _viewModel.AsGuest))
 			{
-			    var dialog = _camCredentialsdialog;
+			    var dialog = _camCredentialsDialog;
 			    dialog.ShowDialog();
-			    if (_camCredentialsdialog == dialog)
-			        _camCredentialsdialog = new CamCredentialsWindow();
+			    if (_camCredentialsDialog == dialog)
+			        _camCredentialsDialog = new CamCredentialsWindow();
 			}
 		}
 
@@ -255,9 +255,9 @@ namespace UFH.Application
 		    // elsewhere; the new instance carries none of the old handlers.
 		    this.Dispatcher.Invoke(() =>
 		    {
-		        _camCredentialsdialog.Close();
-		        _camCredentialsdialog = null;
-		        _camCredentialsdialog = new CamCredentialsWindow();
+		        _camCredentialsDialog.Close();
+		        _camCredentialsDialog = null;
+		        _camCredentialsDialog = new CamCredentialsWindow();
 		    });
 		}
 
@@ -268,28 +268,28 @@ namespace UFH.Application
 		        case LoginResults.NoError:
 		            break;
 		        case LoginResults.AccountNotFound:
-		            _camCredentialsdialog.SetErrorMessage("Provided username or password is incorrect.");
+		            _camCredentialsDialog.SetErrorMessage("Provided username or password is incorrect.");
 		            break;
 		        case LoginResults.MTPRequired:
-		            _camCredentialsdialog.SetErrorMessage("You need to enter Verification Code.");
+		            _camCredentialsDialog.SetErrorMessage("You need to enter Verification Code.");
 		            break;
 		        case LoginResults.MTPFailed:
-		            _camCredentialsdialog.SetErrorMessage("One-Time Password verification is not configured for your account. Please visit Pelrevo ONE to configure it.");
+		            _camCredentialsDialog.SetErrorMessage("One-Time Password verification is not configured for your account. Please visit Pelrevo ONE to configure it.");
 		            break;
 		        case LoginResults.CAMCredentialsException:
-		            _camCredentialsdialog.SetErrorMessage("Please make sure you fill out all the mandatory fields.");
+		            _camCredentialsDialog.SetErrorMessage("Please make sure you fill out all the mandatory fields.");
 		            break;
 		        case LoginResults.AlreadyLoggedIn:
-		            _camCredentialsdialog.SetErrorMessage("You are already logged in. Please log out to log in under different credentials.");
+		            _camCredentialsDialog.SetErrorMessage("You are already logged in. Please log out to log in under different credentials.");
 		            break;
 		        case LoginResults.UserNotFound:
-		            _camCredentialsdialog.SetErrorMessage("User not found. Please make sure you are entering the correct credentials.");
+		            _camCredentialsDialog.SetErrorMessage("User not found. Please make sure you are entering the correct credentials.");
 		            break;
 		        case LoginResults.InnerError:
-		            _camCredentialsdialog.SetErrorMessage("Failed to sign in. Please check your network connection and try again.");
+		            _camCredentialsDialog.SetErrorMessage("Failed to sign in. Please check your network connection and try again.");
 		            break;
 		        default:
-		            _camCredentialsdialog.SetErrorMessage("Something goes wrong");
+		            _camCredentialsDialog.SetErrorMessage("Something goes wrong");
 		            break;
 		    }
 		}
@@ -324,9 +324,9 @@ namespace UFH.Application
 		[MessageReceiver]
 		public void AcceptMessage(AppMessage<SearchUserControl> message)
 		{
-			// The callback receives the search box matching the current view: SearchTextBox2 while
+			// The callback receives the search box matching the current view: ResultsSearchTextBox while
 			// a current scan exists, otherwise SearchTextBox.
-			message.Action.Invoke(_viewModel.CurrentScanAvailable ? SearchTextBox2 : SearchTextBox);
+			message.Action.Invoke(_viewModel.CurrentScanAvailable ? ResultsSearchTextBox : SearchTextBox);
 		}
 
 		/***************************************
@@ -442,21 +442,21 @@ namespace UFH.Application
 
 		private void OptionsClick(object sender, RoutedEventArgs e)
 		{
-			int i1;
+			int oldTcpPort;
 			// The ports before editing are kept so the change handler fires only when a value
 			// differs after the dialog.
-			var a = int.TryParse(_viewModel.TcpPort, out i1);
-			int i2;
-			var b = int.TryParse(_viewModel.UdpPort, out i2);
+			int.TryParse(_viewModel.TcpPort, out oldTcpPort);
+			int oldUdpPort;
+			int.TryParse(_viewModel.UdpPort, out oldUdpPort);
 
 			var w = new SettingsWindow { Owner = System.Windows.Application.Current.MainWindow, DataContext = DataContext };
 			if (w.ShowDialog() == true)
 			{
 				int tcpPort;
-				var a1 = int.TryParse(_viewModel.TcpPort, out tcpPort);
+				int.TryParse(_viewModel.TcpPort, out tcpPort);
 				int udpPort;
-				var b1 = int.TryParse(_viewModel.UdpPort, out udpPort);
-				if (tcpPort != i1 || udpPort != i2)
+				int.TryParse(_viewModel.UdpPort, out udpPort);
+				if (tcpPort != oldTcpPort || udpPort != oldUdpPort)
 				{
 					_viewModel.OnPortChanged(udpPort, tcpPort);
 				}
@@ -489,13 +489,13 @@ namespace UFH.Application
 			e.Handled = true;
 		}
 
-		private void Button_Click(object sender, RoutedEventArgs e)
+		private void DetailsClick(object sender, RoutedEventArgs e)
 		{
 			Process.Start(new ProcessStartInfo(_viewModel.ValkyrieDetailsLink) { UseShellExecute = true });
 			e.Handled = true;
 		}
 
-		private void Button_Click2(object sender, RoutedEventArgs e)
+		private void PreviousScanDetailsClick(object sender, RoutedEventArgs e)
 		{
 			Process.Start(new ProcessStartInfo(_viewModel.PreviousScansViewModel.ValkyrieDetailsLink) { UseShellExecute = true });
 			e.Handled = true;

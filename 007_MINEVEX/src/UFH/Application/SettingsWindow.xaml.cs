@@ -131,12 +131,12 @@ namespace UFH.Application
                 {
                     _warningDisplayed = true;
                   
-                    this.bord.Visibility = Visibility.Visible;
+                    this.warningBorder.Visibility = Visibility.Visible;
 
                     // IsScanInProgress is a nullable bool, and the text is replaced only when it
                     // is true.
                     if(mainViewModel.IsScanInProgress != null && mainViewModel.IsScanInProgress == true)
-                        this.txt.Text = "You need to provide proxy credentials to complete file analysis in cloud. Please enter valid proxy login and password, otherwise the current operation will be aborted.";
+                        this.warningText.Text = "You need to provide proxy credentials to complete file analysis in cloud. Please enter valid proxy login and password, otherwise the current operation will be aborted.";
                     return;
                 }
             }

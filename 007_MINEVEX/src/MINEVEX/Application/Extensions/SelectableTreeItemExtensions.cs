@@ -27,8 +27,8 @@ namespace MINEVEX.Application.Extensions
                     {
                         result.Add(item);
                     }
-                    var ccc = item.Items ?? Enumerable.Empty<T>();
-                    foreach (var child in ccc)
+                    var children = item.Items ?? Enumerable.Empty<T>();
+                    foreach (var child in children)
                     {
                         stack.Push(child);
                     }

@@ -48,7 +48,7 @@ namespace UFH.Application.Models
         private readonly ICmcClient _cmcClient;
 
         private string _logInTxt = "Login";
-        private bool _logedIn;
+        private bool _loggedIn;
         private bool _asGuest;
         private string _tcpPort = Settings.Default.tcpPort;
         private string _udpPort = Settings.Default.udpPort;
@@ -111,10 +111,10 @@ namespace UFH.Application.Models
             set => Set(ref _logInTxt, value, nameof(LogInTxt));
         }
 
-        public bool LogedIn
+        public bool LoggedIn
         {
-            get => _logedIn;
-            set => Set(ref _logedIn, value, nameof(LogedIn));
+            get => _loggedIn;
+            set => Set(ref _loggedIn, value, nameof(LoggedIn));
         }
 
         public bool AsGuest
@@ -123,7 +123,7 @@ namespace UFH.Application.Models
             set => Set(ref _asGuest, value, nameof(AsGuest));
         }
 
-        public string LoggedUserName => LogedIn ? SecurityCamCredentials.Instance.Login ?? SecurityCamCredentials.Instance.LicenseID : null;
+        public string LoggedUserName => LoggedIn ? SecurityCamCredentials.Instance.Login ?? SecurityCamCredentials.Instance.LicenseID : null;
 
         public string CurrentDomainName => Environment.UserDomainName;
 

@@ -45,8 +45,8 @@ namespace UFH.Application.Models
     /// </summary>
     public enum ReportKind
     {
-        ExecutiveWithValkyrie = (int)ReportType.ExecutiveWithValkyrie,
-        DetailedPerDeviceWithValkyrie = (int)ReportType.DetailedPerDeviceWithValkyrie,
-        DetailedPerProgramWithValkyrie = (int)ReportType.DetailedPerProgramWithValkyrie
+        ExecutiveWithValkyrie = ReportType.ExecutiveWithValkyrie,
+        DetailedPerDeviceWithValkyrie = ReportType.DetailedPerDeviceWithValkyrie,
+        DetailedPerProgramWithValkyrie = ReportType.DetailedPerProgramWithValkyrie
     }
 }
