@@ -153,8 +153,7 @@ namespace MINEVEX.Application.Models
                 len = len / order;
             }
             // len is a long, so "0.##" never prints decimals here.
-            var result = $"{len:0.##} {sizes[i]}";
-            return result;
+            return $"{len:0.##} {sizes[i]}";
         }
 
         static string SizeToSorting(long len)
@@ -171,8 +170,7 @@ namespace MINEVEX.Application.Models
             }
             // The value within a unit, divided by 1000, with three decimals. For example, 900
             // gives "A0.900" and 1536 gives "B0.001".
-            var result = $"{sizes[i]}{len / 1000.0:0.000}";
-            return result;
+            return $"{sizes[i]}{len / 1000.0:0.000}";
         }
     }
 }
