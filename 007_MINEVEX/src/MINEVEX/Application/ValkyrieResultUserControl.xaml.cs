@@ -6,8 +6,8 @@ using Telerik.Windows.Controls.GridView;
 using MINEVEX.Application.Extensions;
 using UFH.Application.Extensions;
 using MINEVEX.Application.Models;
-using ValkyrieFile = MINEVEX.Core.Valkyrie.ValkyrieFileInfo;
-using MainViewViewModel = UFH.Application.Models.MainViewModel;
+using MINEVEX.Core.Valkyrie;
+using UFH.Application.Models;
 
 namespace MINEVEX.Application
 {
@@ -35,7 +35,7 @@ namespace MINEVEX.Application
                 RadMenuItem item = new RadMenuItem();
                 item.CreateHeaderDataTemplate("Details");
                 // ViewModel is read when Loaded fires, so DataContext must already be a
-                // MainViewViewModel by then.
+                // MainViewModel by then.
                 item.Command = ViewModel.SelectValkyrieCommand;
                 item.Click += item_Click;
 
@@ -56,8 +56,8 @@ namespace MINEVEX.Application
             {
                 item.IsSelected = true;
                 item.IsCurrent = true;
-                // Only a ValkyrieFile row can become the selection; any other cell clears it.
-                treeList.SelectedItem = ((item.DataContext as ValkyrieFile) != null) ? item.DataContext : null;
+                // Only a ValkyrieFileInfo row can become the selection; any other cell clears it.
+                treeList.SelectedItem = ((item.DataContext as ValkyrieFileInfo) != null) ? item.DataContext : null;
             }
         }
 
@@ -65,7 +65,7 @@ namespace MINEVEX.Application
         {
             if (treeList.SelectedItem != null)
             {
-                var file = treeList.SelectedItem as ValkyrieFile;
+                var file = treeList.SelectedItem as ValkyrieFileInfo;
                 // The window opens only when the view model's selection matches the tree's, so it
                 // shows the item the command selected.
                 if (file != null && ViewModel.SelectedValkyrieItem == file)
@@ -77,9 +77,9 @@ namespace MINEVEX.Application
             }
         }
 
-        public MainViewViewModel ViewModel
+        public MainViewModel ViewModel
         {
-            get { return DataContext as MainViewViewModel; }
+            get { return DataContext as MainViewModel; }
         }
 
         private void OnTreeDoubleClick(object sender, MouseButtonEventArgs e)
@@ -91,7 +91,7 @@ namespace MINEVEX.Application
                 {
                     return;
                 }
-                ValkyrieFile valkyrieFile = tempElement.DataContext as ValkyrieFile;
+                ValkyrieFileInfo valkyrieFile = tempElement.DataContext as ValkyrieFileInfo;
                 // A double-click opens details only for the row already selected in the view
                 // model; other elements are ignored.
                 if (valkyrieFile != null && ViewModel.SelectedValkyrieItem == valkyrieFile)

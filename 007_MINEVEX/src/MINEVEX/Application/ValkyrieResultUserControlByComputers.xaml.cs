@@ -6,8 +6,8 @@ using Telerik.Windows.Controls.GridView;
 using MINEVEX.Application.Models;
 using System.Windows.Input;
 using System.Windows.Controls;
-using ValkyrieFile = MINEVEX.Core.Valkyrie.ValkyrieFileInfo;
-using MainViewViewModel = UFH.Application.Models.MainViewModel;
+using MINEVEX.Core.Valkyrie;
+using UFH.Application.Models;
 
 namespace MINEVEX.Application
 {
@@ -23,7 +23,7 @@ namespace MINEVEX.Application
             // available in the constructor. The guard keeps a reload from attaching a second menu.
             Loaded += (s, e) =>
              {
-                 if (RadContextMenu.GetContextMenu(treeList2) != null)
+                 if (RadContextMenu.GetContextMenu(treeList) != null)
                      return;
 
                  RadContextMenu menu = new RadContextMenu();
@@ -36,14 +36,14 @@ namespace MINEVEX.Application
                  detailsItem.Command = ViewModel.SelectValkyrieCommand;
                  detailsItem.Click += item_Click;
                  menu.Items.Add(detailsItem);
-                 RadContextMenu.SetContextMenu(treeList2, menu);
+                 RadContextMenu.SetContextMenu(treeList, menu);
              };
         }
 
 
         /// <summary>
         /// A right-click selects the clicked cell so that the Details command acts on that row. A
-        /// row that is not a ValkyrieFile clears the selection.
+        /// row that is not a ValkyrieFileInfo clears the selection.
         /// </summary>
         private void menu_Opened(object sender, RoutedEventArgs e)
         {
@@ -53,19 +53,19 @@ namespace MINEVEX.Application
             {
                 cell.IsSelected = true;
                 cell.IsCurrent = true;
-                treeList2.SelectedItem = cell.DataContext is ValkyrieFile ? cell.DataContext : null;
+                treeList.SelectedItem = cell.DataContext is ValkyrieFileInfo ? cell.DataContext : null;
             }
         }
 
         /// <summary>
-        /// The window opens only when the grid selection is a ValkyrieFile that the view model
+        /// The window opens only when the grid selection is a ValkyrieFileInfo that the view model
         /// already holds as SelectedValkyrieItem. Otherwise the details would show some other item.
         /// </summary>
         private void item_Click(object sender, RoutedEventArgs e)
         {
-            if (treeList2.SelectedItem != null)
+            if (treeList.SelectedItem != null)
             {
-                var selectedValkyrieItem = treeList2.SelectedItem as ValkyrieFile;
+                var selectedValkyrieItem = treeList.SelectedItem as ValkyrieFileInfo;
                 if (selectedValkyrieItem != null && ViewModel.SelectedValkyrieItem == selectedValkyrieItem)
                 {
                     ValkyrieDetailsWindow valkyrieDetailsWindow = new ValkyrieDetailsWindow();
@@ -75,9 +75,9 @@ namespace MINEVEX.Application
             }
         }
 
-        public MainViewViewModel ViewModel
+        public MainViewModel ViewModel
         {
-            get { return DataContext as MainViewViewModel; }
+            get { return DataContext as MainViewModel; }
         }
       
         private void OnTreeDoubleClick(object sender, MouseButtonEventArgs e)
@@ -91,7 +91,7 @@ namespace MINEVEX.Application
                     return;
                 }
 
-                var selectedValkyrieItem = originalElement.DataContext as ValkyrieFile;
+                var selectedValkyrieItem = originalElement.DataContext as ValkyrieFileInfo;
                 // The same equality check as the menu; the double-clicked element's DataContext
                 // must already be the selected item.
                 if (selectedValkyrieItem != null && ViewModel.SelectedValkyrieItem == selectedValkyrieItem)
