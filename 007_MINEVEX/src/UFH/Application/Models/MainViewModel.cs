@@ -30,8 +30,9 @@ using CmcScanStatus = MINEVEX.Core.CMC.ScanStatus;
 namespace UFH.Application.Models
 {
     /// <summary>
-    /// The main window's model, which every view takes as its DataContext. Each job goes from a
-    /// view's handler through here to the services and the core, and back to what the views show.
+    /// The main window's model, which every view takes as its DataContext. Each user action goes
+    /// from a view's handler through here to the services and the core, and back to what the views
+    /// show.
     /// Events of the core come on worker threads, so what the views show changes on the UI thread.
     /// </summary>
     public class MainViewModel : ViewModel, IMainViewModel
