@@ -771,12 +771,10 @@ namespace MINEVEX.Core.Apt
 
             if (response.Error == null && response.ReturnCode == ErrorCodesEnum.NoError)
             {
-                var res = new OperationResult {IsSucceeded = true};
-                return (res);
+                return new OperationResult {IsSucceeded = true};
             }
 
-            var result = new OperationResult { IsSucceeded = false, Error = response.Error, ErrorMessage = response.ResultMessage };
-            return (result);
+            return new OperationResult { IsSucceeded = false, Error = response.Error, ErrorMessage = response.ResultMessage };
 
         }
 
@@ -860,9 +858,9 @@ namespace MINEVEX.Core.Apt
 
         private static string Hash(string input)
         {
-            var inputContactHash = Encoding.UTF8.GetBytes(input);
+            var inputBytes = Encoding.UTF8.GetBytes(input);
             var sha1 = new SHA1Managed();
-            var hash = sha1.ComputeHash(inputContactHash);
+            var hash = sha1.ComputeHash(inputBytes);
             // Lowercase hex gives 40 characters for the 20-byte SHA-1 hash.
             return String.Join("", hash.Select(b => b.ToString("x2")).ToArray());
         }

@@ -39,7 +39,7 @@ namespace MINEVEX.Core.Valkyrie
         private readonly int _delayAfterStartScanInSeconds = TimeSpan.FromSeconds(2).Seconds;
         public const int MaxFileLengthMb = 150;
 
-        private const int MaxFileLength = 150 * 1024 * 1024;
+        private const int MaxFileLength = MaxFileLengthMb * 1024 * 1024;
         #endregion
 
         #region events
@@ -255,20 +255,20 @@ namespace MINEVEX.Core.Valkyrie
                 CheckNewStatusesOnValkyrie(cancellationToken.Value);
             }
 
-            bool queueIsEmpty = false;
+            bool queueHasItems = false;
             if (cancellationToken?.IsCancellationRequested == true)
             {
                 lock (_lookupSync)
                 {
                     if (_lookupContexts.Any())
-                        queueIsEmpty = true;
+                        queueHasItems = true;
                 }
                 lock (_automaticAnalyseSync)
                 {
                     if (_automaticAnalyseInProgressByHash.Any())
-                        queueIsEmpty = true;
+                        queueHasItems = true;
                 }
-                if (!queueIsEmpty)
+                if (!queueHasItems)
                 {
                     Trace.WriteLine($"{DateTime.UtcNow:MM/dd/yy H:mm:ss.ffff} : Valkyrie queue is Empty");
                 }
@@ -278,7 +278,7 @@ namespace MINEVEX.Core.Valkyrie
             // continues for the life of the client.
             lock (_checkStatusesTimer)
             {
-                if (queueIsEmpty)
+                if (queueHasItems)
                     _checkStatusesTimer.SetInterval(TimeSpan.FromMilliseconds(50));
                 _isCheckingInProgress = false;
                 _checkStatusesTimer.Start(false);
@@ -436,17 +436,17 @@ namespace MINEVEX.Core.Valkyrie
                     SkippReasonEnum skipReasonEnum = SkippReasonEnum.Unknown;
                     if (ex is InvalidUserNameException)
                         skipReasonEnum = SkippReasonEnum.InvalidUserName;
-                    string exMess = ex.Message;
+                    string message = ex.Message;
                     // Missing local files are matched by message prefix, and the path is dropped
                     // from the reported text.
                     if (ex.Message.StartsWith("Could not find file"))//for local files
                     {
-                        exMess = "Could not find file";
+                        message = "Could not find file";
                         skipReasonEnum = SkippReasonEnum.FileNotFound;
                     }
                     else if (ex is WebException)
                         skipReasonEnum = SkippReasonEnum.VConnectionFailed;
-                    skipReason = ValkyrieAnalysisResult.CreateSkipInfo(f.Sha1, exMess, skipReasonEnum);
+                    skipReason = ValkyrieAnalysisResult.CreateSkipInfo(f.Sha1, message, skipReasonEnum);
                 }
                 MergeResult(skipReason, f);
                 Trace.WriteLine($"{DateTime.UtcNow:MM/dd/yy H:mm:ss.ffff} : Submit Failed SHA1 = {f.Sha1} Reason : {ex.Message}" + $" {ex.InnerException?.Message ?? string.Empty}");
@@ -490,8 +490,7 @@ namespace MINEVEX.Core.Valkyrie
             // Results not yet reported are dropped here.
             _pendingItemsResolved.Clear();
             _cancellationTokenSource?.Dispose();
-            CancellationTokenSource cancellationTokenSource = new CancellationTokenSource();
-            _cancellationTokenSource = cancellationTokenSource;
+            _cancellationTokenSource = new CancellationTokenSource();
             _cancellationToken = _cancellationTokenSource.Token;
             _isMainScanFinished = true;
             // This continuation runs when the start task ends, not when the file scan ends. It
@@ -515,7 +514,7 @@ namespace MINEVEX.Core.Valkyrie
                     // For example, 30 scanned of 120 gives 25.
                     percentage = (double)_fileScanned / _filesCount * 100;
                 }
-                int per = Convert.ToInt32(percentage);
+                int percent = Convert.ToInt32(percentage);
                 var resultsViewModels = items.Values.ToArray();
                 // Only the snapshotted keys are removed. Results added after the snapshot stay for
                 // the next tick.
@@ -525,7 +524,7 @@ namespace MINEVEX.Core.Valkyrie
                     items.TryRemove(item.Sha1, out value);
                 }
                 handler(this,
-                    new ValkyrieAnalyzeProgressChangedEventArgs<IValkyrieAnalysisResult>(per,
+                    new ValkyrieAnalyzeProgressChangedEventArgs<IValkyrieAnalysisResult>(percent,
                         new ProgressInfo<IValkyrieAnalysisResult>(_filesCount, _fileScanned, resultsViewModels)));
             }
         }
