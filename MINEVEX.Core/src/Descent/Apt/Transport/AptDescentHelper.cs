@@ -216,8 +216,8 @@ namespace MINEVEX.Core.Descent.Apt.Transport
             // Each limit starts at 20 and counts down once per failed poll. Reading a usable value
             // puts it back to 20, so only an unbroken run of failures ends the wait.
             int fileNotFoundLimit = 20;
-            int StatusFileEmptyLimit = 20;
-            int ResponseFileHeaderInvalidLimit = 20;
+            int statusFileEmptyLimit = 20;
+            int responseFileHeaderInvalidLimit = 20;
             while (true)
             {
                 // The missing-file budget shrinks on every pass and goes back to 20 whenever the
@@ -259,14 +259,14 @@ namespace MINEVEX.Core.Descent.Apt.Transport
                         var statusString = Encoding.Unicode.GetString(content);
                         if (string.IsNullOrEmpty(statusString))
                         {
-                            if (StatusFileEmptyLimit > 0)
-                                StatusFileEmptyLimit--;
+                            if (statusFileEmptyLimit > 0)
+                                statusFileEmptyLimit--;
                             // An empty file proves the scanner has started, so the missing-file
                             // budget is refilled before the empty-file retry.
                             fileNotFoundLimit = 20;
                             throw new StatusFileEmptyException();
                         }
-                        StatusFileEmptyLimit = 20;
+                        statusFileEmptyLimit = 20;
 
                         var statusArray = statusString.Split(';');
 
@@ -275,14 +275,14 @@ namespace MINEVEX.Core.Descent.Apt.Transport
                         // and keep the fault text at 12.
                         if ((statusArray.Length != 14) && (statusArray.Length != 13))
                         {
-                            if (ResponseFileHeaderInvalidLimit > 0)
+                            if (responseFileHeaderInvalidLimit > 0)
                             {
-                                ResponseFileHeaderInvalidLimit--;
+                                responseFileHeaderInvalidLimit--;
                             }
                             fileNotFoundLimit = 20;
                             throw new ResponseFileHeaderInvalidException();
                         }
-                        ResponseFileHeaderInvalidLimit = 20;
+                        responseFileHeaderInvalidLimit = 20;
 
                         // TryParse failures leave 0. A malformed stage field therefore reads as
                         // stage 0 instead of throwing.
@@ -290,16 +290,16 @@ namespace MINEVEX.Core.Descent.Apt.Transport
                         int.TryParse(statusArray[0], out intStage);
                         int processedFilesCount;
                         int.TryParse(statusArray[1], out processedFilesCount);
-                        long FileSize;
-                        long.TryParse(statusArray[2], out FileSize);
+                        long fileSize;
+                        long.TryParse(statusArray[2], out fileSize);
                         int totalFilesCount;
                         int.TryParse(statusArray[3], out totalFilesCount);
                         long totalSizeOfFilesEnumerated;
                         long.TryParse(statusArray[4], out totalSizeOfFilesEnumerated);
                         int unknownFilesCount;
                         int.TryParse(statusArray[5], out unknownFilesCount);
-                        int EmptyFilesCount;
-                        int.TryParse(statusArray[6], out EmptyFilesCount);
+                        int emptyFilesCount;
+                        int.TryParse(statusArray[6], out emptyFilesCount);
                         int failedToAnalyzeCount;
                         int.TryParse(statusArray[7], out failedToAnalyzeCount);
                         int emptyFilesFound;
@@ -308,15 +308,15 @@ namespace MINEVEX.Core.Descent.Apt.Transport
                         int.TryParse(statusArray[9], out safeFilesCount);
                         int malwaresCount;
                         int.TryParse(statusArray[10], out malwaresCount);
-                        int SkippedFilesCount;
-                        int.TryParse(statusArray[11], out SkippedFilesCount);
+                        int skippedFilesCount;
+                        int.TryParse(statusArray[11], out skippedFilesCount);
 
-                        var NoVerdictFilesCount = 0;
+                        var noVerdictFilesCount = 0;
                         var faultString = string.Empty;
 
                         if (statusArray.Length == 14)
                         {
-                            int.TryParse(statusArray[12], out NoVerdictFilesCount);
+                            int.TryParse(statusArray[12], out noVerdictFilesCount);
                             faultString = statusArray[13];
                         }
                         else if (statusArray.Length == 13)
@@ -340,7 +340,7 @@ namespace MINEVEX.Core.Descent.Apt.Transport
 
                         // Unknown and empty counts are reported together, e.g. 7 unknown plus 2
                         // empty gives 9.
-                        var UnknownFilesFound = unknownFilesCount + EmptyFilesCount;
+                        var unknownFilesFound = unknownFilesCount + emptyFilesCount;
                         switch (stage)
                         {
                             case EnAptStage.EnApt_Pending:
@@ -350,7 +350,7 @@ namespace MINEVEX.Core.Descent.Apt.Transport
                                 InvokeEnumerationProgressChanged(new AptEnumeratingEventArgs(RemoteHostInfo.TargetUid)
                                 {
                                     EnumeratedFilesCount = processedFilesCount,
-                                    EnumeratedFilesSize = FileSize,
+                                    EnumeratedFilesSize = fileSize,
                                     HostName = RemoteHostInfo.HostName,
                                     Stage = stage,
                                 });
@@ -361,7 +361,7 @@ namespace MINEVEX.Core.Descent.Apt.Transport
                                 InvokeEnumerationProgressChanged(new AptEnumeratingEventArgs(RemoteHostInfo.TargetUid)
                                 {
                                     EnumeratedFilesCount = processedFilesCount,
-                                    EnumeratedFilesSize = FileSize,
+                                    EnumeratedFilesSize = fileSize,
                                     HostName = RemoteHostInfo.HostName,
                                     Stage = stage,
                                 });
@@ -371,7 +371,7 @@ namespace MINEVEX.Core.Descent.Apt.Transport
                                 InvokeEnumerationProgressChanged(new AptEnumeratingEventArgs(RemoteHostInfo.TargetUid)
                                 {
                                     EnumeratedFilesCount = processedFilesCount,
-                                    EnumeratedFilesSize = FileSize,
+                                    EnumeratedFilesSize = fileSize,
                                     HostName = RemoteHostInfo.HostName,
                                     Stage = stage,
                                 });
@@ -382,7 +382,7 @@ namespace MINEVEX.Core.Descent.Apt.Transport
                                 InvokeEnumerationProgressChanged(new AptEnumeratingEventArgs(RemoteHostInfo.TargetUid)
                                 {
                                     EnumeratedFilesCount = processedFilesCount,
-                                    EnumeratedFilesSize = FileSize,
+                                    EnumeratedFilesSize = fileSize,
                                     HostName = RemoteHostInfo.HostName,
                                     Stage = stage,
                                 });
@@ -396,14 +396,14 @@ namespace MINEVEX.Core.Descent.Apt.Transport
                                 {
                                     HostName = RemoteHostInfo.HostName,
                                     EnumeratedFilesCount = processedFilesCount,
-                                    EnumeratedFilesSize = FileSize,
-                                    TotalFilesScanned = totalFilesCount - SkippedFilesCount,
-                                    UnknownFilesFound = UnknownFilesFound,
+                                    EnumeratedFilesSize = fileSize,
+                                    TotalFilesScanned = totalFilesCount - skippedFilesCount,
+                                    UnknownFilesFound = unknownFilesFound,
                                     SafeFilesFound = safeFilesCount,
                                     MalwaresFound = malwaresCount,
-                                    SkippedFilesCount = SkippedFilesCount,
+                                    SkippedFilesCount = skippedFilesCount,
                                     FailedToAnalyzeFilesCount = failedToAnalyzeCount,
-                                    NoVerdictFilesCount = NoVerdictFilesCount            ,
+                                    NoVerdictFilesCount = noVerdictFilesCount,
                                 });
                                 break;
 
@@ -414,13 +414,13 @@ namespace MINEVEX.Core.Descent.Apt.Transport
                                 _response.Status = DescentStatus.Success;
                                 InvokeScanCompleted(new ScanCompletedEventArgs(RemoteHostInfo.TargetUid)
                                 {
-                                    TotalFilesScanned = totalFilesCount - SkippedFilesCount,
-                                    UnknownFilesFound = UnknownFilesFound,
+                                    TotalFilesScanned = totalFilesCount - skippedFilesCount,
+                                    UnknownFilesFound = unknownFilesFound,
                                     SafeFilesFound = safeFilesCount,
                                     MalwaresFound = malwaresCount,
-                                    NoVerdictFilesCount = NoVerdictFilesCount,
+                                    NoVerdictFilesCount = noVerdictFilesCount,
                                     FailedToAnalyzeFilesCount = failedToAnalyzeCount,
-                                    SkippedFilesCount = SkippedFilesCount
+                                    SkippedFilesCount = skippedFilesCount
                                 });
                                 // The results copy is stamped with host and local time to the
                                 // second. A second completed scan of the same host in the same
@@ -436,15 +436,15 @@ namespace MINEVEX.Core.Descent.Apt.Transport
                                     HostName = RemoteHostInfo.HostName,
                                     FileName = tempFilePath,
                                     EnumeratedFilesCount = processedFilesCount,
-                                    EnumeratedFilesSize = FileSize,
-                                    TotalFilesScanned = totalFilesCount - SkippedFilesCount,
-                                    UnknownFilesFound = UnknownFilesFound,
+                                    EnumeratedFilesSize = fileSize,
+                                    TotalFilesScanned = totalFilesCount - skippedFilesCount,
+                                    UnknownFilesFound = unknownFilesFound,
                                     SafeFilesFound = safeFilesCount,
                                     MalwaresFound = malwaresCount,
                                     EmptyFilesFound = emptyFilesFound,
-                                    SkippedFilesCount = SkippedFilesCount,
+                                    SkippedFilesCount = skippedFilesCount,
                                     FailedToAnalyzeFilesCount = failedToAnalyzeCount,
-                                    NoVerdictFilesCount = NoVerdictFilesCount
+                                    NoVerdictFilesCount = noVerdictFilesCount
                                 });
                                 // Complete is the only normal exit from the polling loop.
                                 return;
@@ -484,7 +484,7 @@ namespace MINEVEX.Core.Descent.Apt.Transport
                 }
                 catch (ResponseFileHeaderInvalidException ex)
                 {
-                    if (ResponseFileHeaderInvalidLimit == 0)
+                    if (responseFileHeaderInvalidLimit == 0)
                     {
                         InvokeScanFailed(new ScanFailedEventArgs(RemoteHostInfo.TargetUid) { HostName = RemoteHostInfo.HostName, Status = DescentStatus.ScanLaunchFailed });
                         throw new DescentException(DescentStatus.ScanLaunchFailed, ex.Message);
@@ -494,7 +494,7 @@ namespace MINEVEX.Core.Descent.Apt.Transport
                 }
                 catch (StatusFileEmptyException ex)
                 {
-                    if (StatusFileEmptyLimit == 0)
+                    if (statusFileEmptyLimit == 0)
                     {
                         InvokeScanFailed(new ScanFailedEventArgs(RemoteHostInfo.TargetUid) { HostName = RemoteHostInfo.HostName, Status = DescentStatus.ScanLaunchFailed });
                         throw new DescentException(DescentStatus.ScanLaunchFailed, ex.Message);
