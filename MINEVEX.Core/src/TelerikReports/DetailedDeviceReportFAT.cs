@@ -65,10 +65,10 @@ namespace MINEVEX.Core.TelerikReports
             // Max throws InvalidOperationException on an empty sequence, so this handler relies on
             // graph1 binding only when Top10VulnerableDevices has items; panelCharts is hidden
             // when Length is 0, but the handler has no guard of its own.
-            int MaxOfVulnerableDevs = data.Top10VulnerableDevices.Max(t => t.BadFilesCount);
+            int maxBadFilesCount = data.Top10VulnerableDevices.Max(t => t.BadFilesCount);
             // When the largest count is 0, 1 or 2, the numeric axis is forced to one label and one
             // grid line per whole file from 0, so it shows no fractional ticks such as 0.5.
-            if (MaxOfVulnerableDevs < 3)
+            if (maxBadFilesCount < 3)
             {
                 ((NumericalScale)graphAxis1.Scale).LabelStep = 1.0;
                 ((NumericalScale)graphAxis1.Scale).MajorStep = 1.0;
