@@ -159,11 +159,11 @@ namespace UFH.Application
 
         private void PortKeyDown(object sender, KeyEventArgs e)
         {
-            var HasShiftState = Keyboard.IsKeyDown(Key.LeftShift) || Keyboard.IsKeyDown(Key.RightShift);
-            var HasControlState = Keyboard.IsKeyDown(Key.LeftCtrl) || Keyboard.IsKeyDown(Key.RightCtrl);
+            var hasShiftState = Keyboard.IsKeyDown(Key.LeftShift) || Keyboard.IsKeyDown(Key.RightShift);
+            var hasControlState = Keyboard.IsKeyDown(Key.LeftCtrl) || Keyboard.IsKeyDown(Key.RightCtrl);
             // Only digits count as port input. Shift or Ctrl with a top-row digit is rejected, and
             // the numpad is accepted regardless of modifiers.
-            var isPort = (e.Key >= Key.NumPad0 && e.Key <= Key.NumPad9) || ((e.Key >= Key.D0 && e.Key <= Key.D9) && !HasShiftState && !HasControlState);
+            var isPort = (e.Key >= Key.NumPad0 && e.Key <= Key.NumPad9) || ((e.Key >= Key.D0 && e.Key <= Key.D9) && !hasShiftState && !hasControlState);
 
             if (e.Key == Key.Tab || e.Key == Key.Return || e.Key == Key.Delete || e.Key == Key.Back)
                 isPort = true;
