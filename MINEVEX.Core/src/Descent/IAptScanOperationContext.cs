@@ -29,6 +29,6 @@ namespace MINEVEX.Core.Descent
     internal interface IAptScanOperationContextInternal : IAptScanOperationContext
     {
         void SetScanKind(ScanKind scanKind);
-        void SetCounters(int SucceededTargetsCount, int FailedTargetsCount, int NotPerformedTargetsCount, int CanceledTargetsCount);
+        void SetCounters(int succeededTargetsCount, int failedTargetsCount, int notPerformedTargetsCount, int canceledTargetsCount);
     }
 }
