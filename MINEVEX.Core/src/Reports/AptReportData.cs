@@ -12,7 +12,7 @@ namespace MINEVEX.Core.Reports
     /// </summary>
     public class AptReportData : IAptReportData
     {
-        protected readonly IAptScanResult[] _Targets;
+        protected readonly IAptScanResult[] _targets;
 
         public AptReportData(ReportData reportData)
         {
@@ -25,7 +25,7 @@ namespace MINEVEX.Core.Reports
             TargetsFailed = operation.FailedTargetsCount;
             TargetsNotPerformed = operation.NotPerformedTargetsCount;
             TotalTargetsCount = operation.TotalTargetsCount;
-            _Targets = operation.ScanResults.ToArray();
+            _targets = operation.ScanResults.ToArray();
             ReplaceStatistics(operation.CalculateFilesStatistics());
         }
 
@@ -81,7 +81,7 @@ namespace MINEVEX.Core.Reports
             PendingAnalysisFilesCount = statistics.PendingAnalysisFilesCount;
         }
 
-        protected IEnumerable<ScannedTarget> ScannedTargets => _Targets.Where(t => t.AptReport != null).Select(t => new ScannedTarget(t));
+        protected IEnumerable<ScannedTarget> ScannedTargets => _targets.Where(t => t.AptReport != null).Select(t => new ScannedTarget(t));
 
         /// <summary>
         /// The computers' bad files, most often found first; unique gives one entry a hash.

@@ -50,7 +50,7 @@ namespace MINEVEX.Core.Reports
                 IEnumerable<DetailedBadFileWithValkyrie> lic, unf;
 
                 // The merge runs again on every read of this property.
-                MergeResults(_Targets, ValkyrieAnalysisResult, out targetsMerged, out lic, out unf);
+                MergeResults(_targets, ValkyrieAnalysisResult, out targetsMerged, out lic, out unf);
 
                 // OrderByDescending is stable, so devices with equal BadFilesCount keep the order
                 // they had after merging.
@@ -173,15 +173,15 @@ namespace MINEVEX.Core.Reports
                 IEnumerable<ScannedTarget> targetsMerged;
                 IEnumerable<DetailedBadFileWithValkyrie> lic, unf;
 
-                MergeResults(_Targets, ValkyrieAnalysisResult, out targetsMerged, out lic, out unf);
+                MergeResults(_targets, ValkyrieAnalysisResult, out targetsMerged, out lic, out unf);
 
                 List<ITargetVerdicted> targets = new List<ITargetVerdicted>();
 
                 targets.AddRange(targetsMerged);
 
-                // The cast assumes every element of _Targets implements ITargetVerdicted. If one
+                // The cast assumes every element of _targets implements ITargetVerdicted. If one
                 // does not, it throws InvalidCastException.
-                targets.AddRange((IEnumerable<ITargetVerdicted>)(from t in _Targets
+                targets.AddRange((IEnumerable<ITargetVerdicted>)(from t in _targets
                                  where ((ITargetVerdicted)t).TargetVerdict == TargetVerdict.Unknown
                                  select t));
 

@@ -36,11 +36,11 @@ namespace MINEVEX.Core.Reports
         {
             // The merge needs scan targets; failing here gives a clear message instead of a
             // failure deeper in the merge.
-            if (_Targets == null) throw new InvalidOperationException("Targets required");
+            if (_targets == null) throw new InvalidOperationException("Targets required");
 
             IEnumerable<ScannedTarget> mergedTargets;
             IEnumerable<DetailedBadFileWithValkyrie> uniqueBadFiles, nonUniqueBadFiles;
-            MergeResults(_Targets, ValkyrieAnalysisResult, out mergedTargets, out uniqueBadFiles, out nonUniqueBadFiles);
+            MergeResults(_targets, ValkyrieAnalysisResult, out mergedTargets, out uniqueBadFiles, out nonUniqueBadFiles);
 
             // Files found on the most instances come first, and equal counts fall back to name
             // order so the ranking stays stable between runs.
@@ -74,7 +74,7 @@ namespace MINEVEX.Core.Reports
                 IEnumerable<DetailedBadFileWithValkyrie> uniqueBadFiles;
                 // Both file outputs go into the same variable because only the merged targets are
                 // used here.
-                MergeResults(_Targets, ValkyrieAnalysisResult, out mergedTargets, out uniqueBadFiles, out uniqueBadFiles);
+                MergeResults(_targets, ValkyrieAnalysisResult, out mergedTargets, out uniqueBadFiles, out uniqueBadFiles);
                 return CalculateTargetVerdict(mergedTargets);
             }
         }
@@ -120,7 +120,7 @@ namespace MINEVEX.Core.Reports
         {
             IEnumerable<ScannedTarget> mergedTargets = new ScannedTarget[0];
             IEnumerable<DetailedBadFileWithValkyrie> uniqueBadFiles, nonUniqueBadFiles;
-            MergeResults(_Targets, ValkyrieAnalysisResult, out mergedTargets, out uniqueBadFiles, out nonUniqueBadFiles);
+            MergeResults(_targets, ValkyrieAnalysisResult, out mergedTargets, out uniqueBadFiles, out nonUniqueBadFiles);
         }
 
         public override VulnerableDeviceInfoEx[] Top10VulnerableDevices
@@ -129,7 +129,7 @@ namespace MINEVEX.Core.Reports
             {
                 IEnumerable<ScannedTarget> mergedTargets = new ScannedTarget[0];
                 IEnumerable<DetailedBadFileWithValkyrie> uniqueBadFiles;
-                MergeResults(_Targets, ValkyrieAnalysisResult, out mergedTargets, out uniqueBadFiles, out uniqueBadFiles);
+                MergeResults(_targets, ValkyrieAnalysisResult, out mergedTargets, out uniqueBadFiles, out uniqueBadFiles);
 
                 // Devices without bad files are dropped, and the ten with the most bad files are
                 // kept, largest first.
@@ -233,7 +233,7 @@ namespace MINEVEX.Core.Reports
             {
                 IEnumerable<ScannedTarget> mergedTargets;
                 IEnumerable<DetailedBadFileWithValkyrie> uniqueBadFiles;
-                MergeResults(_Targets, ValkyrieAnalysisResult, out mergedTargets, out uniqueBadFiles, out uniqueBadFiles);
+                MergeResults(_targets, ValkyrieAnalysisResult, out mergedTargets, out uniqueBadFiles, out uniqueBadFiles);
                 // Materialized once because the per-target filter below scans the whole list for
                 // every target.
                 var uniqueFilesSorted = uniqueBadFiles.ToArray();
