@@ -304,12 +304,12 @@ namespace UFH.Application
 			{
 				case MessageTypes.StartScan:
 					IsScanCompleted = false;
-					var d = new StartScanWindow();
-					d.Owner = System.Windows.Application.Current.MainWindow;
+					var startScanWindow = new StartScanWindow();
+					startScanWindow.Owner = System.Windows.Application.Current.MainWindow;
 					// The scan is started only on OK, passing the quick-scan choice to the
 					// sender's callback.
-					if (d.ShowDialog() == true && message.Action != null)
-						message.Action.Invoke(d.IsQuickScan);
+					if (startScanWindow.ShowDialog() == true && message.Action != null)
+						message.Action.Invoke(startScanWindow.IsQuickScan);
 					break;
 				case MessageTypes.StopScan:
 					IsScanCompleted = true;
